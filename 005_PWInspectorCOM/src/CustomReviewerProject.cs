@@ -1,0 +1,80 @@
+using IMViewLib;
+
+namespace PWInspectorCOM
+{
+    /// <summary>
+    /// Adapter over a reviewer command center. If the module cannot be found, the center stays
+    /// null, and every call except ReturnValueIsSuccess then does nothing or returns a failure
+    /// value.
+    /// </summary>
+    public class CustomReviewerProject : ICustomProject
+    {
+        private IIMCommandCenter m_imCommandCenter;
+
+        public CustomReviewerProject(IAllManagers localWorkspaceManager, string workspace, string project)
+        {
+            IMView module = localWorkspaceManager.Review_ModuleGet(workspace, project) as IMView;
+            if (module != null)
+            {
+                module.CommandCenterCreate(out m_imCommandCenter);
+            }
+        }
+
+        public CustomReviewerProject(IIMCommandCenter commandCenter)
+        {
+            m_imCommandCenter = commandCenter;
+        }
+
+        public int ScriptExecuteFromBuffer(string instruction, string parameters)
+        {
+            if (m_imCommandCenter != null)
+            {
+                return m_imCommandCenter.ScriptExecuteFromBuffer(instruction, parameters);
+            }
+            // -1 is returned as a non-zero failure code when no command center exists.
+            return -1;
+        }
+
+        public string ReturnValueGetAsString(int command)
+        {
+            if (m_imCommandCenter != null)
+            {
+                return m_imCommandCenter.ReturnValueGetAsString(command);
+            }
+            return "";
+        }
+
+        public void ScriptVariableGetValueAsString(string var, int value, out string port)
+        {
+            port = "";
+            if (m_imCommandCenter != null)
+            {
+                m_imCommandCenter.ScriptVariableGetValueAsString(var, value, out port);
+            }
+        }
+
+        public void RestoreInteractiveMode()
+        {
+            if (m_imCommandCenter != null)
+            {
+                m_imCommandCenter.CommandExecute("WaitOnInteractiveModeOn");
+            }
+        }
+
+        public void DeactivateInteractiveMode()
+        {
+            if (m_imCommandCenter != null)
+            {
+                m_imCommandCenter.CommandExecute("WaitOnInteractiveModeOff");
+            }
+        }
+
+        /// <summary>
+        /// This call has no null guard, so it throws when the module was not found.
+        /// </summary>
+        public bool ReturnValueIsSuccess(int retCode_)
+        {
+            return m_imCommandCenter.ReturnValueIsSuccess(retCode_) == 1/*E_PW_IS_SUCCESS_YES*/;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace PWInspectorCOM
+{
+    public class Inspector
+    {
+        public String Name { get; set; }
+    }
+}
