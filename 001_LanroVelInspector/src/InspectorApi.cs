@@ -628,11 +628,11 @@ namespace LanroVel.Inspector
 
 		/// <summary>
 		/// Every Resource subtype is read through IMOpenAPI.DiscriminatorConverter, keyed on the
-		/// JSON "schemaType" value and looked up within the PolyWorks.Inspector namespace, so a
+		/// JSON "schemaType" value and looked up within the LanroVel.Inspector namespace, so a
 		/// class added here must keep its name matching the schema type the server sends or it
 		/// cannot be picked.
 		/// </summary>
-		[JsonConverter(typeof(IMOpenAPI.DiscriminatorConverter), new object[] { typeof(Resource), "schemaType", "PolyWorks.Inspector" })]
+		[JsonConverter(typeof(IMOpenAPI.DiscriminatorConverter), new object[] { typeof(Resource), "schemaType", "LanroVel.Inspector" })]
 		public class Resource {
 
 				[JsonProperty(PropertyName = "Id")]

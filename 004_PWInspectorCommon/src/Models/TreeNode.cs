@@ -71,6 +71,27 @@ namespace PWInspector.Common.Models {
             /// </summary>
             Error = 20,
             ErrorAPI = 21,
+
+            // The names the tree logic (002) and the panels (003) give the same nodes.
+            RootNode = Datasource,
+            WorkspaceNode = Workspace,
+            ProjectNode = Project,
+            PieceNode = Piece,
+            InspectorWorkPiece = Piece,
+            PieceFolder = PieceTemplateItem,
+            PieceTemplates = PieceTemplateItem,
+            ControlViewNode = ControlView,
+            AllControlsFolder = AllControls,
+            ObjectTypeNode = ObjectFolder,
+            ObjectDetailNode = Object,
+            PieceOrHole = Object,
+            Feature = Object,
+            Dimensions = Object,
+            SnapshotNode = ReportItemSnapshot,
+            TableNode = ReportItemTable,
+            LoadingNode = Loading,
+            GenericErrorNode = Error,
+            RestApiErrorNode = ErrorAPI,
         }
     }
 }

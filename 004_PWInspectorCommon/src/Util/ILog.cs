@@ -22,6 +22,14 @@ namespace PWInspector.Common.Util {
         Debug = 1,
         Warning = 2,
         Error = 3,
-        Disabled = 4
+        Disabled = 4,
+
+        // Names used by the callers, each filed under the level it stands for.
+        Audit = Trace,
+        Information = Debug,
+        NORMAL = Debug,
+        WARN = Warning,
+        ERROR = Error,
+        Fatal = Error
     }
 }

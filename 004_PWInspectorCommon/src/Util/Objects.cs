@@ -2,7 +2,7 @@ namespace PWInspector.Common.Util {
     using System.Linq;
     using System.Reflection;
 
-    public class Objects {
+    public static class Objects {
         /// <summary>
         /// Copies only properties whose name and exact type match and which the target can write;
         /// the source getter runs for each.
@@ -22,7 +22,7 @@ namespace PWInspector.Common.Util {
         /// Returns null both when the property is missing and when its value is null; use HasProp
         /// to tell them apart.
         /// </summary>
-        public static object GetProp(object obj, string propName) {
+        public static object GetProp(this object obj, string propName) {
             object value = null;
             HasProp(obj, propName, out value);
             return value;
