@@ -1,6 +1,5 @@
 using ExcelDna.Integration;
 using ExcelDna.Integration.Extensibility;
-using InspectorApi;
 using Newtonsoft.Json;
 using System;
 using System.IO;

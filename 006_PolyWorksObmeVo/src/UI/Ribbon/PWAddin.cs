@@ -84,6 +84,8 @@ namespace PolyWorksObmeVo.UI.Ribbon
             // The COM add-in is registered from AutoOpen, so its start-up code runs once the
             // Excel-DNA add-in loads.
             ExcelComAddInHelper.LoadComAddIn(com_addin);   
+            // The named-pipe server is a COM add-in of its own, loaded the same way.
+            ExcelComAddInHelper.LoadComAddIn(new PolyWorksObmeVo.Server.ServerAddin());
         }
 
         public void AutoClose()

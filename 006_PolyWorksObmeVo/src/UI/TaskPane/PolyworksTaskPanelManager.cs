@@ -12,7 +12,7 @@ namespace PolyWorksObmeVo.UI.TaskPane
 		/// The cast throws InvalidCastException if the pane content is not a PolyworksTaskPanel;
 		/// the constructor passes typeof(PolyworksTaskPanel) to the base.
 		/// </summary>
-		public PolyworksTaskPanel Panel => (PolyworksTaskPanel)((ICustomTaskPane)base.TaskPane).ContentControl;
+		public PolyworksTaskPanel Panel => (PolyworksTaskPanel)((CustomTaskPane)base.TaskPane).ContentControl;
 
 		/// <summary>
 		/// Fixes the pane content type, so Panel's cast matches what the base creates.

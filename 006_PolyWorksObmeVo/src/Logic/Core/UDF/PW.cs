@@ -2,12 +2,9 @@ using System;
 using PolyWorksObmeVo.Controller;
 using PolyWorksObmeVo.Logic.Core;
 using ExcelDna.Integration;
-using PolyWorksCmdr;
-using PolyWorksInspector;
 using PolyWorksObmeVo.Logic.Util;
 using PolyWorksObmeVo.Logic.Core.UDF;
 using Microsoft.Office.Interop.Excel;
-using PolyWorksInspector.Utilities;
 
 namespace PolyWorksObmeVo.Logic.Core.UDF
 {

@@ -28,11 +28,13 @@ namespace PolyWorksObmeVo.UI.Ribbon.Polyworks
     {
         private IRibbonUI _ribbon;
         private static PolyworksRibbon _MyRibbon;
+        private PolyworksTaskPanelManager _panel;
 
         // Controllers
         private RibbonUpdateController UpdateController { get; set; }
         private RibbonUndoController UndoController { get; set; }
         private RibbonHelpController HelpController { get; set; }
+        private RibbonMultiPieceController MultiPieceController { get; set; }
         private RibbonTaskPanelController TaskPanelController { get; set; }
         private RibbonOptionsController OptionsController { get; set; }
         private bool DisableOpenForms { get; set; }
@@ -93,6 +95,18 @@ namespace PolyWorksObmeVo.UI.Ribbon.Polyworks
             // The ribbon layout XML comes from resources. The callback names in it must match the
             // public methods of this class.
             return Resources.PolyworksRibbon;
+        }
+
+        /// <summary>
+        /// The ribbon's onLoad callback: keeps the ribbon so that controls can be refreshed, and
+        /// refreshes them when a workbook is activated or about to close.
+        /// </summary>
+        /// <param name="ribbon"></param>
+        public void OnLoadRibbon(IRibbonUI ribbon)
+        {
+            _ribbon = ribbon;
+            ObmeVoApp.Imp.OnWorkbookActivate += OnActivateWorkbook;
+            ObmeVoApp.Imp.OnWorkbookBeforeClose += OnWorkbookBeforeClose;
         }
 
         public Bitmap GetImage(IRibbonControl control)
