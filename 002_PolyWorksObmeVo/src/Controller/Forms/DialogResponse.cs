@@ -7,6 +7,7 @@ namespace PolyWorksObmeVo.Controller.Forms {
 		OK,
 		Cancel,
 		NO,
-		YES
+		YES,
+		NoResponse
 	}
 }

@@ -162,7 +162,7 @@ namespace PolyWorksObmeVo.Controller.Forms
             if (error != null)
             {
                 Form.HideForm();
-                if (ErrorHandler.AskUser(error) == MigrationErrorHandler.UserOption.Yes)
+                if (ErrorHandler.AskUser(error) == MigrationErrorUserResponse.ContinueAnyWay)
                 {
                     // corregir la tabla
                     Migration.SetSkipMigrationFlag(true);

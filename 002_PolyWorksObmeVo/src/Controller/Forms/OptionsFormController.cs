@@ -70,7 +70,7 @@ namespace PolyWorksObmeVo.Controller.Forms
         {
             SessionManager.Preferences.UpdateOnconnect = Form.AutomaticUpdate;
             SessionManager.Preferences.InsertWarning = Form.ResetWarnings;
-            RLPreferencesHelper.SaveAllPreferences(Resources.Language.enum_language.ENG_CA);
+            RLPreferencesHelper.SaveAllPreferences();
 
             // Closing happens only after the save has succeeded.
             Form.CloseForm();

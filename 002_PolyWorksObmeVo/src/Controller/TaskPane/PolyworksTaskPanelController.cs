@@ -605,7 +605,7 @@ namespace PolyWorksObmeVo.Controller.TaskPane
 
         private void ApplyFontSize()
         {
-            if (SessionManager.Preferences.FontSize >= PolyworksTaskPanel.FONT_SIZE__9 && SessionManager.Preferences.FontSize <= PolyworksTaskPanel.FONT_SIZE__13)
+            if (SessionManager.Preferences.FontSize >= UI.Util.FontUtil.MinFontSize && SessionManager.Preferences.FontSize <= UI.Util.FontUtil.MaxFontSize)
             {
                 Panel.ApplyFontSize(SessionManager.Preferences.FontSize);
             }

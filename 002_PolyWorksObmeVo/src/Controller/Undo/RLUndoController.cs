@@ -6,7 +6,7 @@ using System.Diagnostics.CodeAnalysis;
 namespace PolyWorksObmeVo.Controller.Undo
 {
     /// <summary>
-    /// Shows a message when an undo cannot be carried out because there are not enough undo steps.
+    /// Shows a message when an undo cannot be carried out because its snapshot is gone.
     /// </summary>
     public class RLUndoController
     {
@@ -53,7 +53,7 @@ namespace PolyWorksObmeVo.Controller.Undo
 
         void RLUndoLogic_OnUndoObjectNotFound(object sender, UndoErrorType error)
         {
-            if (error == UndoErrorType.NOT_ENOUGH_STEPS)
+            if (error == UndoErrorType.SnapshotNotFound)
                 PolyworksMessage.Show(language.RL0148, "Message");
         }
 

@@ -1322,7 +1322,7 @@ namespace PolyWorksObmeVo.Logic.Core
             }
 
             var conn = await DataSource.TestConnection();
-            return conn.Status != PWInspector.ResponseCode.CONNECTION_ERROR;
+            return conn.Status != ConnectionState.State.Unstable;
         }
 
         /// <summary>

@@ -78,7 +78,7 @@ namespace PolyWorksObmeVo.Logic.Undo
 
             switch (insertType)
             {
-                case InsertType.UDF:
+                case InsertType.NormalInsert:
                     bool isSnapshot = e.IsSnapshot;
                     PWSnap snap = e.Snap;
 

@@ -231,7 +231,7 @@ namespace PolyWorksObmeVo.Controller.Forms.Migration
             {
                 Log.LogEntry(e);
                 MigrationErrorUserResponse response = HandleMigrationError(e);
-                if (response != MigrationErrorUserResponse.Continue)
+                if (response != MigrationErrorUserResponse.ContinueAnyWay)
                 {
                     completed = false;
                 }
@@ -315,7 +315,7 @@ namespace PolyWorksObmeVo.Controller.Forms.Migration
             // When the user chooses Continue, the workbook is flagged to skip the legacy migration
             // and is stamped with the current version. This way the user is not prompted again for
             // the same workbook.
-            if (response == MigrationErrorUserResponse.Continue)
+            if (response == MigrationErrorUserResponse.ContinueAnyWay)
             {
                 MigrationLegacy.SetSkipMigrationFlag(true);
                 MigrationLegacy.UpdateToCurrentVersion();

@@ -54,7 +54,7 @@ namespace PolyWorksObmeVo.Logic.UI.Controls
             // an empty grid.
             if (all == null || all.Count == 0)
             {
-                throw new CustomException(CustomException.ManagedException.NoControlsError);
+                throw new CustomException(CustomException.ManagedException.CV_NoControl);
             }
 
             return all;

@@ -34,8 +34,8 @@ namespace PolyWorksObmeVo.Logic.UI.Controls
             if (controlView == null || controlView.listDimensions.Count <= 0)
             {
                 throw Context.ControlViewSnapshot == ""
-                    ? new CustomException(CustomException.ManagedException.NoCurrentControlView)
-                    : new CustomException(CustomException.ManagedException.NoDataError);
+                    ? new CustomException(CustomException.ManagedException.CV_NoItemsNoSnaps)
+                    : new CustomException(CustomException.ManagedException.CV_NoItems);
             }
 
             // MeasObjId is left unset on these rows.
