@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using IMWorkspaceManagerLib;
 using PWInspectorCOM.Factory;
 using System.Diagnostics.CodeAnalysis;
+using IIMCommandCenter = IMInspectLib.IIMCommandCenter;
 
 namespace PWInspectorCOM
 {

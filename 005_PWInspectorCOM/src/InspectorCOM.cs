@@ -15,7 +15,7 @@ namespace PWInspectorCOM
     /// COM-facing entry point; nearly every public operation runs its private worker through
     /// Activation.WithContextDo, so the worker sees whatever context the activation object sets up.
     /// </summary>
-    public class InspectorCOM : PWInspectorCOM.IInspectorCOM , IDisposable
+    public class InspectorCOM : IInspectorCOM , IDisposable
     {
         #region Public Properties
         public  IAllManagers LocalWorkspaceManager { get; set; }

@@ -1,6 +1,5 @@
 using IMWorkspaceManagerLib;
 using PWInspectorCOM.Factory;
-using PWInspectorCOM.WorkspaceObjects;
 
 namespace PWInspectorCOM
 {

@@ -10,7 +10,11 @@ namespace PWInspectorCOM
     {
         public void Release(Object o)
         {
-            Marshal.ReleaseComObject(o);
+            // Only runtime-callable wrappers hold a COM reference; an in-process managed object has none.
+            if (Marshal.IsComObject(o))
+            {
+                Marshal.ReleaseComObject(o);
+            }
         }
     }
 }

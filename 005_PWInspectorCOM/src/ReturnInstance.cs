@@ -13,7 +13,7 @@ namespace PWInspectorCOM
 
         public String SourceVersion { get; set; }
 
-        public ReturnInstance(String w, String p, Object i, int port = 0)
+        public ReturnInstance(String w, String p, Object i = null, int port = 0)
         {
             WorkspaceName = w;
             ProjectName = p;

@@ -1,0 +1,7 @@
+namespace PWInspectorCOM.Factory
+{
+    public interface IReleaseCom
+    {
+        void Release(object o);
+    }
+}

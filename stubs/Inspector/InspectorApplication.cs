@@ -1,0 +1,285 @@
+// Stand-in for the inspection application itself: one small in-process application state (its
+// workspace files, projects, pieces, measurement objects, control views and reports, the running
+// modules and the saved flags), loaded from SampleData.json. The COM stand-ins and the REST server
+// read and change it.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using IMWorkspaceManagerLib;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace InspectorStandIn
+{
+    /// <summary>
+    /// The application state. Callers lock the instance while they read or change it.
+    /// </summary>
+    public class InspectorApplication
+    {
+        private static InspectorApplication current;
+
+        /// <summary>
+        /// The state the COM objects and servers of this process work on; the sample data until
+        /// <see cref="Load"/> replaces it.
+        /// </summary>
+        public static InspectorApplication Current
+        {
+            get
+            {
+                lock (typeof(InspectorApplication))
+                {
+                    return current ?? (current = Read(null));
+                }
+            }
+        }
+
+        /// <summary>
+        /// (Re)loads the state from a data file, or from the sample data when path is null, and makes
+        /// it current; the modules and servers of the previous state end.
+        /// </summary>
+        public static InspectorApplication Load(string path = null)
+        {
+            var state = Read(path);
+            lock (typeof(InspectorApplication))
+            {
+                current?.Close();
+                current = state;
+            }
+            return state;
+        }
+
+        private static InspectorApplication Read(string path)
+        {
+            string json;
+            if (path == null)
+            {
+                using (var stream = typeof(InspectorApplication).Assembly.GetManifestResourceStream("InspectorStandIn.SampleData.json"))
+                using (var reader = new StreamReader(stream))
+                {
+                    json = reader.ReadToEnd();
+                }
+            }
+            else
+            {
+                json = File.ReadAllText(path);
+            }
+            var state = JsonConvert.DeserializeObject<InspectorApplication>(json);
+            foreach (var workspace in state.Workspaces)
+            {
+                foreach (var project in workspace.Projects.Where(p => p.Running != null))
+                {
+                    state.StartSession(project.Running == "view" ? EPWModuleTypes.E_PW_MODULE_TYPE_IMVIEW : EPWModuleTypes.E_PW_MODULE_TYPE_IMINSPECT, workspace, project.Name);
+                }
+            }
+            return state;
+        }
+
+        /// <summary>
+        /// The software version ("major.minor.patch").
+        /// </summary>
+        public string Version { get; set; }
+
+        /// <summary>
+        /// Whether the inspector module (the metrology suite) is installed; without it only the viewer runs.
+        /// </summary>
+        public bool MetrologySuite { get; set; }
+
+        public List<WorkspaceFile> Workspaces { get; set; }
+
+        /// <summary>
+        /// The running modules, in the order they started.
+        /// </summary>
+        [JsonIgnore]
+        public List<Session> Sessions { get; } = new List<Session>();
+
+        /// <summary>
+        /// The workspace file open in the workspace manager (FILE OPEN_WORKSPACE).
+        /// </summary>
+        [JsonIgnore]
+        public WorkspaceFile OpenWorkspace { get; set; }
+
+        internal Session FindSession(string workspacePath, string projectName)
+        {
+            return Sessions.FirstOrDefault(s => string.Equals(s.WorkspacePath, workspacePath, StringComparison.OrdinalIgnoreCase) && s.ProjectName == projectName);
+        }
+
+        internal Session StartSession(EPWModuleTypes type, WorkspaceFile workspace, string projectName, object module = null)
+        {
+            if (type == EPWModuleTypes.E_PW_MODULE_TYPE_IMINSPECT && !MetrologySuite)
+            {
+                throw new InvalidOperationException("The inspector module is not installed");
+            }
+            var session = new Session { Type = type, Workspace = workspace, ProjectName = projectName };
+            session.Module = module ?? (type == EPWModuleTypes.E_PW_MODULE_TYPE_IMINSPECT ? (object)new IMInspectLib.IMInspectClass(session) : new IMViewLib.IMViewClass(session));
+            Sessions.Add(session);
+            return session;
+        }
+
+        /// <summary>
+        /// The workspace file at a path (or with a name); throws when there is none.
+        /// </summary>
+        public WorkspaceFile GetWorkspace(string pathOrName)
+        {
+            return Workspaces.FirstOrDefault(w => string.Equals(w.Path, pathOrName, StringComparison.OrdinalIgnoreCase) || w.Name == pathOrName)
+                ?? throw new ArgumentException($"Workspace file not found: {pathOrName}");
+        }
+
+        /// <summary>
+        /// Marks the project saved, as FILE SAVE_PROJECT does.
+        /// </summary>
+        public void Save(ProjectData project)
+        {
+            lock (this)
+            {
+                project.Saved = true;
+            }
+        }
+
+        /// <summary>
+        /// Marks the project changed since its last save, as an edit does.
+        /// </summary>
+        public void Modify(ProjectData project)
+        {
+            lock (this)
+            {
+                project.Saved = false;
+            }
+        }
+
+        internal void OpenPiece(ProjectData project, JObject piece)
+        {
+            project.ActivePiece = ProjectData.PieceName(piece);
+        }
+
+        /// <summary>
+        /// Starts the REST server of a module on a port and answers the port it listens on; a module
+        /// whose server runs already answers its port. A port in use fails.
+        /// </summary>
+        internal int StartServer(Session session, int port)
+        {
+            if (session.Port == 0)
+            {
+                if (Sessions.Any(s => s.Port == port))
+                {
+                    throw new InvalidOperationException($"Port {port} is already in use");
+                }
+                var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, port);
+                try
+                {
+                    probe.Start();
+                }
+                catch (System.Net.Sockets.SocketException)
+                {
+                    throw new InvalidOperationException($"Port {port} is already in use");
+                }
+                probe.Stop();
+                session.Port = port;
+            }
+            return session.Port;
+        }
+
+        private void Close()
+        {
+            lock (this)
+            {
+                Sessions.Clear();
+            }
+        }
+    }
+
+    /// <summary>
+    /// A workspace file and its projects.
+    /// </summary>
+    public class WorkspaceFile
+    {
+        public string Id { get; set; }
+        public string Name { get; set; }
+        public string Path { get; set; }
+        public List<ProjectData> Projects { get; set; }
+
+        public ProjectData GetProject(string name)
+        {
+            return Projects.FirstOrDefault(p => p.Name == name) ?? throw new ArgumentException($"Project not found: {name}");
+        }
+    }
+
+    /// <summary>
+    /// A project of a workspace: its own fields, its pieces (and piece templates), which piece is
+    /// active and whether its changes are saved.
+    /// </summary>
+    public class ProjectData
+    {
+        public string Id { get; set; }
+        public string Name { get; set; }
+
+        /// <summary>
+        /// The module the sample data starts on this project ("inspect" or "view"), or null.
+        /// </summary>
+        public string Running { get; set; }
+
+        public bool Saved { get; set; }
+
+        /// <summary>
+        /// The name of the active piece or piece template.
+        /// </summary>
+        public string ActivePiece { get; set; }
+
+        /// <summary>
+        /// The project's properties as the REST API shows them ("Part Number", "Custom Properties", ...).
+        /// </summary>
+        public JObject Properties { get; set; }
+
+        /// <summary>
+        /// Pieces (schemaType "piece", named by "Piece Name") and piece templates (schemaType
+        /// "pieceTemplate", named by "Name").
+        /// </summary>
+        public List<JObject> Pieces { get; set; }
+
+        public static string PieceName(JObject piece)
+        {
+            return (string)(piece["Piece Name"] ?? piece["Name"]);
+        }
+
+        public static bool IsTemplate(JObject piece)
+        {
+            return (string)piece["schemaType"] == "pieceTemplate";
+        }
+    }
+
+    /// <summary>
+    /// A running module (inspector or viewer) and the project it holds.
+    /// </summary>
+    public class Session
+    {
+        /// <summary>
+        /// The project a newly started inspector holds until a project is opened in it.
+        /// </summary>
+        public const string Untitled = "Untitled";
+
+        public EPWModuleTypes Type { get; set; }
+
+        /// <summary>
+        /// The workspace file; null for a module started on no workspace.
+        /// </summary>
+        public WorkspaceFile Workspace { get; set; }
+
+        public string WorkspacePath => Workspace?.Path ?? string.Empty;
+        public string ProjectName { get; set; }
+
+        /// <summary>
+        /// The COM module object (IMInspectClass or IMViewClass).
+        /// </summary>
+        public object Module { get; set; }
+
+        /// <summary>
+        /// The port of the REST server started in this module, 0 when none.
+        /// </summary>
+        public int Port { get; set; }
+
+        /// <summary>
+        /// The project data, or null for the untitled project.
+        /// </summary>
+        public ProjectData Project => Workspace?.Projects.FirstOrDefault(p => p.Name == ProjectName);
+    }
+}
