@@ -6,7 +6,6 @@ namespace PolyWorksObmeVo.Polyworks
     using System.Collections.Generic;
     using System.Threading.Tasks;
     using System.Windows.Forms;
-    using PolyWorks;
     using IMOpenAPI;
     using Workspace = LanroVel.Inspector.Workspace;
     using Project = LanroVel.Inspector.Project;
