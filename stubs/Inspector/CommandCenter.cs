@@ -159,6 +159,26 @@ namespace InspectorStandIn
                     piece[Input(args, 1)] = Input(args, 2);
                     app.Modify(Project());
                     break;
+                case "VIEW POSE Z_POS":
+                    RequireSession().Pose = Input(args, 0);
+                    break;
+                case "MEASURE CONTROL_VIEW UPDATE":
+                    // Captures the control view's snapshots again, in the pose set before.
+                    var view = Project().ControlViews.FirstOrDefault(v => (string)v["Name"] == Input(args, 0)) ?? throw new ArgumentException($"Control view not found: {Input(args, 0)}");
+                    foreach (var snapshot in view["Snapshots"])
+                    {
+                        snapshot["Pose"] = session.Pose;
+                    }
+                    app.Modify(Project());
+                    break;
+                case "MEASURE CONTROL CHARACTERISTIC_NUMBER":
+                case "MEASURE CONTROL CHARACTERISTIC_NAME":
+                case "MEASURE CONTROL NOTE":
+                    var measured = Project().Objects.FirstOrDefault(o => (string)o["Name"] == Input(args, 2)) ?? throw new ArgumentException($"Object not found: {Input(args, 2)}");
+                    var control = measured["Dimensions"].FirstOrDefault(d => (string)d["Control"] == Input(args, 0)) ?? throw new ArgumentException($"Control not found: {Input(args, 0)}");
+                    control[head.EndsWith("NUMBER") ? "Char No." : head.EndsWith("NAME") ? "Char Name" : "Note"] = Input(args, 1);
+                    app.Modify(Project());
+                    break;
                 case "REST_API SERVER START":
                     if (!int.TryParse(Input(args, 0), NumberStyles.None, CultureInfo.InvariantCulture, out int port) || port < 1 || port > 65535)
                     {
@@ -190,6 +210,10 @@ namespace InspectorStandIn
             if (!string.IsNullOrEmpty(pieceName))
             {
                 OpenPiece(app, pieceName, null);
+            }
+            else
+            {
+                app.Notify(project, RestServer.ProjectPieceChanged);
             }
         }
 

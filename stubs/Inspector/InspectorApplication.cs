@@ -88,6 +88,12 @@ namespace InspectorStandIn
         public List<WorkspaceFile> Workspaces { get; set; }
 
         /// <summary>
+        /// While true the REST API refuses requests with the edit-mode error.
+        /// </summary>
+        [JsonIgnore]
+        public bool EditMode { get; set; }
+
+        /// <summary>
         /// The running modules, in the order they started.
         /// </summary>
         [JsonIgnore]
@@ -133,6 +139,7 @@ namespace InspectorStandIn
             lock (this)
             {
                 project.Saved = true;
+                Notify(project, RestServer.ProjectSaved);
             }
         }
 
@@ -144,12 +151,25 @@ namespace InspectorStandIn
             lock (this)
             {
                 project.Saved = false;
+                Notify(project, RestServer.ProjectModified);
             }
         }
 
         internal void OpenPiece(ProjectData project, JObject piece)
         {
             project.ActivePiece = ProjectData.PieceName(piece);
+            Notify(project, RestServer.ProjectPieceChanged);
+        }
+
+        /// <summary>
+        /// Sends a notification to the watchers of the servers of the modules holding the project.
+        /// </summary>
+        internal void Notify(ProjectData project, string id)
+        {
+            foreach (var session in Sessions.Where(s => s.Server != null))
+            {
+                session.Server.Notify(project, id);
+            }
         }
 
         /// <summary>
@@ -160,20 +180,7 @@ namespace InspectorStandIn
         {
             if (session.Port == 0)
             {
-                if (Sessions.Any(s => s.Port == port))
-                {
-                    throw new InvalidOperationException($"Port {port} is already in use");
-                }
-                var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, port);
-                try
-                {
-                    probe.Start();
-                }
-                catch (System.Net.Sockets.SocketException)
-                {
-                    throw new InvalidOperationException($"Port {port} is already in use");
-                }
-                probe.Stop();
+                session.Server = new RestServer(this, session, port);
                 session.Port = port;
             }
             return session.Port;
@@ -183,6 +190,10 @@ namespace InspectorStandIn
         {
             lock (this)
             {
+                foreach (var session in Sessions.Where(s => s.Server != null))
+                {
+                    session.Server.Stop();
+                }
                 Sessions.Clear();
             }
         }
@@ -197,6 +208,8 @@ namespace InspectorStandIn
         public string Name { get; set; }
         public string Path { get; set; }
         public List<ProjectData> Projects { get; set; }
+
+        internal JObject Resource => new JObject { ["Id"] = Id, ["Name"] = Name };
 
         public ProjectData GetProject(string name)
         {
@@ -235,6 +248,26 @@ namespace InspectorStandIn
         /// "pieceTemplate", named by "Name").
         /// </summary>
         public List<JObject> Pieces { get; set; }
+
+        /// <summary>
+        /// Measurement objects with their "Dimensions" (controls); a control's "Meas" holds the
+        /// measured value of each piece by piece name.
+        /// </summary>
+        public List<JObject> Objects { get; set; }
+
+        /// <summary>
+        /// Control views: "Dimensions" lists the ids of their controls, "Snapshots" their snapshots.
+        /// </summary>
+        public List<JObject> ControlViews { get; set; }
+
+        public List<JObject> Reports { get; set; }
+
+        /// <summary>
+        /// Report items: tables ("ControlView" names the view whose controls they list) and snapshots.
+        /// </summary>
+        public List<JObject> ReportItems { get; set; }
+
+        internal JObject Resource => new JObject { ["Id"] = Id, ["Name"] = Name, ["Properties"] = Properties };
 
         public static string PieceName(JObject piece)
         {
@@ -276,6 +309,13 @@ namespace InspectorStandIn
         /// The port of the REST server started in this module, 0 when none.
         /// </summary>
         public int Port { get; set; }
+
+        internal RestServer Server { get; set; }
+
+        /// <summary>
+        /// The view pose set by VIEW POSE Z_POS, used by the next snapshot capture.
+        /// </summary>
+        internal string Pose { get; set; }
 
         /// <summary>
         /// The project data, or null for the untitled project.
