@@ -70,12 +70,14 @@ namespace PolyWorksObmeVo.Tests.Inspector
         {
             replies["Workspaces/w1/Projects/p1/Pieces/k1/MeasurementObjects?filter=Name eq 'x'"] = (200,
                 "[{\"Id\":\"o1\",\"Name\":\"Plane 1\",\"schemaType\":\"plane\",\"Fit Type\":\"Best-Fit\"}," +
-                "{\"Id\":\"o2\",\"Name\":\"Cylinder 1\",\"schemaType\":\"cylinder\"}]");
+                "{\"Id\":\"o2\",\"Name\":\"Cylinder 1\",\"schemaType\":\"cylinder\"}," +
+                "{\"Id\":\"o3\",\"Name\":\"Hem 1\",\"schemaType\":\"hemmedEdgeComparisonPoint\"}]");
             var objects = await userdata.WorkspacesProjectsPiecesMeasurementObjectsGet("w1", "p1", "k1", "Name eq 'x'");
             var plane = Assert.IsType<Plane>(objects[0]);
             Assert.Equal("Best-Fit", plane.FitType);
             Assert.IsType<Cylinder>(objects[1]);
             Assert.Equal("Cylinder 1", objects[1].Name);
+            Assert.IsType<HemmedEdgeComparisonPoint>(objects[2]);
         }
 
         [Fact]

@@ -7,7 +7,7 @@ namespace LanroVel.Inspector
     /// separate JSON fields, mapped to MaxDevPlus and MaxDevMinus. The percentage fields are
     /// doubles, unlike Dimension's integer "% Tol".
     /// </summary>
-    public class HemmedEdgeComparisonpoint : ComparisonPoint
+    public class HemmedEdgeComparisonPoint : ComparisonPoint
     {
 		/// <summary>
 		/// Gets or sets the % Out of Safe Zone
