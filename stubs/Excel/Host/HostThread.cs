@@ -22,6 +22,7 @@ namespace ExcelStub
             {
                 marshal = new Control();
                 marshal.CreateControl();
+                System.Windows.Forms.Application.ThreadException += (s, e) => Console.Error.WriteLine("Excel host: " + e.Exception);
                 ready.Set();
                 System.Windows.Forms.Application.Run();
             });
