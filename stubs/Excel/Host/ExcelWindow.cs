@@ -196,7 +196,7 @@ namespace ExcelStub
                 AllowUserToDeleteRows = false;
                 AllowUserToResizeRows = false;
                 RowHeadersWidth = 60;
-                RowTemplate.Height = (int)(Range.RowHeight * PixelsPerPoint);
+                RowTemplate.Height = (int)(Range.DefaultRowHeight * PixelsPerPoint);
                 CellValueNeeded += (s, e) => e.Value = sheet?.GetCell(e.RowIndex + 1, e.ColumnIndex + 1) == null ? null : (string)Cell(e.RowIndex, e.ColumnIndex).Text;
                 CellValuePushed += (s, e) => Try(() => Cell(e.RowIndex, e.ColumnIndex).Formula = e.Value as string ?? string.Empty);
                 SelectionChanged += (s, e) => OnSelect();

@@ -1,5 +1,5 @@
 // Part of the Excel stand-in: the file a workbook is saved to. Not Excel's format: a plain XML of the
-// sheets (cells with values and formulas, merged areas, validation, custom properties, pictures as
+// sheets (cells with values and formulas, row heights, merged areas, validation, custom properties, pictures as
 // base64 PNG) and the custom XML parts, which Workbooks.Open reads back. Also the PDF export.
 using System;
 using System.Collections.Generic;
@@ -47,6 +47,7 @@ namespace ExcelStub
                     }
                     x.Add(c);
                 }
+                x.Add(sheet.RowHeights.Select(h => new XElement("row", new XAttribute("r", h.Key), new XAttribute("height", h.Value))));
                 x.Add(sheet.Merges.Select(m => new XElement("merge", new XAttribute("address", m.Address[false, false]))));
                 x.Add(sheet.CustomProperties.Items.Select(p => new XElement("property", new XAttribute("name", p.Name), Convert.ToString(p.Value, CultureInfo.InvariantCulture))));
                 x.Add(sheet.PictureList.Select(p => new XElement("picture", new XAttribute("name", p.Name), new XAttribute("left", p.Left), new XAttribute("top", p.Top),
@@ -84,6 +85,10 @@ namespace ExcelStub
                             InputTitle = (string)v.Attribute("title"), InputMessage = (string)v.Attribute("message"),
                         };
                     }
+                }
+                foreach (var h in x.Elements("row"))
+                {
+                    sheet.RowHeights[(int)h.Attribute("r")] = (double)h.Attribute("height");
                 }
                 foreach (var m in x.Elements("merge"))
                 {

@@ -69,6 +69,7 @@ namespace Microsoft.Office.Interop.Excel
 
         public bool Interactive { get; set; } = true;
 
+        public event AppEvents_NewWorkbookEventHandler NewWorkbook;
         public event AppEvents_WorkbookOpenEventHandler WorkbookOpen;
         public event AppEvents_WorkbookActivateEventHandler WorkbookActivate;
         public event AppEvents_WorkbookBeforeCloseEventHandler WorkbookBeforeClose;
@@ -197,6 +198,8 @@ namespace Microsoft.Office.Interop.Excel
 
         internal string NextBookName() => "Book" + (++bookCounter);
 
+        internal void RaiseNewWorkbook(Workbook wb) => NewWorkbook?.Invoke(wb);
+
         internal void RaiseWorkbookOpen(Workbook wb) => WorkbookOpen?.Invoke(wb);
 
         internal void RaiseWorkbookActivate(Workbook wb) => WorkbookActivate?.Invoke(wb);
@@ -224,7 +227,7 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>A workbook by 1-based index or by name.</summary>
         public Workbook this[object Index] => Index is string name ? Items.First(w => w.Name == name) : Items[Convert.ToInt32(Index) - 1];
 
-        /// <summary>A new workbook with one sheet; it becomes the active workbook.</summary>
+        /// <summary>A new workbook with one sheet (raises NewWorkbook); it becomes the active workbook.</summary>
         public Workbook Add(object Template = null)
         {
             return app.Host.Invoke(() =>
@@ -232,6 +235,7 @@ namespace Microsoft.Office.Interop.Excel
                 var wb = new Workbook(app, app.NextBookName());
                 wb.AddSheet(new Worksheet(wb, "Sheet1"));
                 Items.Add(wb);
+                app.RaiseNewWorkbook(wb);
                 wb.Activate();
                 return wb;
             });

@@ -55,6 +55,7 @@ namespace Microsoft.Office.Interop.Excel
     /// <summary>The Type argument of Sheets.Add: a worksheet or a chart sheet.</summary>
     public enum XlSheetType { xlChart = -4109, xlWorksheet = -4167 }
 
+    public delegate void AppEvents_NewWorkbookEventHandler(Workbook Wb);
     public delegate void AppEvents_WorkbookOpenEventHandler(Workbook Wb);
     public delegate void AppEvents_WorkbookActivateEventHandler(Workbook Wb);
     public delegate void AppEvents_WorkbookBeforeCloseEventHandler(Workbook Wb, ref bool Cancel);

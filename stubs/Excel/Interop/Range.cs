@@ -14,7 +14,7 @@ namespace Microsoft.Office.Interop.Excel
 {
     public class Range : IEnumerable
     {
-        internal const double ColumnWidth = 48, RowHeight = 15;
+        internal const double ColumnWidth = 48, DefaultRowHeight = 15;
         internal readonly Worksheet Sheet;
         internal readonly int Row1, Col1, Row2, Col2;
         private readonly char mode;
@@ -76,11 +76,30 @@ namespace Microsoft.Office.Interop.Excel
 
         public double Left => (Col1 - 1) * ColumnWidth;
 
-        public double Top => (Row1 - 1) * RowHeight;
+        public double Top => (Row1 - 1) * DefaultRowHeight + Sheet.RowHeights.Where(h => h.Key < Row1).Sum(h => h.Value - DefaultRowHeight);
+
+        /// <summary>The rows' height in points (null when they differ); setting it sets every row's.</summary>
+        public dynamic RowHeight
+        {
+            get
+            {
+                var custom = Sheet.RowHeights.Where(h => h.Key >= Row1 && h.Key <= Row2).Select(h => h.Value).ToList();
+                var heights = custom.Concat(custom.Count < Row2 - Row1 + 1 ? new[] { DefaultRowHeight } : new double[0]).Distinct().ToList();
+                return heights.Count == 1 ? heights[0] : (double?)null;
+            }
+            set
+            {
+                for (int r = Row1; r <= Row2; r++)
+                {
+                    Sheet.RowHeights[r] = (double)value;
+                }
+                Sheet.Touch();
+            }
+        }
 
         public double Width => (Col2 - Col1 + 1) * ColumnWidth;
 
-        public double Height => (Row2 - Row1 + 1) * RowHeight;
+        public double Height => (Row2 - Row1 + 1) * DefaultRowHeight + Sheet.RowHeights.Where(h => h.Key >= Row1 && h.Key <= Row2).Sum(h => h.Value - DefaultRowHeight);
 
         /// <summary>The formula, or the constant as text ("" when empty); object[,] for several cells.</summary>
         public dynamic Formula

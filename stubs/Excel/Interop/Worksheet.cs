@@ -16,6 +16,7 @@ namespace Microsoft.Office.Interop.Excel
         string Name { get; set; }
         dynamic Parent { get; }
         Range Cells { get; }
+        Range Rows { get; }
         Range UsedRange { get; }
         Shapes Shapes { get; }
         CustomProperties CustomProperties { get; }
@@ -59,6 +60,7 @@ namespace Microsoft.Office.Interop.Excel
         internal readonly Dictionary<long, Cell> CellMap = new Dictionary<long, Cell>();
         internal readonly List<Range> Merges = new List<Range>();
         internal readonly List<Picture> PictureList = new List<Picture>();
+        internal readonly Dictionary<int, double> RowHeights = new Dictionary<int, double>();
         internal object Selection { get; set; }
         internal Range ActiveCell { get; set; }
 
@@ -82,6 +84,9 @@ namespace Microsoft.Office.Interop.Excel
         public int Index => workbook.SheetList.IndexOf(this) + 1;
 
         public Range Cells => new Range(this, 1, 1, MaxRows, MaxColumns);
+
+        /// <summary>All rows: Rows[n] is row n.</summary>
+        public Range Rows => new Range(this, 1, 1, MaxRows, MaxColumns, 'r');
 
         /// <summary>Range["A1"], Range["A1:B2"], Range["A1", "B2"], Range[cell1, cell2].</summary>
         public RangeIndexer Range => new RangeIndexer(this);
