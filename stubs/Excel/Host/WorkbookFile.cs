@@ -27,10 +27,9 @@ namespace ExcelStub
                 }
                 var sheet = (Worksheet)item;
                 var x = new XElement("sheet", new XAttribute("name", sheet.Name));
-                foreach (var pair in sheet.CellMap.OrderBy(p => p.Key))
+                foreach (var (row, column, cell) in sheet.CellsIn(sheet.Cells))
                 {
-                    var cell = pair.Value;
-                    var c = new XElement("cell", new XAttribute("r", pair.Key / (Worksheet.MaxColumns + 1)), new XAttribute("c", pair.Key % (Worksheet.MaxColumns + 1)));
+                    var c = new XElement("cell", new XAttribute("r", row), new XAttribute("c", column));
                     if (cell.Formula != null)
                     {
                         c.Add(new XAttribute("f", cell.Formula));

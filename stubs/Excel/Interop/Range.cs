@@ -180,14 +180,13 @@ namespace Microsoft.Office.Interop.Excel
             Sheet.App.Host.Invoke(() =>
             {
                 int dr = Row1 - source.Row1, dc = Col1 - source.Col1;
-                var cells = source.Sheet.CellMap.Where(p => source.Contains((int)(p.Key / (Worksheet.MaxColumns + 1)), (int)(p.Key % (Worksheet.MaxColumns + 1))))
-                    .Select(p => (Row: (int)(p.Key / (Worksheet.MaxColumns + 1)), Col: (int)(p.Key % (Worksheet.MaxColumns + 1)), Cell: p.Value)).ToList();
+                var cells = source.Sheet.CellsIn(source);
                 var merges = source.Sheet.Merges.Where(m => source.Contains(m.Row1, m.Col1)).ToList();
                 var target = new Range(Sheet, Row1, Col1, source.Row2 + dr, source.Col2 + dc);
                 Sheet.Merges.RemoveAll(m => m.Intersects(target));
-                foreach (Range cell in target)
+                foreach (var (row, col, _) in Sheet.CellsIn(target))
                 {
-                    Sheet.CellMap.Remove(Worksheet.Key(cell.Row1, cell.Col1));
+                    Sheet.CellMap.Remove(Worksheet.Key(row, col));
                 }
                 foreach (var m in merges)
                 {
@@ -271,7 +270,8 @@ namespace Microsoft.Office.Interop.Excel
         {
             Sheet.App.Host.Invoke(() =>
             {
-                foreach (var cell in CellList)
+                // Clearing walks the stored cells only, so a whole column or sheet can be cleared.
+                foreach (var cell in value == null ? Sheet.CellsIn(this).Select(x => new Range(Sheet, x.Row, x.Column, x.Row, x.Column)) : CellList)
                 {
                     var area = Sheet.MergeAreaOf(cell.Row1, cell.Col1);
                     if (area != null && (area.Row1 != cell.Row1 || area.Col1 != cell.Col1))
@@ -477,9 +477,9 @@ namespace Microsoft.Office.Interop.Excel
 
         public void Delete()
         {
-            foreach (var cell in range.Sheet.CellMap.Where(p => range.Contains((int)(p.Key / (Worksheet.MaxColumns + 1)), (int)(p.Key % (Worksheet.MaxColumns + 1)))))
+            foreach (var (_, _, cell) in range.Sheet.CellsIn(range))
             {
-                cell.Value.Validation = null;
+                cell.Validation = null;
             }
             range.Sheet.Touch();
         }

@@ -96,9 +96,9 @@ namespace Microsoft.Office.Interop.Excel
         {
             get
             {
-                var keys = CellMap.Where(p => p.Value.Value != null || p.Value.Formula != null || p.Value.Validation != null).Select(p => p.Key).ToList();
-                var rows = keys.Select(k => (int)(k / (MaxColumns + 1))).Concat(Merges.SelectMany(m => new[] { m.Row1, m.Row2 })).ToList();
-                var cols = keys.Select(k => (int)(k % (MaxColumns + 1))).Concat(Merges.SelectMany(m => new[] { m.Col1, m.Col2 })).ToList();
+                var used = CellsIn(Cells).Where(x => x.Cell.Value != null || x.Cell.Formula != null || x.Cell.Validation != null).ToList();
+                var rows = used.Select(x => x.Row).Concat(Merges.SelectMany(m => new[] { m.Row1, m.Row2 })).ToList();
+                var cols = used.Select(x => x.Column).Concat(Merges.SelectMany(m => new[] { m.Col1, m.Col2 })).ToList();
                 return rows.Count == 0 ? new Range(this, 1, 1, 1, 1) : new Range(this, rows.Min(), cols.Min(), rows.Max(), cols.Max());
             }
         }
@@ -158,6 +158,13 @@ namespace Microsoft.Office.Interop.Excel
         // ----- cells -----
 
         internal static long Key(int row, int column) => (long)row * (MaxColumns + 1) + column;
+
+        /// <summary>The stored cells inside the range, in row order.</summary>
+        internal List<(int Row, int Column, Cell Cell)> CellsIn(Range range)
+        {
+            return CellMap.OrderBy(p => p.Key).Select(p => (Row: (int)(p.Key / (MaxColumns + 1)), Column: (int)(p.Key % (MaxColumns + 1)), Cell: p.Value))
+                .Where(x => range.Contains(x.Row, x.Column)).ToList();
+        }
 
         internal Cell GetCell(int row, int column) => CellMap.TryGetValue(Key(row, column), out var cell) ? cell : null;
 
