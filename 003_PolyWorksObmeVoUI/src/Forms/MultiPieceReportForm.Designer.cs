@@ -71,7 +71,7 @@ namespace PolyWorksObmeVo.UI.Forms
             this.dgNewPieces = new System.Windows.Forms.DataGridView();
             this.Selected = new System.Windows.Forms.DataGridViewCheckBoxColumn();
             this.AvailablePieces = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.DestinationCell = new PolyWorksObmeVo.UI.Controls.TextAndImageColumn();
+            this.DestinationCell = new TextAndImageColumn();
             this.ColumnStatus = new System.Windows.Forms.DataGridViewImageColumn();
             this.btnInsertDirectionByRow = new System.Windows.Forms.Button();
             this.btnInsertDirectionByColumn = new System.Windows.Forms.Button();
@@ -82,7 +82,7 @@ namespace PolyWorksObmeVo.UI.Forms
             this.dataGridViewTextBoxColumn1 = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.dataGridViewTextBoxColumn2 = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.dataGridViewTextBoxColumn3 = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            this.textAndImageColumn1 = new PolyWorksObmeVo.UI.Controls.TextAndImageColumn();
+            this.textAndImageColumn1 = new TextAndImageColumn();
             this.dataGridViewTextBoxColumn4 = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.LayMain = new System.Windows.Forms.TableLayoutPanel();
             this.LaySelectCells = new System.Windows.Forms.TableLayoutPanel();

@@ -1,8 +1,6 @@
 using ExcelDna.Integration;
 using PolyWorksObmeVo.Controller.Forms;
-using PolyWorksObmeVo.Logic.Model;
 using PolyWorksObmeVo.Logic.UI.Forms;
-using PolyWorksObmeVo.Properties;
 using PolyWorksObmeVo.UI.Controls;
 using PolyWorksObmeVo.Util;
 using System;
@@ -436,7 +434,7 @@ namespace PolyWorksObmeVo.UI.Forms
             {
                 if (row.Cells["AvailablePieces"].Value.ToString().Equals(reportName))
                 {
-                    Bitmap image = success ? Resources.MeasuredStatus20 : Resources.Error20;
+                    Bitmap image = success ? Properties.Resources.MeasuredStatus20 : Properties.Resources.Error20;
                     // A fresh image cell is needed because SetReportStatus_ may have turned this
                     // cell into a text cell.
                     row.Cells["ColumnStatus"] = new DataGridViewImageCell();

@@ -1,7 +1,7 @@
 using PolyWorksObmeVo.Controller.Forms;
 using PolyWorksObmeVo.Logic.UI.Forms;
 using PolyWorksObmeVo.Logic.Util;
-using PolyWorksObmeVo.Properties;
+using Log = PolyWorksObmeVo.Util.Log;
 using PolyWorksObmeVo.UI.Controls;
 using PolyWorksObmeVo.Util;
 using PWInspector.Common.Util;

@@ -1,7 +1,6 @@
 using PolyWorksObmeVo.Controller.Forms;
 using PolyWorksObmeVo.Logic.UI.Forms;
 using PolyWorksObmeVo.UI.Controls;
-using PolyWorksObmeVo.UI.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;

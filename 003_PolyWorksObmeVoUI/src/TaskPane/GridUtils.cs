@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
-using PolyWorksObmeVo.Component;
-using PolyWorksObmeVo.Component.classes;
 
 
 

@@ -1,6 +1,4 @@
-using PolyWorksObmeVo.Component.MessageEngine;
 using PolyWorksObmeVo.Controller.TaskPane;
-using PolyWorksObmeVo.Logic.Core.Interfaces;
 using PolyWorksObmeVo.Logic.Core.UDF;
 using PolyWorksObmeVo.Logic.UI;
 using PolyWorksObmeVo.Logic.Util;

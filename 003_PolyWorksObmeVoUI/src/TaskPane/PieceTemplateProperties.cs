@@ -12,7 +12,6 @@ using PolyWorksObmeVo.Logic.UI;
 using PolyWorksObmeVo.Util;
 using System.Diagnostics.CodeAnalysis;
 using PolyWorksObmeVo.Logic.Util;
-using PolyWorksObmeVo.UI.TaskPane.Base;
 
 namespace PolyWorksObmeVo.UI.TaskPane
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
-using PolyWorksObmeVo.Context.TreeViewModel;
 using PWInspector.Common.Models;
 
 namespace PolyWorksObmeVo.UI.TaskPane

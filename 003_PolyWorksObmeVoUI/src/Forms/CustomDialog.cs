@@ -1,13 +1,11 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using PolyWorksObmeVo.Util;
 using PolyWorksObmeVo.Controller.Forms;
-using PolyWorksObmeVo.UI.Forms;
 using static PolyWorksObmeVo.Controller.Forms.DialogResponse;
 
-namespace PolyWorksObmeVo.UI.UI.Forms
+namespace PolyWorksObmeVo.UI.Forms
 {
     public class CustomDialog : ICustomDialog
     {

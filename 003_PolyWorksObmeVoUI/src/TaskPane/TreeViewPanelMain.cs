@@ -1,5 +1,6 @@
 using PolyWorksObmeVo.Controller.TaskPane;
 using PolyWorksObmeVo.Logic.UI.TaskPane;
+using PolyWorksObmeVo.UI.Controls;
 using PolyWorksObmeVo.UI.Util;
 using PolyWorksObmeVo.Util;
 using System;
@@ -13,9 +14,10 @@ namespace PolyWorksObmeVo.UI.TaskPane
     /// <summary>
     /// Side-panel tree of workspaces, projects, parts, reports and features, built from the
     /// TreeNodeObj model that Logic returns. Children are loaded on expand, and the path to the
-    /// active part is opened and shown in bold.
+    /// active part is opened and shown in bold. Below the tree, the panel that shows the selected
+    /// node, and the button that inserts what is selected in it.
     /// </summary>
-    public class TreeViewPanel : UserControl
+    public class TreeViewPanelMain : UserControl
     {
         #region Attribut
 
@@ -33,16 +35,44 @@ namespace PolyWorksObmeVo.UI.TaskPane
         public string ActiveSource { get; set; }
         private PolyworksTaskPanelLangModel LangModel { get; set; }
         private TreeNode ActivePieceNode;
+
+        /// <summary>
+        /// Runs the loading of the panel of the selected node; the task pane hands in its own.
+        /// </summary>
+        public TaskManager TaskManager { get; set; }
+        public IPolyToolTip ToolTip { get; set; }
+
+        private TreeViewPanelManager PanelManager;
+        private IViewTreeDisplay CurrentDisplay;
+        private SplitContainer splitContainer;
+        private TabControl tabPanels;
+        private TabPage tabMessage;
+        private Label lblMessage;
+        private Button btnInsert;
+        private ImageLabel lblWarning;
         #endregion
 
         #region Constructor
 
 
-        public TreeViewPanel()
+        public TreeViewPanelMain()
         {
             InitializeComponent();
             Logic = new TreeViewLogic();
+            TaskManager = new TaskManager();
             Init();
+            // Each panel sits on its own tab; the manager picks the one that shows a node.
+            AddPanel(new ProjectProperties());
+            AddPanel(new PieceProperties());
+            AddPanel(new PieceTemplateProperties());
+            AddPanel(new ObjectProperties());
+            AddPanel(new ControlViewDisplay());
+            AddPanel(new AllControlsDisplay());
+            AddPanel(new ReportItemSnapshotDisplay());
+            AddPanel(new ReportItemTableDisplay());
+            PanelManager = new TreeViewPanelManager();
+            PanelManager.AddPanels(tabPanels.TabPages);
+            OnTreeNodeSelected += TreeViewPanelMain_OnTreeNodeSelected;
         }
 
         #endregion
@@ -53,6 +83,42 @@ namespace PolyWorksObmeVo.UI.TaskPane
         {
             LangModel = langModel;
             Logic.SetLangModel(langModel);
+            btnInsert.Text = langModel.InsertButton;
+            lblMessage.Text = langModel.SelectItemTreeViewMessage;
+            lblWarning.Text = langModel.WarningOutOfRange;
+            foreach (IViewTreeDisplay display in PanelManager.DisplayPanels)
+            {
+                display.SetLangModel(langModel);
+            }
+        }
+
+        /// <summary>
+        /// Empties the tree and the panel; ActiveSource is kept for the next load.
+        /// </summary>
+        public void Reset()
+        {
+            UseInvoke(() =>
+            {
+                CurrentDisplay?.CancelLoading();
+                CurrentDisplay = null;
+                Init();
+                ActivePieceNode = null;
+                treeView.Nodes.Clear();
+                ShowMessage(LangModel?.SelectItemTreeViewMessage);
+            });
+        }
+
+        /// <summary>
+        /// Shows the warning that some pieces of the report are out of range.
+        /// </summary>
+        public void DrawWarning()
+        {
+            UseInvoke(() => lblWarning.Visible = true);
+        }
+
+        public void HideWarning()
+        {
+            UseInvoke(() => lblWarning.Visible = false);
         }
 
         public async Task StartLoading(string dataSource)
@@ -134,6 +200,97 @@ namespace PolyWorksObmeVo.UI.TaskPane
         #endregion
 
         #region Private
+
+        private void AddPanel(UserControl panel)
+        {
+            TabPage tab = new TabPage(panel.Name);
+            panel.Dock = DockStyle.Fill;
+            tab.Controls.Add(panel);
+            tabPanels.TabPages.Add(tab);
+        }
+
+        private async void TreeViewPanelMain_OnTreeNodeSelected(object sender, PWInspector.Common.Models.TreeNodeObj node)
+        {
+            try
+            {
+                await DisplayNode(node, GetContext(treeView.SelectedNode));
+            }
+            catch (Exception ex)
+            {
+                Log.LogEntry(ex);
+            }
+        }
+
+        /// <summary>
+        /// Shows the panel that displays the node and loads it. A node that no panel shows, or a
+        /// panel that fails to load, leaves a message instead. Only the last selection shows its
+        /// panel: the loading of an earlier one is cancelled.
+        /// </summary>
+        private async Task DisplayNode(PWInspector.Common.Models.TreeNodeObj node, PWInspector.Common.Models.Context ctx)
+        {
+            CurrentDisplay?.CancelLoading();
+            TaskManager.Cancel();
+            IViewTreeDisplay display = PanelManager.FindPanelToDisplay(node);
+            CurrentDisplay = display;
+            if (display == null)
+            {
+                ShowMessage(LangModel?.SelectItemTreeViewMessage);
+                return;
+            }
+            // The panel's tab is selected before loading, so its controls exist when the loaded
+            // data is drawn on them.
+            tabPanels.SelectedTab = (TabPage)display.GetUserControl().Parent;
+            btnInsert.Enabled = false;
+            try
+            {
+                await TaskManager.Run(async () => await display.LoadDisplayAsync(node, ctx), () => UseInvoke(() => btnInsert.Enabled = true));
+            }
+            catch (LanroVel.Inspector.CustomException)
+            {
+                ShowMessageIfCurrent(display, NoDataMessage(node));
+            }
+            catch (Exception ex)
+            {
+                Log.LogEntry(ex);
+                ShowMessageIfCurrent(display, LangModel?.ErrorTreeViewMessage);
+            }
+        }
+
+        private string NoDataMessage(PWInspector.Common.Models.TreeNodeObj node)
+        {
+            switch (node.Type)
+            {
+                case PWInspector.Common.Models.TreeNodeObj.TreeNodeType.ControlView:
+                    return LangModel?.NoControlsTreeView_CV;
+                case PWInspector.Common.Models.TreeNodeObj.TreeNodeType.Object:
+                    return LangModel?.NoControlsTreeView_Objs;
+                default:
+                    return LangModel?.NoControlsTreeView_Piece;
+            }
+        }
+
+        private void ShowMessageIfCurrent(IViewTreeDisplay display, string msg)
+        {
+            if (CurrentDisplay == display)
+            {
+                ShowMessage(msg);
+            }
+        }
+
+        private void ShowMessage(string msg)
+        {
+            UseInvoke(() =>
+            {
+                lblMessage.Text = msg;
+                tabPanels.SelectedTab = tabMessage;
+                btnInsert.Enabled = false;
+            });
+        }
+
+        private void BtnInsert_Click(object sender, EventArgs e)
+        {
+            CurrentDisplay?.InsertEvent(sender, e);
+        }
 
         private void Init()
         {
@@ -470,6 +627,18 @@ namespace PolyWorksObmeVo.UI.TaskPane
         private void InitializeComponent()
         {
             this.treeView = new System.Windows.Forms.TreeView();
+            this.splitContainer = new System.Windows.Forms.SplitContainer();
+            this.tabPanels = new System.Windows.Forms.TabControl();
+            this.tabMessage = new System.Windows.Forms.TabPage();
+            this.lblMessage = new System.Windows.Forms.Label();
+            this.btnInsert = new System.Windows.Forms.Button();
+            this.lblWarning = new PolyWorksObmeVo.UI.Controls.ImageLabel();
+            ((System.ComponentModel.ISupportInitialize)(this.splitContainer)).BeginInit();
+            this.splitContainer.Panel1.SuspendLayout();
+            this.splitContainer.Panel2.SuspendLayout();
+            this.splitContainer.SuspendLayout();
+            this.tabPanels.SuspendLayout();
+            this.tabMessage.SuspendLayout();
             this.SuspendLayout();
             // 
             // treeView
@@ -477,23 +646,89 @@ namespace PolyWorksObmeVo.UI.TaskPane
             this.treeView.BorderStyle = System.Windows.Forms.BorderStyle.None;
             this.treeView.Dock = System.Windows.Forms.DockStyle.Fill;
             this.treeView.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.treeView.HideSelection = false;
             this.treeView.Location = new System.Drawing.Point(0, 0);
             this.treeView.Margin = new System.Windows.Forms.Padding(2);
             this.treeView.Name = "treeView";
-            this.treeView.Size = new System.Drawing.Size(250, 404);
+            this.treeView.Size = new System.Drawing.Size(250, 200);
             this.treeView.TabIndex = 0;
             this.treeView.AfterExpand += new System.Windows.Forms.TreeViewEventHandler(this.TreeView_AfterExpand);
             this.treeView.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.TreeView_AfterSelect);
             // 
-            // TreeViewPanel
+            // splitContainer
+            // 
+            this.splitContainer.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.splitContainer.Location = new System.Drawing.Point(0, 0);
+            this.splitContainer.Name = "splitContainer";
+            this.splitContainer.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.splitContainer.Panel1.Controls.Add(this.treeView);
+            this.splitContainer.Panel2.Controls.Add(this.tabPanels);
+            this.splitContainer.Panel2.Controls.Add(this.btnInsert);
+            this.splitContainer.Size = new System.Drawing.Size(250, 404);
+            this.splitContainer.SplitterDistance = 200;
+            this.splitContainer.TabIndex = 0;
+            // 
+            // tabPanels
+            // 
+            this.tabPanels.Appearance = System.Windows.Forms.TabAppearance.FlatButtons;
+            this.tabPanels.Controls.Add(this.tabMessage);
+            this.tabPanels.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.tabPanels.ItemSize = new System.Drawing.Size(0, 1);
+            this.tabPanels.Location = new System.Drawing.Point(0, 0);
+            this.tabPanels.Margin = new System.Windows.Forms.Padding(0);
+            this.tabPanels.Name = "tabPanels";
+            this.tabPanels.SelectedIndex = 0;
+            this.tabPanels.SizeMode = System.Windows.Forms.TabSizeMode.Fixed;
+            this.tabPanels.Size = new System.Drawing.Size(250, 170);
+            this.tabPanels.TabIndex = 1;
+            // 
+            // tabMessage
+            // 
+            this.tabMessage.BackColor = System.Drawing.Color.White;
+            this.tabMessage.Controls.Add(this.lblMessage);
+            this.tabMessage.Name = "tabMessage";
+            this.tabMessage.TabIndex = 0;
+            // 
+            // lblMessage
+            // 
+            this.lblMessage.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.lblMessage.Name = "lblMessage";
+            this.lblMessage.Padding = new System.Windows.Forms.Padding(10);
+            this.lblMessage.TabIndex = 0;
+            // 
+            // btnInsert
+            // 
+            this.btnInsert.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.btnInsert.Enabled = false;
+            this.btnInsert.Name = "btnInsert";
+            this.btnInsert.Size = new System.Drawing.Size(250, 30);
+            this.btnInsert.TabIndex = 2;
+            this.btnInsert.Text = "Insert";
+            this.btnInsert.UseVisualStyleBackColor = true;
+            this.btnInsert.Click += new System.EventHandler(this.BtnInsert_Click);
+            // 
+            // lblWarning
+            // 
+            this.lblWarning.Dock = System.Windows.Forms.DockStyle.Top;
+            this.lblWarning.Name = "lblWarning";
+            this.lblWarning.Visible = false;
+            // 
+            // TreeViewPanelMain
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(192F, 192F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
-            this.Controls.Add(this.treeView);
+            this.Controls.Add(this.splitContainer);
+            this.Controls.Add(this.lblWarning);
             this.Font = new System.Drawing.Font("Microsoft Sans Serif", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.Margin = new System.Windows.Forms.Padding(2);
-            this.Name = "TreeViewPanel";
+            this.Name = "TreeViewPanelMain";
             this.Size = new System.Drawing.Size(250, 404);
+            this.splitContainer.Panel1.ResumeLayout(false);
+            this.splitContainer.Panel2.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.splitContainer)).EndInit();
+            this.splitContainer.ResumeLayout(false);
+            this.tabPanels.ResumeLayout(false);
+            this.tabMessage.ResumeLayout(false);
             this.ResumeLayout(false);
         }
         #endregion
