@@ -43,10 +43,10 @@ namespace PolyWorksObmeVo.UI.Forms
         private void Render()
         {
             PolyMessageBoxButtons buttons = Model.Buttons;
-            bool yesTexts = buttons == PolyMessageBoxButtons.YesNo || buttons == PolyMessageBoxButtons.YesNoCancel || buttons == PolyMessageBoxButtons.OKClose;
+            bool yesTexts = buttons == PolyMessageBoxButtons.YesNo || buttons == PolyMessageBoxButtons.YesNoCancel;
             bool withNo = yesTexts || buttons == PolyMessageBoxButtons.AbortRetryIgnore;
-            bool withCancel = buttons == PolyMessageBoxButtons.OKCancel || buttons == PolyMessageBoxButtons.OkCancel || buttons == PolyMessageBoxButtons.RetryCancel
-                || buttons == PolyMessageBoxButtons.YesNoCancel || buttons == PolyMessageBoxButtons.OKClose || buttons == PolyMessageBoxButtons.AbortRetryIgnore;
+            bool withCancel = buttons == PolyMessageBoxButtons.OKCancel || buttons == PolyMessageBoxButtons.RetryCancel
+                || buttons == PolyMessageBoxButtons.YesNoCancel || buttons == PolyMessageBoxButtons.AbortRetryIgnore;
 
             Text = Model.Caption;
             lblTitle.Text = Model.Title;

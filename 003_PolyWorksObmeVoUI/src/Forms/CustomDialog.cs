@@ -28,7 +28,7 @@ namespace PolyWorksObmeVo.UI.Forms
             SaveDialogResult resultat = new SaveDialogResult();
             if (saveFileDialog.ShowDialog() == DialogResult.OK)
             {
-                resultat.Result = OK;
+                resultat.Result = YES;
                 // FilterIndex is 1-based, so index 1 maps to the first dictionary entry. Example:
                 // choosing the third filter returns the key at ElementAt(2).
                 resultat.Format = formats.ElementAt(saveFileDialog.FilterIndex - 1).Key;
@@ -45,7 +45,7 @@ namespace PolyWorksObmeVo.UI.Forms
 
         public DialogResponse ShowMessageBoxCancel(string message, string caption)
         {
-            return ShowMessageBox(message, caption, PolyMessageBoxButtons.OKClose);
+            return ShowMessageBox(message, caption, PolyMessageBoxButtons.YesNoCancel);
         }
 
         public DialogResponse ShowMessageBox(string message, string caption)

@@ -780,7 +780,7 @@ namespace PolyWorksObmeVo.UI.Forms
 
         private void BtnInsertDirectionByColumn_Click(object sender, EventArgs e)
         {
-            this.OnInsertDirectionClick?.Invoke(this, InsertDirection.ByColumn);
+            this.OnInsertDirectionClick?.Invoke(this, InsertDirection.ByColum);
         }
 
         private void BtnInsertDirectionByRow_Click(object sender, EventArgs e)

@@ -60,7 +60,7 @@ namespace PolyWorksObmeVo.UI.Forms
             {
                 Title = text,
                 Caption = caption,
-                Buttons = PolyMessageBoxButtons.OkCancel,
+                Buttons = PolyMessageBoxButtons.OKCancel,
                 OkBtnText = txtOkButton,
                 ShowIcon = true
             };
@@ -78,12 +78,12 @@ namespace PolyWorksObmeVo.UI.Forms
             string okBtnTxt = d.OkBtnText;
             string cancelBtnTxt = d.CancelBtnText;
 
-            if (buttons == PolyMessageBoxButtons.OkCancel)
+            if (buttons == PolyMessageBoxButtons.OKCancel)
             {
                 okBtnTxt = d.YesBtnText;
                 cancelBtnTxt = d.NoBtnText;
             }
-            else if (buttons == PolyMessageBoxButtons.OkOnly)
+            else if (buttons == PolyMessageBoxButtons.OK)
             {
                 okBtnTxt = d.YesBtnText;
             }

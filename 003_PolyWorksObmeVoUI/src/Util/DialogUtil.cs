@@ -18,10 +18,10 @@ namespace PolyWorksObmeVo.UI.Util
                     dlgReponse = DialogResponse.OK;
                     break;
                 case DialogResult.No:
-                    dlgReponse = DialogResponse.No;
+                    dlgReponse = DialogResponse.NO;
                     break;
                 case DialogResult.Yes:
-                    dlgReponse = DialogResponse.Yes;
+                    dlgReponse = DialogResponse.YES;
                     break;
             }
             return dlgReponse;

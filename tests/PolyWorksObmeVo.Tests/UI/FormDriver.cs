@@ -1,0 +1,46 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace PolyWorksObmeVo.Tests.UI
+{
+    /// <summary>
+    /// Acts on a window as a user would, once it is shown: a timer on the showing thread finds the
+    /// open window of the given type and hands it to the test. A window left open longer than ten
+    /// seconds is closed, so a test fails instead of waiting.
+    /// </summary>
+    internal static class FormDriver
+    {
+        public static TResult WhenShown<TForm, TResult>(Action<TForm> act, Func<TResult> show) where TForm : Form
+        {
+            DateTime start = DateTime.Now;
+            using (Timer timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    TForm form = Application.OpenForms.OfType<TForm>().FirstOrDefault(f => f.Visible);
+                    if (form != null)
+                    {
+                        timer.Stop();
+                        act(form);
+                    }
+                    else if (DateTime.Now - start > TimeSpan.FromSeconds(10))
+                    {
+                        timer.Stop();
+                        foreach (Form open in Application.OpenForms.OfType<TForm>().ToList())
+                        {
+                            open.Close();
+                        }
+                    }
+                };
+                timer.Start();
+                return show();
+            }
+        }
+
+        public static void Click(Form form, string buttonName)
+        {
+            ((Button)form.Controls.Find(buttonName, true).Single()).PerformClick();
+        }
+    }
+}
