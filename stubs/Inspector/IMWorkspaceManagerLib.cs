@@ -78,7 +78,8 @@ namespace IMWorkspaceManagerLib
                 {
                     throw new ArgumentException("Only the viewer module starts on a project");
                 }
-                return (IMViewLib.IIMView)app.StartSession(type, app.GetWorkspace(workspace), app.GetWorkspace(workspace).GetProject(project).Name).Module;
+                var file = app.GetWorkspace(workspace);
+                return (IMViewLib.IIMView)app.StartSession(type, file, file.GetProject(project).Name).Module;
             }
         }
 
