@@ -37,7 +37,6 @@ namespace InspectorStandIn
             this.session = session;
             server = new HttpServer(IPAddress.Loopback, port);
             server.Log.Output = (data, file) => { };
-            server.ReuseAddress = true;
             server.OnGet += (sender, e) => Reply(e.Response, Get(e.Request.RawUrl));
             foreach (string version in Versions())
             {
@@ -109,6 +108,9 @@ namespace InspectorStandIn
 
         private static void Reply(WebSocketSharp.Net.HttpListenerResponse response, Reply reply)
         {
+            // Each request on its own connection: a client keeps no connection to a server that a
+            // reload of the state has stopped.
+            response.KeepAlive = false;
             response.StatusCode = reply.Status;
             response.ContentType = reply.ContentType;
             response.ContentLength64 = reply.Body.Length;

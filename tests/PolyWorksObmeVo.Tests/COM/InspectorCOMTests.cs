@@ -36,28 +36,34 @@ namespace PolyWorksObmeVo.Tests.COM
         }
 
         [Fact]
-        public void StartsTheRestServerOnTheFirstFreePortFrom8080()
+        public void StartsTheRestServerOnAFreePortFrom8080()
         {
-            TcpListener taken = new TcpListener(IPAddress.Loopback, 8080);
-            try
+            // Hold the first free port from 8080 on (the one 005 tries first unless it is taken meanwhile).
+            TcpListener taken = null;
+            for (int port = 8080; taken == null; port++)
             {
-                taken.Start();
-            }
-            catch (SocketException)
-            {
-                taken = null;
+                try
+                {
+                    taken = new TcpListener(IPAddress.Loopback, port);
+                    taken.Start();
+                }
+                catch (SocketException)
+                {
+                    taken = null;
+                }
             }
             try
             {
                 var instance = inspector.StartRESTServerInInstance(WorkspacePath, "Bracket A");
 
-                Assert.True(instance.Port > 8080);
+                Assert.True(instance.Port >= 8080);
+                Assert.NotEqual(((IPEndPoint)taken.LocalEndpoint).Port, instance.Port);
                 Assert.Equal(instance.Port, app.Sessions.Single().Port);
                 Assert.Null(inspector.StartRESTServerInInstance(WorkspacePath, "Bracket B"));
             }
             finally
             {
-                taken?.Stop();
+                taken.Stop();
             }
         }
 
