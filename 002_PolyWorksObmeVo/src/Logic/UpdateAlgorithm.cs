@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using PolyWorksObmeVo.Logic.Core;
 using PolyWorksObmeVo.Logic.Core.UDF;
-using PolyWorksObmeVo.Logic.Core.UDF.Dynamics;
 using PolyWorksObmeVo.Logic.Util;
 using PolyWorksObmeVo.Util;
 

@@ -1,6 +1,7 @@
 using LanroVel.Inspector;
 using PWInspector.Common.Models;
 using PolyWorksObmeVo.Logic.Core;
+using PolyWorksObmeVo.Logic.Util;
 using PolyWorksObmeVo.Util;
 using System.Collections.Generic;
 using System.Linq;

@@ -14,24 +14,8 @@ namespace ExcelStub
         private readonly object gate = new object();
         private Control marshal;
         private int pending;
-        private static HostThread shared;
 
-        /// <summary>
-        /// The one host thread of the process: every Application runs on it, since WinForms marshals
-        /// posted continuations through the first thread that used it.
-        /// </summary>
-        internal static HostThread Shared
-        {
-            get
-            {
-                lock (typeof(HostThread))
-                {
-                    return shared ?? (shared = new HostThread());
-                }
-            }
-        }
-
-        private HostThread()
+        internal HostThread()
         {
             var ready = new ManualResetEventSlim();
             thread = new Thread(() =>
@@ -136,6 +120,11 @@ namespace ExcelStub
                 }
             }
             return true;
+        }
+
+        internal void Stop()
+        {
+            marshal.BeginInvoke((Action)System.Windows.Forms.Application.ExitThread);
         }
     }
 }

@@ -11,6 +11,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Drawing;
+using Log = PolyWorksObmeVo.Util.Log;
 
 namespace PolyWorksObmeVo.Controller.Forms
 {

@@ -12,6 +12,7 @@ using PolyWorksObmeVo.Controller.Factory;
 using System.Drawing;
 using PolyWorksObmeVo.Logic.Core;
 using PWInspector.Common.Util;
+using Log = PolyWorksObmeVo.Util.Log;
 
 namespace PolyWorksObmeVo.Controller.Forms
 {
@@ -537,7 +538,7 @@ namespace PolyWorksObmeVo.Controller.Forms
                     // abandoned.
                     if (PreviewFilterUtil.HasRestrictedValues(newWorkbook.NewWorkbookName))
                     {
-                        Point point = Form.GetRestrictedCell(newWorkbook.NewWorkbookName);
+                        System.Drawing.Point point = Form.GetRestrictedCell(newWorkbook.NewWorkbookName);
                         Form.ShowErrorTooltip(point.X, point.Y);
                         Logic.ExcelApp.RestoreCursor();
                         Form.DisableFormEvents(true);

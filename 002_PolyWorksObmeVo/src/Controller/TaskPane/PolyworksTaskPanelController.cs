@@ -2,7 +2,6 @@ using LanroVel.Inspector;
 
 using PolyWorksObmeVo.Controller.Factory;
 using PolyWorksObmeVo.Controller.Forms;
-using PolyWorksObmeVo.Controller.Help;
 using PolyWorksObmeVo.Controller.Ribbon;
 using PolyWorksObmeVo.Controller.Undo;
 using PolyWorksObmeVo.Logic;
@@ -10,9 +9,7 @@ using PolyWorksObmeVo.Logic.Core;
 using PolyWorksObmeVo.Logic.IO;
 using PolyWorksObmeVo.Logic.UI.TaskPane;
 using PolyWorksObmeVo.Logic.Util;
-using PolyWorksObmeVo.Model.Report.Polyworks;
 using PolyWorksObmeVo.Polyworks;
-using PolyWorksObmeVo.Polyworks.Exceptions;
 using PolyWorksObmeVo.Properties;
 using PolyWorksObmeVo.Resources.Language;
 using PolyWorksObmeVo.Util;

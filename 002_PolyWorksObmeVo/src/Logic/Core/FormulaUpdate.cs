@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 
 using PWInspector.Common.Util;
 
-using PolyWorksObmeVo.Logic.Methods;
 using PolyWorksObmeVo.Polyworks;
 using PolyWorksObmeVo.Util;
 

@@ -1,5 +1,4 @@
 using LanroVel.Inspector;
-using PolyWorksObmeVo.Controller.Async;
 using PolyWorksObmeVo.Polyworks;
 using PolyWorksObmeVo.Util;
 using PWInspector.Common.Models;
@@ -10,6 +9,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Log = PolyWorksObmeVo.Util.Log;
 
 namespace PolyWorksObmeVo.Logic.Core
 {

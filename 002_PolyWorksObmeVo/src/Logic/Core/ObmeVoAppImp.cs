@@ -1,10 +1,10 @@
 using Microsoft.Office.Interop.Excel;
-using PolyWorksObmeVo.Controller.Async;
 using PolyWorksObmeVo.Controller.Factory;
 using PolyWorksObmeVo.Polyworks;
 using PolyWorksObmeVo.Resources.Language;
 using PolyWorksObmeVo.Util;
 using System;
+using System.Linq;
 using Application = Microsoft.Office.Interop.Excel.Application;
 using Worksheet = Microsoft.Office.Interop.Excel.Worksheet;
 
@@ -20,6 +20,72 @@ namespace PolyWorksObmeVo.Logic.Core
         public event EventHandler<IReportWorkbook> OnWorkbookActivate;
         public event EventHandler<IReportWorkbook> OnWorkbookBeforeClose;
         public event EventHandler OnLoadWorkbook;
+
+        /// <summary>
+        /// Tracks the workbooks already open and every one opened or created later.
+        /// </summary>
+        public ObmeVoAppImp(IViewFactory views, Application app)
+        {
+            Views = views;
+            ExcelApp = app;
+            ExcelUtil = new ExcelSaveUtil(views);
+            ObmeVo = new ObmeVo(app);
+            ExcelApp.WorkbookOpen += ExcelApp_WorkbookOpen;
+            ExcelApp.NewWorkbook += AddWorkbook;
+            ExcelApp.WorkbookActivate += ExcelApp_WorkbookActivate;
+            ExcelApp.WorkbookBeforeClose += ExcelApp_WorkbookBeforeClose;
+            ExcelApp.WorkbookBeforeSave += ExcelApp_WorkbookBeforeSave;
+            foreach (Workbook wb in ExcelApp.Workbooks)
+            {
+                AddWorkbook(wb);
+            }
+            UpdateActiveWorkbook();
+        }
+
+        public void Finish()
+        {
+            ExcelApp.WorkbookOpen -= ExcelApp_WorkbookOpen;
+            ExcelApp.NewWorkbook -= AddWorkbook;
+            ExcelApp.WorkbookActivate -= ExcelApp_WorkbookActivate;
+            ExcelApp.WorkbookBeforeClose -= ExcelApp_WorkbookBeforeClose;
+            ExcelApp.WorkbookBeforeSave -= ExcelApp_WorkbookBeforeSave;
+            foreach (var report in ObmeVo.Workbooks.ToList())
+            {
+                RemoveWorkbook(report.Workbook);
+            }
+        }
+
+        /// <summary>
+        /// The report starts on the workbook's active sheet; a workbook that fails to load is
+        /// logged and left untracked.
+        /// </summary>
+        private void AddWorkbook(Workbook wb)
+        {
+            try
+            {
+                ObmeVo.LoadWorkbook(wb);
+                FindReportWorkbook(wb).UpdateActiveSheet();
+                wb.SheetActivate -= Wb_SheetActivate;
+                wb.SheetActivate += Wb_SheetActivate;
+                wb.NewSheet -= NewSheet;
+                wb.NewSheet += NewSheet;
+                wb.SheetBeforeDelete -= RemoveSheet;
+                wb.SheetBeforeDelete += RemoveSheet;
+                OnLoadWorkbook?.Invoke(this, null);
+            }
+            catch (Exception e)
+            {
+                Log.LogEntry("Error loading workbook " + wb.Name, e);
+            }
+        }
+
+        private void RemoveWorkbook(Workbook wb)
+        {
+            wb.SheetActivate -= Wb_SheetActivate;
+            wb.NewSheet -= NewSheet;
+            wb.SheetBeforeDelete -= RemoveSheet;
+            ObmeVo.UnLoadWorkbook(wb);
+        }
 
         public void UpdateActiveWorkbook()
         {

@@ -1,5 +1,4 @@
 using LanroVel.Inspector;
-using PolyWorksObmeVo.Controller.Async;
 using PolyWorksObmeVo.Util;
 using System.Collections.Generic;
 using System.Linq;

@@ -5,13 +5,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Diagnostics;
-using PolyWorksObmeVo.Commands;
 using PolyWorksObmeVo.Logic.Undo;
-using PolyWorksObmeVo.Extensions;
 using PolyWorksObmeVo.Util;
 using PolyWorksObmeVo.Logic.Util;
 using System.Runtime.InteropServices;
-using PolyWorksObmeVo.Logic.Exporters.ExcelTypes;
 using PolyWorksObmeVo.Polyworks;
 using PWInspectorCOM.Util;
 using Log = PolyWorksObmeVo.Util.Log;
@@ -57,6 +54,30 @@ namespace PolyWorksObmeVo.Logic.Core
         private ISheetCopy SheetCopier { get; set; }
 
         private IComExecution ComExecution { get; set; }
+
+        /// <summary>
+        /// A sheet keeps its id in a custom property, so it is found again after the workbook is
+        /// reopened; a sheet without one gets a new id.
+        /// </summary>
+        public ReportSheet(Excel.Worksheet sheet, IPolyworksDataSource ds, Excel.Application app, ISheetCopy sheetCopy)
+        {
+            Worksheet = sheet;
+            ExcelApp = app;
+            SheetCopier = sheetCopy;
+            Snapshots = new SnapshotManager(this);
+            DataSource = ds;
+            Formulas = new List<IFormula>();
+            ListSnap = new List<PWSnap>();
+            ExcelTask = new ExcelTask();
+            ComExecution = new ComExecution();
+            Id = ReadSheetId();
+            if (string.IsNullOrEmpty(Id))
+            {
+                Id = Guid.NewGuid().ToString();
+                WriteSheetId(Id);
+            }
+            Worksheet.SelectionChange += NotifySelectionChange;
+        }
 
         // Methods
         public void Rename(string name)

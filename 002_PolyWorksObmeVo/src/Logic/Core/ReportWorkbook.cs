@@ -178,6 +178,30 @@ namespace PolyWorksObmeVo.Logic.Core
         }
 
         /// <summary>
+        /// Wires the workbook's helpers; pending formulas of a saved workbook are registered on the
+        /// first connect.
+        /// </summary>
+        private void Init(Excel.Workbook ws, Excel.Application app, IInspectorUDF udf)
+        {
+            Workbook = ws;
+            ExcelApp = app;
+            UDF = udf;
+            UDF.OnRegistration += UDF_OnRegistration;
+            UDF.OnUnRegistration += UDF_OnUnRegistration;
+            Update = new FormulaUpdate(new InspectorPieceController(UDF.InspectorCached), new IFErrorMacro(this));
+            Sheets = new List<IReportSheet>();
+            SheetFactory = new ReportSheetFactory();
+            ReportXML = new ReportIO(ws);
+            ContextUpdater = new WorkbookContextUpdater();
+            ExcelTask = new ExcelTask();
+            RibbonState = new RibbonWorkbook();
+            ReportSources = new List<PWWorkspace>();
+            ElapsedTime = new ElapsedTime(5000);
+            VerifyPendingUDFs = true;
+            Workbook.AfterSave += Ws_AfterSave;
+        }
+
+        /// <summary>
         /// Idempotent: an existing report sheet is reused, and handlers are removed before being
         /// added so repeated loads never attach a handler twice.
         /// </summary>

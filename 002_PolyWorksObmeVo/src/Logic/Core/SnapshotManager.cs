@@ -9,6 +9,7 @@ using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Excel;
 using PolyWorksObmeVo.Polyworks;
 using PolyWorksObmeVo.Util;
+using PWInspector.Common.Models;
 using DrawingObjects = Microsoft.Office.Interop.Excel.DrawingObjects;
 using Picture = Microsoft.Office.Interop.Excel.Picture;
 
@@ -37,8 +38,9 @@ namespace PolyWorksObmeVo.Logic.Core
 			lock (_object)
 			{
 				// The image goes through one shared temp file, which is why saving and inserting
-				// stay inside the static lock.
-				image.Save(tempImage, ImageFormat.Png);
+				// stay inside the static lock. It is written through a file stream, whose path
+				// mapping also holds where the graphics library writes files itself (Mono).
+				using (var file = System.IO.File.Create(tempImage)) image.Save(file, ImageFormat.Png);
 				reportSheet.Worksheet.Shapes.AddPicture(tempImage, MsoTriState.msoFalse, MsoTriState.msoCTrue, 0, 0, image.Width, image.Height);
 				// The newly added picture is the last in the sheet's collection; linking with an
 				// empty id gives it a new name and a new tracked snap.
@@ -52,7 +54,7 @@ namespace PolyWorksObmeVo.Logic.Core
 			PWSnap newSnap = original;
 			// A snap without placement data falls back to the 10 by 10 default at the origin.
 			original.SnapData = original.SnapData ?? new SnapData();
-			image.Save(TempImage, ImageFormat.Png);
+			using (var file = System.IO.File.Create(TempImage)) image.Save(file, ImageFormat.Png);
 			lock (_object)
 			{
 				// The picture is placed at the original's position and size, so a duplicate
@@ -478,7 +480,7 @@ namespace PolyWorksObmeVo.Logic.Core
 
 				localPic.Delete();
 
-				img.Save(TempImage, ImageFormat.Png);
+				using (var file = System.IO.File.Create(TempImage)) img.Save(file, ImageFormat.Png);
 				// The new picture is sized here and then given the saved geometry again below.
 				worksheet.Shapes.AddPicture(TempImage, MsoTriState.msoFalse, MsoTriState.msoCTrue, Convert.ToSingle(top), Convert.ToSingle(left), Convert.ToSingle(width),
 					Convert.ToSingle(height));

@@ -146,7 +146,7 @@ namespace PolyWorksObmeVo.Logic.Migrations
             }
             catch (Exception e)
             {
-                Util.Log.LogEntry(e);
+                PolyWorksObmeVo.Util.Log.LogEntry(e);
                 // Logged, then rethrown, so a failure to read the server version reaches the
                 // caller of NeedsMigration instead of reading as "no migration".
                 throw e;

@@ -1,7 +1,5 @@
-using PWInspector.Common.Extensions;
 using PWInspector.Common.Models;
 using PWInspector.Common.Util;
-using PWInspectorCOM.COMExtensions;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Threading.Tasks;

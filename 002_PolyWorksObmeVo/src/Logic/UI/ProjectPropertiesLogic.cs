@@ -1,9 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using PolyWorksObmeVo.Logic.Core;
-using PWInspector.Common.Facade;
 using PWInspector.Common.Models;
-using PWInspector.Common.Types;
 using PWInspector.Common.Util;
 
 namespace PolyWorksObmeVo.Logic.UI {

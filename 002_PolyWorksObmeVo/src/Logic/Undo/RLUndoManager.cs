@@ -39,6 +39,14 @@ namespace PolyWorksObmeVo.Logic.Undo
         IReportWorkbook Book;
         IPolyworksRibbon Ribbon;
 
+        /// <summary>
+        /// Entries of a sheet are dropped when the sheet is deleted.
+        /// </summary>
+        public RLUndoManager(IReportWorkbook book, IPolyworksRibbon ribbon) : this(book, ribbon, new RLUndoLogic())
+        {
+            Book.Workbook.SheetBeforeDelete += Workbook_SheetBeforeDelete;
+        }
+
         public RLUndoManager(IReportWorkbook bookMock, IPolyworksRibbon ribbonMock, IRLUndoLogic rLUndoLogicMock)
         {
             Book = bookMock;

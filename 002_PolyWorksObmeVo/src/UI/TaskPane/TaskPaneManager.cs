@@ -90,6 +90,19 @@ namespace PolyWorksObmeVo.UI.TaskPane
             TaskPane.Visible = true;
         }
 
+        /// <summary>
+        /// Makes the active workbook's pane; closing the workbook deletes it.
+        /// </summary>
+        private TaskPaneData Create()
+        {
+            var wb = Excel.ActiveWorkbook;
+            var tpd = TaskPaneFactory.Create(ControlType, Title, wb);
+            tpd.Pane.VisibleStateChange += VisibleStateChange;
+            wb.BeforeClose += ActiveWorkbook_BeforeClose;
+            TaskPaneList.Add(tpd);
+            return tpd;
+        }
+
         private bool Contains(Excel.Workbook wb)
         {
             return TaskPaneList.Exists(e => e.Wb == wb);

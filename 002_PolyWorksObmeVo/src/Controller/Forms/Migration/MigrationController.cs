@@ -1,5 +1,4 @@
 using LanroVel.Inspector;
-using PolyWorksObmeVo.Controller.Forms.Migration.ErrorHandler.UI;
 using PolyWorksObmeVo.Logic;
 using PolyWorksObmeVo.Logic.Core;
 using PolyWorksObmeVo.Logic.Migrations;

@@ -1,4 +1,3 @@
-using LanroVel.Inspector.Analysis;
 using PolyWorksObmeVo.Polyworks;
 using PWInspector.Common.Models;
 using System;

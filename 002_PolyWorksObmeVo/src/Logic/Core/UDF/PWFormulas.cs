@@ -1,7 +1,6 @@
 using ExcelDna.Integration;
 using ExcelDna.Logging;
 using LanroVel.Inspector;
-using PolyWorksObmeVo.Controller.ProjectExplorer;
 using PolyWorksObmeVo.Logic.Core.UDF;
 using PolyWorksObmeVo.Polyworks;
 using PolyWorksObmeVo.Util;

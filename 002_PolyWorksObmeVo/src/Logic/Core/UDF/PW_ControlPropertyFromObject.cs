@@ -1,5 +1,4 @@
 using LanroVel.Inspector;
-using PolyWorksObmeVo.Controller.ProjectExplorer;
 using PolyWorksObmeVo.Polyworks;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Threading.Tasks;
 using LanroVel.Inspector;
-using PolyWorksObmeVo.Logic.Abstraction;
 using PolyWorksObmeVo.Logic.Core;
 using PolyWorksObmeVo.Polyworks;
 

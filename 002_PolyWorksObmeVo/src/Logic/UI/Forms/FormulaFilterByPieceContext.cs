@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using PWInspector.Common.Models;
-using PolyWorksObmeVo.Logic.Abstraction;
 using PolyWorksObmeVo.Logic.Core;
 
 namespace PolyWorksObmeVo.Logic.UI.Forms

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using PWInspector.Common.Models;
-using PolyWorksObmeVo.Logic.Abstraction;
 using PolyWorksObmeVo.Logic.Core;
 
 namespace PolyWorksObmeVo.Logic.UI.Forms

@@ -1,12 +1,9 @@
 using LanroVel.Inspector;
 using PolyWorksObmeVo.Logic.Core;
-using PolyWorksObmeVo.Logic.Core.CallEngine;
 using PolyWorksObmeVo.Polyworks;
 using PolyWorksObmeVo.Properties;
 using PolyWorksObmeVo.Util;
 using PWInspector.Common;
-using PWInspector.Common.InspectorDataSources;
-using PWInspectorApi.Common.LocationModels;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
@@ -345,7 +342,7 @@ namespace PolyWorksObmeVo.Logic.UI.Forms
         }
 
 
-        public async Task<UDF.UDFData> CreateCacheData(IReportSheet report, IFormula f, int indexCol, int indexRow)
+        public async Task<Core.UDF.UDFData> CreateCacheData(IReportSheet report, IFormula f, int indexCol, int indexRow)
         {
             return await Cache.CreateCacheData(report, f, indexCol, indexRow);
         }

@@ -1,0 +1,120 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using InspectorStandIn;
+using Microsoft.Office.Interop.Excel;
+using PolyWorksObmeVo.Controller.Ribbon;
+using PolyWorksObmeVo.Logic.Core;
+using PolyWorksObmeVo.Polyworks;
+using PolyWorksObmeVo.Util;
+
+// The Excel stand-in (ExcelDnaUtil.Application) and the inspection application state are shared by
+// the whole process, so the tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace PolyWorksObmeVo.Tests.Logic
+{
+    /// <summary>
+    /// The add-in's logic started on the Excel stand-in as the add-in starts it (ObmeVoApp.Start),
+    /// with the sample inspection application; ended with ObmeVoApp.Finish and Excel's Quit.
+    /// </summary>
+    public class AddinSession : IDisposable, IPolyworksRibbon
+    {
+        public const string Workspace = "Bracket Line";
+        public const string WorkspacePath = @"C:\Inspection\Bracket Line\Bracket Line.pwk";
+        public const string Project = "Bracket A";
+
+        public Application Excel { get; } = new Application();
+        public Views Views { get; } = new Views();
+        public InspectorApplication Inspector { get; } = InspectorApplication.Load();
+
+        public AddinSession()
+        {
+            ObmeVoApp.Start(Views, Excel);
+        }
+
+        public IReportWorkbook Report => ObmeVoApp.App.ActiveWorkbook;
+
+        /// <summary>
+        /// Registers the add-in's worksheet functions with Excel, as Excel-DNA does on load.
+        /// </summary>
+        public void RegisterFunctions()
+        {
+            Excel.Calculation.RegisterFunctions(typeof(ObmeVoApp).Assembly);
+        }
+
+        /// <summary>
+        /// Writes a formula into a cell of the active sheet and waits until the cell shows a value
+        /// other than the add-in's "..." placeholder (or Excel's #N/A while the value is pending).
+        /// </summary>
+        public object Compute(string address, string formula)
+        {
+            Worksheet sheet = Excel.ActiveSheet;
+            sheet.Range[address].Formula = formula;
+            return WaitForValue(sheet.Range[address]);
+        }
+
+        public object WaitForValue(Range cell)
+        {
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            object value;
+            do
+            {
+                Excel.WaitForMacros();
+                value = cell.Value;
+            }
+            while ((value as string == "..." || value is int code && code == -2146826246) && watch.ElapsedMilliseconds < 20000 && Sleep());
+            return value;
+        }
+
+        private static bool Sleep()
+        {
+            System.Threading.Thread.Sleep(50);
+            return true;
+        }
+
+        /// <summary>
+        /// A new workbook saved to a temporary file, closed and opened again, as the user opens a
+        /// report.
+        /// </summary>
+        public Workbook OpenSavedWorkbook(Action<Workbook> fill = null)
+        {
+            var wb = Excel.Workbooks.Add();
+            fill?.Invoke(wb);
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
+            wb.SaveAs(path);
+            wb.Close(false);
+            return Excel.Workbooks.Open(path);
+        }
+
+        /// <summary>
+        /// Connects the active report to the running project, as the task pane's link does.
+        /// </summary>
+        public async Task<IReportWorkbook> Connect()
+        {
+            var routing = new RoutingTable();
+            var instance = routing.FindDataSources().Single();
+            var data = await routing.StartInstanceServer(instance.WorkspaceName, instance.ProjectName);
+            await Report.Connect(data.DataSource);
+            return Report;
+        }
+
+        public void Dispose()
+        {
+            foreach (var report in ObmeVoApp.App.Workbooks)
+            {
+                report.Disconnect().Wait();
+            }
+            ObmeVoApp.Finish();
+            Excel.Quit();
+        }
+
+        public string UndoEventType { get; private set; }
+        public void EnableMultiPiecesReportButton() { }
+        public void DisableMultiPiecesReportButton() { }
+        public void EnableReplacePieceButton(bool isEnabled) { }
+        public void SetUndoEventType(string type) => UndoEventType = type;
+        public bool SaveAsFirst(Workbook w, ExcelSaveUtil u) => true;
+    }
+}

@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using PolyWorksObmeVo.Controller;
+using PolyWorksObmeVo.Controller.Factory;
+using PolyWorksObmeVo.Controller.Forms;
+using PolyWorksObmeVo.Controller.TaskPane;
+using PolyWorksObmeVo.Util;
+
+namespace PolyWorksObmeVo.Tests.Logic
+{
+    /// <summary>
+    /// The views the add-in's logic opens, answered without windows: message boxes are recorded,
+    /// and a workbook closing with changes is not saved.
+    /// </summary>
+    public class Views : IViewFactory, IPolyMessageBox, ICustomDialog
+    {
+        public List<string> Messages { get; } = new List<string>();
+
+        public void Show(string text, string caption) => Messages.Add(text);
+
+        public DialogResponse Show(string text, string caption, PolyMessageBoxButtons buttons)
+        {
+            Messages.Add(text);
+            return DialogResponse.OK;
+        }
+
+        public IPolyMessageBox CreatePolyMessageBox() => this;
+
+        public ICustomDialog CreateCustomDialog() => this;
+
+        public DialogResponse ShowMessageBoxCancel(string message, string caption) => DialogResponse.NO;
+
+        public DialogResponse ShowMessageBox(string message, string caption) => DialogResponse.NO;
+
+        public void ShowMessageBox_Custom(string message, string caption) => Messages.Add(message);
+
+        public SaveDialogResult ShowExcelSaveWindow(string name, Dictionary<object, string> formats) => null;
+
+        public IConfirmDialog CreateConfirmDialogManager() => null;
+        public IDisconnectDialog CreateDisconnectDialog() => null;
+        public ILaunchInstancesDialog CreateLaunchInstancesDialog() => null;
+        public IMigrationForm CreateMigrationLegacyForm() => null;
+        public IMigrationDialog CreateMigrationDialog() => null;
+        public IMultiPieceReportSheetsForm CreateMultiPieceReportSheetsForm(ReportMultiPiecesSheetsData data) => null;
+        public IConnectForm CreateConnectForm() => null;
+        public IMultiPieceReportCellsForm CreateMultiPieceReportCellsForm(ReportMultiPiecesData model) => null;
+        public IMultiPieceReportWorkbooksForm CreateMultiPieceReportWorkbookForm(ReportMultiPiecesWorkbookData model) => null;
+        public IMultiPieceReportWorkbookSourceForm CreateMultiPieceReportWorkbookSourceForm(ReportMultiPiecesWorkbookData model) => null;
+        public ISelectCellsForm CreateSelectCellsForm(bool multipleCells, string pieceToReport) => null;
+        public IUpdatedPiecesForm CreateUpdatedPiecesForm(UpdatedProjectModel model) => null;
+        public ILoadingForm CreateLoadingForm() => null;
+        public IExcelNativeWindow CreateNativeWindow() => null;
+        public IClipboard CreateClipBoard() => null;
+        public IUpdateOnConnectForm CreateUpdateOnConnectForm() => null;
+    }
+}
