@@ -14,8 +14,24 @@ namespace ExcelStub
         private readonly object gate = new object();
         private Control marshal;
         private int pending;
+        private static HostThread shared;
 
-        internal HostThread()
+        /// <summary>
+        /// The one host thread of the process: every Application runs on it, since WinForms marshals
+        /// posted continuations through the first thread that used it.
+        /// </summary>
+        internal static HostThread Shared
+        {
+            get
+            {
+                lock (typeof(HostThread))
+                {
+                    return shared ?? (shared = new HostThread());
+                }
+            }
+        }
+
+        private HostThread()
         {
             var ready = new ManualResetEventSlim();
             thread = new Thread(() =>
@@ -120,11 +136,6 @@ namespace ExcelStub
                 }
             }
             return true;
-        }
-
-        internal void Stop()
-        {
-            marshal.BeginInvoke((Action)System.Windows.Forms.Application.ExitThread);
         }
     }
 }

@@ -10,7 +10,7 @@
 //   app.WaitForMacros();                      // until QueueAsMacro actions (and the recalcs they cause) ran
 //   app.Ribbon.Click("id"), app.Ribbon.Find("id").Label ...; app.TaskPanes
 //   app.ShowWindow(); app.RunWindow();        // the plain window (needs a display or xvfb-run)
-//   app.Quit();                               // disconnects the add-ins and stops the host thread
+//   app.Quit();                               // disconnects the add-ins and closes the window
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -31,7 +31,7 @@ namespace Microsoft.Office.Interop.Excel
 
         public Application()
         {
-            Host = new HostThread();
+            Host = HostThread.Shared;
             Calculation = new Calculation(this);
             Workbooks = new Workbooks(this);
             ExcelDnaUtil.Current = this;
@@ -75,7 +75,7 @@ namespace Microsoft.Office.Interop.Excel
         public event AppEvents_WorkbookBeforeCloseEventHandler WorkbookBeforeClose;
         public event AppEvents_WorkbookBeforeSaveEventHandler WorkbookBeforeSave;
 
-        /// <summary>Disconnects the add-ins, closes the window and stops the host thread.</summary>
+        /// <summary>Disconnects the add-ins and closes the window; the host thread stays for the next application.</summary>
         public void Quit()
         {
             Host.Invoke(() =>
@@ -91,7 +91,6 @@ namespace Microsoft.Office.Interop.Excel
                 autoOpened.Clear();
                 Window?.Close();
             });
-            Host.Stop();
             if (ExcelDnaUtil.Current == this)
             {
                 ExcelDnaUtil.Current = null;
