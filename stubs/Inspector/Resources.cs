@@ -238,13 +238,14 @@ namespace InspectorStandIn
         }
 
         /// <summary>
-        /// Sets the schema type (the last name, camel-cased) and the type hierarchy from Resource down.
+        /// Sets the schema type (the last name, camel-cased) and the type hierarchy, from the type itself up
+        /// to Resource (the tree groups objects by the entry three from the end: Feature, ComparisonPoint, ...).
         /// </summary>
         private static JObject Typed(JObject resource, params string[] hierarchy)
         {
             string type = hierarchy.Last();
             resource["schemaType"] = char.ToLowerInvariant(type[0]) + type.Substring(1);
-            resource["SchemaTypeHierarchy"] = new JArray(new[] { "Resource" }.Concat(hierarchy));
+            resource["SchemaTypeHierarchy"] = new JArray(hierarchy.Reverse().Concat(new[] { "Resource" }));
             return resource;
         }
     }
