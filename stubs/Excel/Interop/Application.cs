@@ -83,8 +83,16 @@ namespace Microsoft.Office.Interop.Excel
                 Array custom = new object[0];
                 foreach (var addIn in addIns.ToList())
                 {
-                    addIn.OnBeginShutdown(ref custom);
-                    addIn.OnDisconnection(ext_DisconnectMode.ext_dm_HostShutdown, ref custom);
+                    // As Excel does with a failing COM add-in: report it and go on with the next one.
+                    try
+                    {
+                        addIn.OnBeginShutdown(ref custom);
+                        addIn.OnDisconnection(ext_DisconnectMode.ext_dm_HostShutdown, ref custom);
+                    }
+                    catch (Exception e)
+                    {
+                        Console.Error.WriteLine("Excel host: add-in shutdown failed: " + e);
+                    }
                 }
                 addIns.Clear();
                 autoOpened.ForEach(a => a.AutoClose());
