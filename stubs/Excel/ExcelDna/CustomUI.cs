@@ -44,7 +44,14 @@ namespace ExcelDna.Integration.CustomUI
         public static CustomTaskPane CreateCustomTaskPane(Type userControlType, string title)
         {
             var app = ExcelDnaUtil.Current;
-            return app.Host.Invoke(() => app.AddTaskPane(Activator.CreateInstance(userControlType), title));
+            return app.Host.Invoke(() =>
+            {
+                // Excel-DNA hosts the control in its container at once, so its window handle exists.
+                var control = (System.Windows.Forms.Control)Activator.CreateInstance(userControlType);
+                control.CreateControl();
+                IntPtr handle = control.Handle;
+                return app.AddTaskPane(control, title);
+            });
         }
     }
 }
