@@ -89,6 +89,27 @@ namespace PolyWorksObmeVo.Tests.Logic
         }
 
         /// <summary>
+        /// A report written by an older add-in: its cells are computed while connected, then it is
+        /// saved stamped with that add-in's version and opened again, not connected.
+        /// </summary>
+        public async Task<Worksheet> OlderReport(RLVersion version, params string[] formulas)
+        {
+            RegisterFunctions();
+            var wb = Excel.Workbooks.Add();
+            await Connect();
+            for (int i = 0; i < formulas.Length; i++)
+            {
+                Compute("A" + (i + 1), formulas[i]);
+            }
+            await Report.Disconnect();
+            Report.ReportVersion = version;
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
+            wb.SaveAs(path);
+            wb.Close(false);
+            return Excel.Workbooks.Open(path).ActiveSheet;
+        }
+
+        /// <summary>
         /// Connects the active report to the running project, as the task pane's link does.
         /// </summary>
         public async Task<IReportWorkbook> Connect()

@@ -9,9 +9,9 @@ namespace PolyWorksObmeVo.Tests.Logic
 {
     /// <summary>
     /// The views the add-in's logic opens, answered without windows: message boxes are recorded,
-    /// and a workbook closing with changes is not saved.
+    /// a workbook closing with changes is not saved, and a migration error cancels.
     /// </summary>
-    public class Views : IViewFactory, IPolyMessageBox, ICustomDialog
+    public class Views : IViewFactory, IPolyMessageBox, ICustomDialog, IMigrationDialog
     {
         public List<string> Messages { get; } = new List<string>();
 
@@ -33,13 +33,23 @@ namespace PolyWorksObmeVo.Tests.Logic
 
         public void ShowMessageBox_Custom(string message, string caption) => Messages.Add(message);
 
+        public void ShowDialog(string msg = null) => Messages.Add(msg);
+
+        public void SetLangModel(MigrationDialogLangModel langModel) { }
+
+        public DialogResponse ShowDialogResponse(string msg, string btnOkTxt)
+        {
+            Messages.Add(msg);
+            return DialogResponse.Cancel;
+        }
+
         public SaveDialogResult ShowExcelSaveWindow(string name, Dictionary<object, string> formats) => null;
 
         public IConfirmDialog CreateConfirmDialogManager() => null;
         public IDisconnectDialog CreateDisconnectDialog() => null;
         public ILaunchInstancesDialog CreateLaunchInstancesDialog() => null;
         public IMigrationForm CreateMigrationLegacyForm() => null;
-        public IMigrationDialog CreateMigrationDialog() => null;
+        public IMigrationDialog CreateMigrationDialog() => this;
         public IMultiPieceReportSheetsForm CreateMultiPieceReportSheetsForm(ReportMultiPiecesSheetsData data) => null;
         public IConnectForm CreateConnectForm() => null;
         public IMultiPieceReportCellsForm CreateMultiPieceReportCellsForm(ReportMultiPiecesData model) => null;

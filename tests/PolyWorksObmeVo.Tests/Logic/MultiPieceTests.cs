@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Microsoft.Office.Interop.Excel;
+using PolyWorksObmeVo.Logic.Core.UDF;
+using PolyWorksObmeVo.Logic.UI.Forms;
+using PolyWorksObmeVo.Logic.UI.Forms.ReplacePiece;
+using Xunit;
+
+namespace PolyWorksObmeVo.Tests.Logic
+{
+    /// <summary>
+    /// Formulas of the active piece copied to other pieces (multi-piece report) or moved to another
+    /// piece (replace piece), switching the application's active piece for their values.
+    /// </summary>
+    public class MultiPieceTests : IDisposable
+    {
+        private const string Ws = AddinSession.Workspace, Project = AddinSession.Project;
+        private readonly AddinSession session = new AddinSession();
+
+        public void Dispose() => session.Dispose();
+
+        private async Task<LanroVel.Inspector.PieceBase> Piece(string name)
+        {
+            var ctx = session.Report.Context;
+            return (await session.Report.DataSource.GetPiecesBase(ctx.ActiveWorkspace.Id, ctx.ActiveProject.Id)).Single(p => p.BaseName == name);
+        }
+
+        private async Task<Worksheet> ReportOfPiece2()
+        {
+            session.RegisterFunctions();
+            session.OpenSavedWorkbook();
+            await session.Connect();
+            session.Compute("A1", PW_PieceProperty.ToStringMacroIfError(Ws, Project, "Piece 002", "SerialNumber", "SN-1002"));
+            session.Compute("A2", PW_ControlPropertyFromObject.ToStringMacroIfError(Ws, Project, "Piece 002", "Circle 1", "Diameter", "Meas", 11.97));
+            return session.Excel.ActiveSheet;
+        }
+
+        [Fact]
+        public async Task AMultiPieceReportWritesOneCopyOfTheSelectedFormulasPerPiece()
+        {
+            Worksheet sheet = await ReportOfPiece2();
+            var replacements = new List<ReplaceInfo>
+            {
+                new ReplaceInfo { Piece = await Piece("Piece 001"), Destiny = "C1" },
+                new ReplaceInfo { Piece = await Piece("Piece 003"), Destiny = "E1" }
+            };
+
+            await new MultiPieceReportLogic(session.Report).ReplaceInput("A1:A2", replacements);
+
+            Assert.Equal(("SN-1001", 12.03), (session.WaitForValue(sheet.Range["C1"]), session.WaitForValue(sheet.Range["C2"])));
+            Assert.Equal(("SN-1003", 12.13), (session.WaitForValue(sheet.Range["E1"]), session.WaitForValue(sheet.Range["E2"])));
+            Assert.Contains("\"Piece 003\"", (string)sheet.Range["E2"].Formula);
+            Assert.Equal("Piece 002", (await session.Report.DataSource.GetActivePiece(session.Report.Context.ActiveWorkspace.Id, session.Report.Context.ActiveProject.Id)).BaseName);
+        }
+
+        [Fact]
+        public async Task ReplacingAPieceRewritesItsFormulasForTheOtherPiece()
+        {
+            Worksheet sheet = await ReportOfPiece2();
+            var logic = new ReplacePieceLogic(session.Report);
+            var piece2 = (await logic.GetPiecesFromActiveProject(session.Report)).Single(p => p.PieceName == "Piece 002");
+            var context = new PWInspector.Common.Models.Context
+            {
+                Workspace = piece2.WorkspaceId, WorkspaceName = piece2.WorkspaceName,
+                Project = piece2.ProjectId, ProjectName = piece2.ProjectName, Piece = piece2.Id, PieceName = piece2.PieceName
+            };
+
+            var count = await logic.ReplaceWorkbook(context, new LanroVel.Inspector.PieceBase { Id = (await Piece("Piece 003")).Id });
+
+            Assert.Equal(2, count);
+            Assert.Equal(("SN-1003", 12.13), (session.WaitForValue(sheet.Range["A1"]), session.WaitForValue(sheet.Range["A2"])));
+            Assert.Contains("\"Piece 003\"", (string)sheet.Range["A1"].Formula);
+        }
+    }
+}

@@ -1,0 +1,72 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Microsoft.Office.Interop.Excel;
+using Newtonsoft.Json.Linq;
+using PolyWorksObmeVo.Logic;
+using PolyWorksObmeVo.Logic.Core;
+using PolyWorksObmeVo.Logic.Core.UDF;
+using PolyWorksObmeVo.Logic.UI.Forms;
+using Xunit;
+
+namespace PolyWorksObmeVo.Tests.Logic
+{
+    /// <summary>
+    /// Values kept in a saved report, and the update that brings in the application's new values.
+    /// </summary>
+    public class UpdateTests : IDisposable
+    {
+        private const string Ws = AddinSession.Workspace, Project = AddinSession.Project;
+        private readonly AddinSession session = new AddinSession();
+
+        public void Dispose() => session.Dispose();
+
+        private JToken Diameter => session.Inspector.GetWorkspace(AddinSession.WorkspacePath).GetProject(Project).Objects
+            .First(o => (string)o["Name"] == "Circle 1")["Dimensions"][0]["Meas"];
+
+        [Fact]
+        public async Task APendingFormulaKeepsItsSavedValueWhenTheReportConnects()
+        {
+            session.RegisterFunctions();
+            var wb = session.Excel.Workbooks.Add();
+            await session.Connect();
+            var formula = PW_ProjectProperty.ToString(Ws, Project, "PartNumber");
+            Assert.Equal("BR-4410-A", session.Compute("A1", formula));
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
+            wb.SaveAs(path);
+            wb.Close(false);
+            session.Inspector.GetWorkspace(AddinSession.WorkspacePath).GetProject(Project).Properties["Part Number"] = "BR-4410-Z";
+
+            Worksheet sheet = session.Excel.Workbooks.Open(path).ActiveSheet;
+            await session.Connect();
+
+            Assert.Equal("BR-4410-A", session.WaitForValue(sheet.Range["A1"]));
+            Assert.Equal(IFErrorMacro.AddIfErrorFormula(formula, "BR-4410-A"), sheet.Range["A1"].Formula);
+            Assert.Single(session.Report.GetFormulas());
+        }
+
+        [Fact]
+        public async Task UpdatingASheetBringsInTheActivePiecesNewValues()
+        {
+            session.RegisterFunctions();
+            session.OpenSavedWorkbook();
+            var report = await session.Connect();
+            var formula = PW_ControlPropertyFromObject.ToStringMacroIfError(Ws, Project, "Piece 002", "Circle 1", "Diameter", "Meas", 11.97);
+            Assert.Equal(11.97, session.Compute("B2", formula));
+            Diameter["Piece 002"] = 12.04;
+
+            var data = await new UpdateDataFinder(report).FindDataToUpdate(UpdateType.Sheet);
+            var logic = new UpdateFormLogic(report) { UpdateType = UpdateType.Sheet };
+            UpdateData updated = null;
+            logic.OnUpdate += (s, e) => updated = e;
+            await logic.Start(data);
+            session.Excel.WaitForMacros();
+
+            Worksheet sheet = session.Excel.ActiveSheet;
+            Assert.Equal(12.04, sheet.Range["B2"].Value);
+            Assert.Equal(formula.Replace("11.97", "12.04"), sheet.Range["B2"].Formula);
+            Assert.Equal("Piece 002", Assert.Single(updated.PiecesUpdated).Name);
+        }
+    }
+}
