@@ -116,6 +116,11 @@ namespace ExcelStub
             }
             o.Subscription = source().Subscribe(new Observer(this, o));
             o.Subscribing = false;
+            if (o.ValueWhileSubscribing)
+            {
+                // As Excel does once the new topic is connected: the cell is computed once more.
+                Recompute(o);
+            }
             return o.Value;
         }
 
@@ -128,9 +133,28 @@ namespace ExcelStub
             public IDisposable Subscription;
             public bool Used;
             public volatile bool Subscribing;
+            public volatile bool ValueWhileSubscribing;
         }
 
-        /// <summary>Keeps each value; after the first subscription, a value recomputes the cell on the host thread.</summary>
+        /// <summary>Computes the observed cell again on the host thread, while its subscription lives.</summary>
+        private void Recompute(Observed o)
+        {
+            app.Host.Post(_ =>
+            {
+                bool live;
+                lock (observed)
+                {
+                    live = observed.Contains(o);
+                }
+                if (live)
+                {
+                    Compute(o.Sheet, o.Row, o.Column);
+                    o.Sheet.Touch();
+                }
+            }, null);
+        }
+
+        /// <summary>Keeps each value; each value recomputes the cell on the host thread (one given while subscribing, once subscribed).</summary>
         private class Observer : IExcelObserver
         {
             private readonly Calculation calculation;
@@ -145,21 +169,13 @@ namespace ExcelStub
             public void OnNext(object value)
             {
                 observed.Value = value;
-                if (!observed.Subscribing)
+                if (observed.Subscribing)
                 {
-                    calculation.app.Host.Post(_ =>
-                    {
-                        bool live;
-                        lock (calculation.observed)
-                        {
-                            live = calculation.observed.Contains(observed);
-                        }
-                        if (live)
-                        {
-                            calculation.Compute(observed.Sheet, observed.Row, observed.Column);
-                            observed.Sheet.Touch();
-                        }
-                    }, null);
+                    observed.ValueWhileSubscribing = true;
+                }
+                else
+                {
+                    calculation.Recompute(observed);
                 }
             }
 
