@@ -11,8 +11,9 @@ using Xunit;
 namespace PolyWorksObmeVo.Tests.Logic
 {
     /// <summary>
-    /// Formulas of the active piece copied to other pieces (multi-piece report) or moved to another
-    /// piece (replace piece), switching the application's active piece for their values.
+    /// Formulas of the active piece copied to other pieces (multi-piece report: cells, sheets or
+    /// workbooks) or moved to another piece (replace piece), switching the application's active
+    /// piece for their values.
     /// </summary>
     public class MultiPieceTests : IDisposable
     {
@@ -53,6 +54,36 @@ namespace PolyWorksObmeVo.Tests.Logic
             Assert.Equal(("SN-1003", 12.13), (session.WaitForValue(sheet.Range["E1"]), session.WaitForValue(sheet.Range["E2"])));
             Assert.Contains("\"Piece 003\"", (string)sheet.Range["E2"].Formula);
             Assert.Equal("Piece 002", (await session.Report.DataSource.GetActivePiece(session.Report.Context.ActiveWorkspace.Id, session.Report.Context.ActiveProject.Id)).BaseName);
+        }
+
+        [Fact]
+        public async Task AMultiPieceSheetReportAddsACopyOfTheSheetPerPiece()
+        {
+            await ReportOfPiece2();
+
+            await new MultiPieceReportLogic(session.Report).ReplaceInputInNewSheet(session.Report.ActiveSheet,
+                new List<NewSheetInfo> { new NewSheetInfo { PieceBase = await Piece("Piece 001"), NewSheetName = "Piece 001" } });
+
+            Worksheet copy = session.Report.Workbook.Worksheets["Piece 001"];
+            Assert.Equal(("SN-1001", 12.03), (session.WaitForValue(copy.Range["A1"]), session.WaitForValue(copy.Range["A2"])));
+            Assert.Equal("SN-1002", session.Report.Sheets[0].Worksheet.Range["A1"].Value);
+        }
+
+        [Fact]
+        public async Task AMultiPieceWorkbookReportSavesAWorkbookPerPiece()
+        {
+            await ReportOfPiece2();
+            var report = session.Report;
+            var name = "Piece 003 " + Guid.NewGuid();
+
+            await new MultiPieceReportLogic(report).ReplaceInputInNewWorbook(new List<NewWorkbookInfo>
+            {
+                new NewWorkbookInfo { NewWorkbookName = name, PieceReplacement = await Piece("Piece 003"), SheetIdsToCopy = report.Sheets.Select(s => s.Id).ToList() }
+            });
+
+            Assert.Equal(1, session.Excel.Workbooks.Count);
+            Worksheet sheet = session.Excel.Workbooks.Open(System.IO.Path.Combine(report.Path, name + ".xlsx")).ActiveSheet;
+            Assert.Equal(("SN-1003", 12.13), (sheet.Range["A1"].Value, sheet.Range["A2"].Value));
         }
 
         [Fact]
