@@ -173,7 +173,7 @@ namespace PolyWorksObmeVo.UI.TaskPane
                 {
                     if (string.Equals(p.JsonName, "Custom Properties"))
                     {
-                        foreach (dynamic value in p.Value)
+                        foreach (dynamic value in (System.Collections.IEnumerable)p.Value)
                         {
                             objProperties.Add(p);
                         }
@@ -188,7 +188,7 @@ namespace PolyWorksObmeVo.UI.TaskPane
                     // Is Custom Property
                     if (string.Equals(p.JsonName, "Custom Properties") && p.Value != null)
                     {
-                        foreach (CustomProperty cp in p.Value )
+                        foreach (CustomProperty cp in (System.Collections.IEnumerable)p.Value)
                         {
                             objCustomProperties.Add(cp);
                         }
