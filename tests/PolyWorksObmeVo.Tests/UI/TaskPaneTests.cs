@@ -40,7 +40,7 @@ namespace PolyWorksObmeVo.Tests.UI
                 return treePanel;
             });
             tree = (TreeView)panel.Controls.Find("treeView", true).Single();
-            await OnHost(() => panel.StartAndExpand("Inspector"));
+            Assert.True(OnHost(() => panel.StartAndExpand("Inspector")).Wait(20000), "the tree did not load");
         }
 
         private T OnHost<T>(Func<T> function)
