@@ -42,5 +42,23 @@ namespace PolyWorksObmeVo.Tests.UI
         {
             ((Button)form.Controls.Find(buttonName, true).Single()).PerformClick();
         }
+
+        public static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>
+        /// Polls until the condition holds; fails after twenty seconds.
+        /// </summary>
+        public static void WaitUntil(Func<bool> condition)
+        {
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (!condition())
+            {
+                Xunit.Assert.True(watch.ElapsedMilliseconds < 20000, "timed out");
+                System.Threading.Thread.Sleep(50);
+            }
+        }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Microsoft.Office.Interop.Excel;
@@ -39,23 +38,13 @@ namespace PolyWorksObmeVo.Tests.UI
                 window.Show();
                 return treePanel;
             });
-            tree = (TreeView)panel.Controls.Find("treeView", true).Single();
+            tree = FormDriver.Find<TreeView>(panel, "treeView");
             Assert.True(OnHost(() => panel.StartAndExpand("Inspector")).Wait(20000), "the tree did not load");
         }
 
         private T OnHost<T>(Func<T> function)
         {
             return session.Excel.Host.Invoke(function);
-        }
-
-        private static void WaitUntil(Func<bool> condition)
-        {
-            var watch = System.Diagnostics.Stopwatch.StartNew();
-            while (!condition())
-            {
-                Assert.True(watch.ElapsedMilliseconds < 20000, "timed out");
-                Thread.Sleep(50);
-            }
         }
 
         /// <summary>
@@ -65,20 +54,20 @@ namespace PolyWorksObmeVo.Tests.UI
         private TreeNode Expand(TreeNode parent, NodeType type, string name = null)
         {
             TreeNode node = null;
-            WaitUntil(() => (node = OnHost(() => parent.Nodes.Cast<TreeNode>().FirstOrDefault(n =>
+            FormDriver.WaitUntil(() => (node = OnHost(() => parent.Nodes.Cast<TreeNode>().FirstOrDefault(n =>
                 ((TreeNodeObj)n.Tag).Type == type && (name == null || n.Text == name)))) != null);
             OnHost(() => { node.Expand(); return true; });
-            WaitUntil(() => OnHost(() => node.Nodes.Count == 0 || ((TreeNodeObj)node.Nodes[0].Tag).Type != NodeType.Loading));
+            FormDriver.WaitUntil(() => OnHost(() => node.Nodes.Count == 0 || ((TreeNodeObj)node.Nodes[0].Tag).Type != NodeType.Loading));
             return node;
         }
 
         private T Select<T>(TreeNode node) where T : Control
         {
             OnHost(() => tree.SelectedNode = node);
-            var tabs = (TabControl)panel.Controls.Find("tabPanels", true).Single();
-            var insert = (Button)panel.Controls.Find("btnInsert", true).Single();
+            var tabs = FormDriver.Find<TabControl>(panel, "tabPanels");
+            var insert = FormDriver.Find<Button>(panel, "btnInsert");
             T shown = null;
-            WaitUntil(() => OnHost(() => insert.Enabled && (shown = tabs.SelectedTab.Controls.OfType<T>().FirstOrDefault()) != null));
+            FormDriver.WaitUntil(() => OnHost(() => insert.Enabled && (shown = tabs.SelectedTab.Controls.OfType<T>().FirstOrDefault()) != null));
             return shown;
         }
 
@@ -96,7 +85,7 @@ namespace PolyWorksObmeVo.Tests.UI
             Select<ObjectProperties>(feature);
             var view = Select<ControlViewDisplay>(controlView);
 
-            var grid = (DataGridView)view.Controls.Find("dgDimensions", true).Single();
+            var grid = FormDriver.Find<DataGridView>(view, "dgDimensions");
             Assert.True(OnHost(() => grid.Rows.Count) > 0);
         }
 
@@ -110,11 +99,64 @@ namespace PolyWorksObmeVo.Tests.UI
             sheet.Range["C3"].Select();
 
             // As the user's double-click on the first property row.
-            var grid = (DataGridView)properties.Controls.Find("dgProjectProperties", true).Single();
+            var grid = FormDriver.Find<DataGridView>(properties, "dgProjectProperties");
             OnHost(() => typeof(DataGridView).GetMethod("OnCellDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(grid, new object[] { new DataGridViewCellEventArgs(0, 0) }));
 
-            WaitUntil(() => session.Excel.WaitForMacros() && ((string)sheet.Range["C3"].Formula).Contains("PW_ProjectProperty"));
+            FormDriver.WaitUntil(() => session.Excel.WaitForMacros() && ((string)sheet.Range["C3"].Formula).Contains("PW_ProjectProperty"));
+        }
+
+        private TreeNode ActivePiece()
+        {
+            return Expand(Expand(Expand(tree.Nodes[0], NodeType.Workspace), NodeType.Project, "Bracket A"), NodeType.Piece, "Piece 002");
+        }
+
+        /// <summary>
+        /// Clicks the task pane's insert button with the active sheet's A1 selected.
+        /// </summary>
+        private Worksheet Insert()
+        {
+            Worksheet sheet = session.Excel.ActiveSheet;
+            sheet.Range["A1"].Select();
+            OnHost(() => { FormDriver.Find<Button>(panel, "btnInsert").PerformClick(); return true; });
+            return sheet;
+        }
+
+        [Fact]
+        public async Task InsertWritesTheSelectedControlsOfAControlView()
+        {
+            await StartTree();
+            var view = Select<ControlViewDisplay>(Expand(Expand(ActivePiece(), NodeType.ControlViewFolder), NodeType.ControlView));
+            var grid = FormDriver.Find<DataGridView>(view, "dgDimensions");
+            OnHost(() => grid.Rows[0].Cells.Cast<DataGridViewCell>().First(c => c.Visible).Selected = true);
+
+            Worksheet sheet = Insert();
+
+            FormDriver.WaitUntil(() => session.Excel.WaitForMacros() && ((string)sheet.Range["A1"].Formula).Contains("PW_ControlPropertyFromObject"));
+        }
+
+        [Fact]
+        public async Task InsertAddsAReportItemSnapshotAsAPicture()
+        {
+            await StartTree();
+            Select<ReportItemSnapshotDisplay>(Expand(Expand(ActivePiece(), NodeType.ReportItemsFolder), NodeType.ReportItemSnapshot));
+
+            Worksheet sheet = Insert();
+
+            FormDriver.WaitUntil(() => session.Excel.WaitForMacros() && sheet.Shapes.Count == 1);
+        }
+
+        [Fact]
+        public async Task InsertWritesTheSelectedCellsOfAReportTable()
+        {
+            await StartTree();
+            var table = Select<ReportItemTableDisplay>(Expand(Expand(ActivePiece(), NodeType.ReportItemsFolder), NodeType.ReportItemTable));
+            var grid = FormDriver.Find<DataGridView>(table, "dgTable");
+            OnHost(() => grid.Rows[1].Cells[0].Selected = true);
+
+            Worksheet sheet = Insert();
+
+            FormDriver.WaitUntil(() => session.Excel.WaitForMacros() && ((string)sheet.Range["A1"].Formula).Contains("PW_ReportTableValue"));
         }
 
         public void Dispose()
