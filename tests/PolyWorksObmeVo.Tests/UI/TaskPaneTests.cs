@@ -75,15 +75,18 @@ namespace PolyWorksObmeVo.Tests.UI
         public async Task SelectingANodeShowsItsPanel()
         {
             await StartTree();
-            TreeNode project = Expand(Expand(tree.Nodes[0], NodeType.Workspace), NodeType.Project, "Bracket A");
-            TreeNode piece = Expand(project, NodeType.Piece, "Piece 002");
-            TreeNode controlView = Expand(Expand(piece, NodeType.ControlViewFolder), NodeType.ControlView);
+            TreeNode piece = ActivePiece();
+            TreeNode project = piece.Parent;
+            TreeNode template = Expand(Expand(project, NodeType.PieceTemplateFolder), NodeType.PieceTemplateItem);
+            TreeNode controlViews = Expand(piece, NodeType.ControlViewFolder);
             TreeNode feature = Expand(Expand(Expand(piece, NodeType.ObjectFolder), NodeType.ObjectFolder), NodeType.Object);
 
             Select<ProjectProperties>(project);
             Select<PieceProperties>(piece);
+            Select<PieceTemplateProperties>(template);
             Select<ObjectProperties>(feature);
-            var view = Select<ControlViewDisplay>(controlView);
+            Select<AllControlsDisplay>(Expand(controlViews, NodeType.AllControls));
+            var view = Select<ControlViewDisplay>(Expand(controlViews, NodeType.ControlView));
 
             var grid = FormDriver.Find<DataGridView>(view, "dgDimensions");
             Assert.True(OnHost(() => grid.Rows.Count) > 0);
