@@ -23,6 +23,11 @@ namespace PolyWorksObmeVo.Tests.UI
     /// </summary>
     public class DialogTests
     {
+        public DialogTests()
+        {
+            FormDriver.StartExcelThread();
+        }
+
         [Theory]
         [InlineData("btnYes", DialogResponse.YES)]
         [InlineData("btnNo", DialogResponse.NO)]

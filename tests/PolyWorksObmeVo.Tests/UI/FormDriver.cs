@@ -11,6 +11,22 @@ namespace PolyWorksObmeVo.Tests.UI
     /// </summary>
     internal static class FormDriver
     {
+        private static bool excelStarted;
+
+        /// <summary>
+        /// Under Mono, WinForms marshals every awaited continuation through the first thread of the
+        /// process that ran a message loop. Excel's (stand-in) thread is made that thread before a
+        /// test shows a dialog on its own thread, as the add-in's dialogs run on Excel's thread.
+        /// </summary>
+        public static void StartExcelThread()
+        {
+            if (!excelStarted)
+            {
+                new Microsoft.Office.Interop.Excel.Application().Quit();
+                excelStarted = true;
+            }
+        }
+
         public static TResult WhenShown<TForm, TResult>(Action<TForm> act, Func<TResult> show) where TForm : Form
         {
             DateTime start = DateTime.Now;
