@@ -3,9 +3,7 @@ using Microsoft.Office.Interop.Excel;
 using PolyWorksObmeVo.Controller;
 using PolyWorksObmeVo.Controller.Forms;
 using PolyWorksObmeVo.Controller.Forms.Migration;
-using PolyWorksObmeVo.Controller.Forms.Premigration;
 using PolyWorksObmeVo.UI.Forms;
-using PolyWorksObmeVo.UI.Forms.Checker;
 using PolyWorksObmeVo.UI.Forms.Migration;
 using PolyWorksObmeVo.UI.Forms.Premigration;
 

@@ -20,6 +20,9 @@ using PolyWorksObmeVo.Logic.UI.Ribbon;
 
 namespace PolyWorksObmeVo.UI.Ribbon.Polyworks
 {
+    // Inside the namespace, so that it is found before the namespace PolyWorksObmeVo.Resources.
+    using Resources = PolyWorksObmeVo.Properties.Resources;
+
     /// <summary>
     /// Ribbon to suport inspector functions.
     /// </summary>

@@ -1,0 +1,100 @@
+using System;
+using System.IO;
+using System.IO.Pipes;
+using System.Linq;
+using System.Threading.Tasks;
+using InspectorStandIn;
+using Microsoft.Office.Interop.Excel;
+using PolyWorksObmeVo.Logic.Core;
+using PolyWorksObmeVo.Polyworks;
+using PolyWorksObmeVo.Resources.Language;
+using PolyWorksObmeVo.UI.Ribbon;
+using PolyWorksObmeVo.UI.TaskPane;
+using Xunit;
+
+namespace PolyWorksObmeVo.Tests.AddIn
+{
+    /// <summary>
+    /// The add-in loaded as its host loads it (Excel-DNA's part of the Excel stand-in: AutoOpen, the
+    /// ribbon, the worksheet functions), with one workbook open.
+    /// </summary>
+    public class AddInTests : IDisposable
+    {
+        private readonly InspectorApplication inspector = InspectorApplication.Load();
+        private readonly Application excel = new Application();
+
+        public AddInTests()
+        {
+            excel.LoadAddIn(typeof(PWAddin).Assembly);
+            excel.Workbooks.Add();
+        }
+
+        public void Dispose() => excel.Quit();
+
+        [Fact]
+        public void TheRibbonAnswersItsCallbacks()
+        {
+            var ribbon = excel.Ribbon;
+
+            Assert.Equal(language.RL0001, ribbon.Find("ShowButton").Label);
+            Assert.True(ribbon.Find("UpdateDynamicMenu").Enabled);
+            Assert.False(ribbon.Find("UndoBtn").Enabled);
+            var items = ribbon.Find("UpdateDynamicMenu").Content;
+            Assert.Equal(new[] { "updateWorkbook", "updateSheet", "updateCells", "updateSnapshot" }, items.Select(c => c.Id));
+            Assert.Equal(language.RL0004, items[0].Label);
+            Assert.NotNull(items[0].Image);
+        }
+
+        [Fact]
+        public void TheShowButtonTogglesTheTaskPane()
+        {
+            excel.Ribbon.Click("ShowButton");
+
+            var pane = Assert.Single(excel.TaskPanes);
+            Assert.True(pane.Visible);
+            Assert.IsType<PolyworksTaskPanel>(pane.ContentControl);
+            Assert.Equal(language.RL0002, excel.Ribbon.Find("ShowButton").Label);
+
+            excel.Ribbon.Click("ShowButton");
+
+            Assert.False(pane.Visible);
+            Assert.False(excel.Ribbon.Find("ShowButton").Pressed);
+        }
+
+        [Fact]
+        public async Task APWFormulaIsComputedThroughTheRegisteredFunction()
+        {
+            var routing = new RoutingTable();
+            var instance = routing.FindDataSources().Single();
+            var data = await routing.StartInstanceServer(instance.WorkspaceName, instance.ProjectName);
+            await ObmeVoApp.App.ActiveWorkbook.Connect(data.DataSource);
+            Worksheet sheet = excel.ActiveSheet;
+
+            sheet.Range["A1"].Formula = "=PW_ProjectProperty(\"Bracket Line\",\"Bracket A\",\"PartNumber\")";
+
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            while (!(sheet.Range["A1"].Value is string value && value != "...") && watch.ElapsedMilliseconds < 20000)
+            {
+                excel.WaitForMacros();
+                await Task.Delay(50);
+            }
+            Assert.Equal("BR-4410-A", sheet.Range["A1"].Value);
+        }
+
+        [Fact]
+        public void TheNamedPipeAnswersHelloWorld()
+        {
+            using (var pipe = new NamedPipeClientStream(".", "ObmeVoPipe", PipeDirection.InOut))
+            {
+                pipe.Connect(5000);
+                var writer = new StreamWriter(pipe);
+                writer.Write("1 HelloWorld 7\n\"World\"");
+                writer.Flush();
+
+                var reader = new StreamReader(pipe);
+                Assert.Equal("1 HelloWorldResponse 13", reader.ReadLine());
+                Assert.Equal("\"Hello World\"", reader.ReadToEnd());
+            }
+        }
+    }
+}
