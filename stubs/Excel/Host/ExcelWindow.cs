@@ -1,6 +1,7 @@
-// Part of the Excel stand-in: Excel's window, kept plain. A ribbon strip with the add-in's controls,
-// the active sheet's cells in a grid (selecting cells or pictures sets the sheet's selection and
-// raises SelectionChange), sheet tabs with the workbook list, and the visible task panes docked right.
+// Part of the Excel stand-in: Excel's window, kept plain. A ribbon strip with a File menu and the
+// add-in's controls, the active sheet's cells in a grid (selecting cells or pictures sets the sheet's
+// selection and raises SelectionChange), sheet tabs with the workbook list, and the visible task panes
+// docked right. Closing the window closes the workbooks, as Excel does (any of them may cancel).
 using System;
 using System.Drawing;
 using System.Linq;
@@ -15,7 +16,7 @@ namespace ExcelStub
     {
         private const double PixelsPerPoint = 4.0 / 3;
         private readonly Application app;
-        private readonly ToolStrip ribbonStrip = new ToolStrip { Dock = DockStyle.Top, ImageScalingSize = new Size(32, 32) };
+        private readonly ToolStrip ribbonStrip = new ToolStrip { Dock = DockStyle.Top, ImageScalingSize = new Size(32, 32), LayoutStyle = ToolStripLayoutStyle.Flow };
         private readonly ToolStrip tabStrip = new ToolStrip { Dock = DockStyle.Bottom };
         private readonly Panel paneArea = new Panel { Dock = DockStyle.Right, Width = 0 };
         private readonly SheetGrid grid;
@@ -35,6 +36,45 @@ namespace ExcelStub
             Controls.Add(tabStrip);
             Controls.Add(ribbonStrip);
             Load += (s, e) => Sync();
+            FormClosing += (s, e) => e.Cancel = !CloseWorkbooks();
+        }
+
+        /// <summary>Closes every workbook; false when one of them cancels.</summary>
+        private bool CloseWorkbooks()
+        {
+            foreach (var book in app.Workbooks.Items.ToList())
+            {
+                Try(() => book.Close());
+                if (app.Workbooks.Items.Contains(book))
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>Excel's File menu: new, open, save, save as and close the active workbook.</summary>
+        private ToolStripItem FileMenu()
+        {
+            var menu = new ToolStripDropDownButton("File");
+            menu.DropDownItems.Add("New", null, (s, e) => Try(() => app.Workbooks.Add()));
+            menu.DropDownItems.Add("Open...", null, (s, e) => AskPath(new OpenFileDialog(), path => app.Workbooks.Open(path)));
+            menu.DropDownItems.Add("Save", null, (s, e) => Try(() => app.ActiveWorkbook?.Save()));
+            menu.DropDownItems.Add("Save As...", null, (s, e) => AskPath(new SaveFileDialog(), path => app.ActiveWorkbook?.SaveAs(path)));
+            menu.DropDownItems.Add("Close", null, (s, e) => Try(() => app.ActiveWorkbook?.Close()));
+            return menu;
+        }
+
+        private void AskPath(FileDialog dialog, Action<string> action)
+        {
+            using (dialog)
+            {
+                dialog.Filter = "Workbooks (*.xlsx)|*.xlsx|All files|*.*";
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    Try(() => action(dialog.FileName));
+                }
+            }
         }
 
         private Worksheet Sheet => app.ActiveSheet as Worksheet;
@@ -75,6 +115,7 @@ namespace ExcelStub
         private void BuildRibbon()
         {
             ribbonStrip.Items.Clear();
+            ribbonStrip.Items.Add(FileMenu());
             foreach (var control in shownRibbon.Controls.SelectMany(tab => tab.Children).SelectMany(group => group.Children.Concat(new RibbonControl[] { null })))
             {
                 ribbonStrip.Items.Add(control == null ? new ToolStripSeparator() : Item(control, true));
@@ -142,6 +183,12 @@ namespace ExcelStub
             var add = new ToolStripButton("+");
             add.Click += (s, e) => Try(() => app.ActiveWorkbook.Sheets.Add());
             tabStrip.Items.Add(add);
+            var chart = new ToolStripButton("+ Chart");
+            chart.Click += (s, e) => Try(() => app.ActiveWorkbook.Sheets.Add(Type: XlSheetType.xlChart));
+            tabStrip.Items.Add(chart);
+            var delete = new ToolStripButton("Delete sheet");
+            delete.Click += (s, e) => Try(() => ((dynamic)app.ActiveSheet).Delete());
+            tabStrip.Items.Add(delete);
         }
 
         private void BuildPanes()
