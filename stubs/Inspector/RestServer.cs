@@ -2,7 +2,8 @@
 // WebSocket server that `REST_API SERVER START(port, output)` starts in a module, on 127.0.0.1:port.
 // It serves the api/userdata/v1.1/ (from version 2021 on) and v1.0/ endpoints the add-in reads, built
 // from the application state, with `filter` and `fields` applied, and sends the saved / modified /
-// piece-changed notifications of the module's project.
+// piece-changed notifications of the module's project. For runs by hand only, POST /user/... does
+// what a user does in the application's own window (re-measure, save, open a piece).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -38,6 +39,7 @@ namespace InspectorStandIn
             server = new HttpServer(IPAddress.Loopback, port);
             server.Log.Output = (data, file) => { };
             server.OnGet += (sender, e) => Reply(e.Response, Get(e.Request.RawUrl));
+            server.OnPost += (sender, e) => Reply(e.Response, UserAction(e.Request.Url));
             foreach (string version in Versions())
             {
                 server.AddWebSocketService($"/api/userdata/{version}/watch", () => new Watch(this));
@@ -138,6 +140,57 @@ namespace InspectorStandIn
             {
                 return Error(400, BadRequestError, e.Message, null);
             }
+        }
+
+        /// <summary>
+        /// Not the application's API: a hook for runs by hand, doing on the module's project what a
+        /// user does in the application's own window. POST /user/modify?object=O&amp;control=C&amp;meas=V
+        /// (measures a control of the active piece again; without a query only marks the project
+        /// modified), /user/save (saves the project), /user/piece?name=P (opens piece P).
+        /// </summary>
+        private Reply UserAction(Uri url)
+        {
+            try
+            {
+                return DoUserAction(url);
+            }
+            catch (Exception e) when (e is InvalidOperationException || e is FormatException || e is ArgumentNullException)
+            {
+                return Error(400, BadRequestError, e.Message, null);
+            }
+        }
+
+        private Reply DoUserAction(Uri url)
+        {
+            var query = url.Query.TrimStart('?').Split('&').Where(p => p.Length > 0).Select(p => p.Split(new[] { '=' }, 2))
+                .ToDictionary(p => Uri.UnescapeDataString(p[0]), p => p.Length > 1 ? Uri.UnescapeDataString(p[1].Replace('+', ' ')) : "");
+            var project = session.Project;
+            switch (url.AbsolutePath)
+            {
+                case "/user/modify":
+                    if (query.ContainsKey("object"))
+                    {
+                        lock (app)
+                        {
+                            var control = project.Objects.First(o => (string)o["Name"] == query["object"])["Dimensions"].First(d => (string)d["Control"] == query["control"]);
+                            control["Meas"][project.ActivePiece] = double.Parse(query["meas"], CultureInfo.InvariantCulture);
+                        }
+                    }
+                    app.Modify(project);
+                    break;
+                case "/user/save":
+                    app.Save(project);
+                    break;
+                case "/user/piece":
+                    lock (app)
+                    {
+                        app.OpenPiece(project, project.Pieces.First(p => ProjectData.PieceName(p) == query["name"]));
+                    }
+                    break;
+                default:
+                    return Error(404, NotFoundError, $"No action at {url.AbsolutePath}", null);
+            }
+            return Json(new JObject { ["Project"] = project.Name, ["ActivePiece"] = project.ActivePiece, ["Saved"] = project.Saved });
         }
 
         private Reply Route(string rawUrl)

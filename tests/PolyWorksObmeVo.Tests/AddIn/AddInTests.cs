@@ -2,14 +2,20 @@ using System;
 using System.IO;
 using System.IO.Pipes;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using InspectorStandIn;
 using Microsoft.Office.Interop.Excel;
 using PolyWorksObmeVo.Logic.Core;
+using PolyWorksObmeVo.Logic.Core.UDF;
+using PolyWorksObmeVo.Logic.IO;
+using PolyWorksObmeVo.Tests.UI;
+using PolyWorksObmeVo.UI.Forms;
 using PolyWorksObmeVo.Polyworks;
 using PolyWorksObmeVo.Resources.Language;
 using PolyWorksObmeVo.UI.Ribbon;
 using PolyWorksObmeVo.UI.TaskPane;
+using PolyWorksObmeVo.Util;
 using Xunit;
 
 namespace PolyWorksObmeVo.Tests.AddIn
@@ -59,6 +65,31 @@ namespace PolyWorksObmeVo.Tests.AddIn
 
             Assert.False(pane.Visible);
             Assert.False(excel.Ribbon.Find("ShowButton").Pressed);
+        }
+
+        [Fact]
+        public void ASaveInTheApplicationRefreshesTheReportAndShowsTheUpdatedPieces()
+        {
+            SessionManager.Preferences.InsertWarning = ConfirmType.False;
+            excel.Ribbon.Click("ShowButton");
+            var panel = (PolyworksTaskPanel)excel.TaskPanes.Single().ContentControl;
+            excel.Host.Invoke(() => typeof(System.Windows.Forms.Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(FormDriver.Find<System.Windows.Forms.PictureBox>(panel, "pictureBox2"), new object[] { EventArgs.Empty }));
+            FormDriver.WaitUntil(() => excel.Ribbon.Find("ReplacePieceBtn").Enabled);
+            Worksheet sheet = excel.ActiveSheet;
+            sheet.Range["B2"].Formula = PW_ControlPropertyFromObject.ToStringMacroIfError("Bracket Line", "Bracket A", "Piece 002", "Circle 1", "Diameter", "Meas", 11.97);
+            var project = inspector.GetWorkspace("Bracket Line").GetProject("Bracket A");
+            project.Objects.First(o => (string)o["Name"] == "Circle 1")["Dimensions"][0]["Meas"]["Piece 002"] = 12.04;
+
+            inspector.Save(project);
+
+            UpdatedPiecesForm form = null;
+            FormDriver.WaitUntil(() => excel.WaitForMacros() && (form = excel.Host.Invoke(() =>
+                System.Windows.Forms.Application.OpenForms.OfType<UpdatedPiecesForm>().FirstOrDefault(f => f.Visible))) != null);
+            Assert.Equal(12.04, sheet.Range["B2"].Value);
+            Assert.Equal("Piece 002", excel.Host.Invoke(() => FormDriver.Find<System.Windows.Forms.TreeView>(form, "tvPieces").Nodes[0].Nodes[0].Text));
+            excel.Host.Invoke(() => FormDriver.Click(form, "btnOk"));
+            Assert.False(form.Visible);
         }
 
         [Fact]

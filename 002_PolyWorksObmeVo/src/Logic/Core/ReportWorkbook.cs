@@ -1259,14 +1259,14 @@ namespace PolyWorksObmeVo.Logic.Core
                 if (await IsConnectionStable())
                 {
                     UpdatedProject upp = null;
-                    // The update is routed through the Excel task queue; upp stays null if the
-                    // connection test fails, and subscribers of OnInspectorSave then get no event
-                    // at all.
+                    // The update is routed through the Excel task queue, and the event is raised
+                    // there too: its subscribers show the updated pieces window, which must be
+                    // created on Excel's thread.
                     await ExcelTask.Run(async () =>
                     {
                         upp = await UpdateWorkbookAsync();
+                        OnInspectorSave?.Invoke(null, upp);
                     });
-                    OnInspectorSave?.Invoke(null, upp);
                 }
             }
             catch (Exception ex)
