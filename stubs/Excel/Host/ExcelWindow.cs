@@ -2,6 +2,7 @@
 // add-in's controls, the active sheet's cells in a grid (selecting cells or pictures sets the sheet's
 // selection and raises SelectionChange), sheet tabs with the workbook list, and the visible task panes
 // docked right. Closing the window closes the workbooks, as Excel does (any of them may cancel).
+// Ctrl+F / Ctrl+H run the Find / Replace commands as the add-in sees them (no find dialog of its own).
 using System;
 using System.Drawing;
 using System.Linq;
@@ -37,6 +38,18 @@ namespace ExcelStub
             Controls.Add(ribbonStrip);
             Load += (s, e) => Sync();
             FormClosing += (s, e) => e.Cancel = !CloseWorkbooks();
+            KeyPreview = true;
+            KeyDown += (s, e) => Try(() => FindKeys(e));
+        }
+
+        /// <summary>Ctrl+F / Ctrl+H run Excel's Find / Replace commands (an add-in may repurpose them; no dialog follows here).</summary>
+        private void FindKeys(KeyEventArgs e)
+        {
+            if (e.Control && (e.KeyCode == Keys.F || e.KeyCode == Keys.H) && app.Ribbon != null)
+            {
+                e.Handled = true;
+                app.Ribbon.ExecuteMso(e.KeyCode == Keys.F ? "FindDialogExcel" : "ReplaceDialog");
+            }
         }
 
         /// <summary>Closes every workbook; false when one of them cancels.</summary>

@@ -175,10 +175,9 @@ namespace PolyWorksObmeVo.Logic.Migrations
                         return false;
                     }
 
-                    // Only the first five characters are parsed, for example "2021.6.1" becomes
-                    // "2021." and fails to parse, while "21.05x" becomes "21.05", giving 21.5. A
-                    // string shorter than five characters throws.
-                    Version version = new Version(project.SourceVersion.Substring(0, 5));
+                    // The first two dot-separated parts are parsed, for example "2024.1.0" gives
+                    // 2024.1 and "21.05.3" gives 21.5.
+                    Version version = new Version(string.Join(".", project.SourceVersion.Split('.').Take(2)));
                     var project_version = new RLVersion();
                     project_version.Year = version.Major;
                     project_version.Major = version.Minor;
