@@ -715,7 +715,7 @@ namespace PolyWorksObmeVo.UI.TaskPane
             // 
             // TreeViewPanelMain
             // 
-            this.AutoScaleDimensions = new System.Drawing.SizeF(192F, 192F);
+            this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
             this.Controls.Add(this.splitContainer);
             this.Controls.Add(this.lblWarning);
