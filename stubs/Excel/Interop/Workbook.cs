@@ -174,7 +174,18 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>Raises SheetBeforeDelete, removes the sheet and activates a neighbour.</summary>
         internal void DeleteSheet(object sheet)
         {
-            SheetBeforeDelete?.Invoke(sheet);
+            // Each handler has its own event sink in Excel: a failing one is reported and the others run.
+            foreach (WorkbookEvents_SheetBeforeDeleteEventHandler handler in SheetBeforeDelete?.GetInvocationList() ?? new Delegate[0])
+            {
+                try
+                {
+                    handler(sheet);
+                }
+                catch (Exception e)
+                {
+                    Console.Error.WriteLine("Excel host: SheetBeforeDelete handler failed: " + e.Message);
+                }
+            }
             int index = SheetList.IndexOf(sheet);
             SheetList.Remove(sheet);
             Saved = false;
