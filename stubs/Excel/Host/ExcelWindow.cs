@@ -1,7 +1,7 @@
 // Part of the Excel stand-in: Excel's window, kept plain. A ribbon strip with a File menu and the
 // add-in's controls, the active sheet's cells in a grid (selecting cells or pictures sets the sheet's
-// selection and raises SelectionChange), sheet tabs with the workbook list, and the visible task panes
-// docked right. Closing the window closes the workbooks, as Excel does (any of them may cancel).
+// selection and raises SelectionChange), sheet tabs with the workbook list, and the active workbook's
+// visible task panes docked right. Closing the window closes the workbooks, as Excel does (any of them may cancel).
 // Ctrl+F / Ctrl+H run the Find / Replace commands as the add-in sees them (no find dialog of its own).
 using System;
 using System.Drawing;
@@ -206,7 +206,7 @@ namespace ExcelStub
 
         private void BuildPanes()
         {
-            var visible = app.TaskPanes.Where(p => p.Visible && p.ContentControl is Control).ToList();
+            var visible = app.TaskPanes.Where(p => p.Visible && p.Window == app.ActiveWorkbook && p.ContentControl is Control).ToList();
             if (visible.SequenceEqual(shownPanes))
             {
                 return;

@@ -17,7 +17,11 @@ namespace ExcelStub
             this.app = app;
             ContentControl = control;
             Title = title;
+            Window = app.ActiveWorkbook;
         }
+
+        /// <summary>The workbook active when the pane was made: Excel shows the pane in its window only.</summary>
+        internal Workbook Window { get; }
 
         public object ContentControl { get; }
 
