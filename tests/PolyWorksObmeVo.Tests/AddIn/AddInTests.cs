@@ -93,6 +93,26 @@ namespace PolyWorksObmeVo.Tests.AddIn
         }
 
         [Fact]
+        public void TheFontButtonsStepTheTaskPaneFontBetween9And13()
+        {
+            excel.Ribbon.Click("ShowButton");
+            var panel = (PolyworksTaskPanel)Assert.Single(excel.TaskPanes).ContentControl;
+            var link = FormDriver.Find<System.Windows.Forms.Control>(panel, "lnkConnect");
+            Func<string, float> click = name => excel.Host.Invoke(() =>
+            {
+                var button = FormDriver.Find<System.Windows.Forms.Control>(panel, name);
+                typeof(System.Windows.Forms.Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(button, new object[] { EventArgs.Empty });
+                return link.Font.Size;
+            });
+            click("pbDecreaseFont");
+            click("pbDecreaseFont");
+
+            Assert.Equal(new[] { 11f, 13f, 13f, 11f, 9f, 9f },
+                new[] { "pbIncreaseFont", "pbIncreaseFont", "pbIncreaseFont", "pbDecreaseFont", "pbDecreaseFont", "pbDecreaseFont" }.Select(click));
+            Assert.Equal(9, SessionManager.Preferences.FontSize);
+        }
+
+        [Fact]
         public async Task APWFormulaIsComputedThroughTheRegisteredFunction()
         {
             var routing = new RoutingTable();

@@ -37,6 +37,18 @@ namespace PolyWorksObmeVo.Tests.Logic
         }
 
         [Fact]
+        public async Task AFormulaShowsItsFallbackWhenTheApplicationIsGone()
+        {
+            await Connected();
+            Assert.Equal("BR-4410-A", session.Compute("A1", PW_ProjectProperty.ToStringMacroIfError(Ws, Project, "PartNumber")));
+
+            // The application closes: the instance the report is connected to answers no more.
+            InspectorStandIn.InspectorApplication.Load();
+
+            Assert.Equal("SN-old", session.Compute("A2", PW_PieceProperty.ToStringMacroIfError(Ws, Project, "Piece 001", "SerialNumber", "SN-old")));
+        }
+
+        [Fact]
         public async Task AMissingObjectShowsMissing()
         {
             await Connected();
