@@ -123,12 +123,21 @@ namespace InspectorStandIn
         }
 
         /// <summary>
-        /// The workspace file at a path (or with a name); throws when there is none.
+        /// The workspace file at a path (or with a name); throws when there is none. A file of this
+        /// machine with a workspace's file name is that workspace, which is then found at that path.
         /// </summary>
         public WorkspaceFile GetWorkspace(string pathOrName)
         {
-            return Workspaces.FirstOrDefault(w => string.Equals(w.Path, pathOrName, StringComparison.OrdinalIgnoreCase) || w.Name == pathOrName)
-                ?? throw new ArgumentException($"Workspace file not found: {pathOrName}");
+            var workspace = Workspaces.FirstOrDefault(w => string.Equals(w.Path, pathOrName, StringComparison.OrdinalIgnoreCase) || w.Name == pathOrName);
+            if (workspace == null && File.Exists(pathOrName))
+            {
+                workspace = Workspaces.FirstOrDefault(w => w.Path.Split('\\', '/').Last() == Path.GetFileName(pathOrName));
+                if (workspace != null)
+                {
+                    workspace.Path = pathOrName;
+                }
+            }
+            return workspace ?? throw new ArgumentException($"Workspace file not found: {pathOrName}");
         }
 
         /// <summary>

@@ -67,8 +67,10 @@ namespace PolyWorksObmeVo.Tests.AddIn
             Assert.False(excel.Ribbon.Find("ShowButton").Pressed);
         }
 
-        [Fact]
-        public void ASaveInTheApplicationRefreshesTheReportAndShowsTheUpdatedPieces()
+        /// <summary>
+        /// Shows the task pane and clicks its connect icon, as the user connects the workbook.
+        /// </summary>
+        private void ConnectThroughTheTaskPane()
         {
             SessionManager.Preferences.InsertWarning = ConfirmType.False;
             excel.Ribbon.Click("ShowButton");
@@ -76,6 +78,19 @@ namespace PolyWorksObmeVo.Tests.AddIn
             excel.Host.Invoke(() => typeof(System.Windows.Forms.Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(FormDriver.Find<System.Windows.Forms.PictureBox>(panel, "pictureBox2"), new object[] { EventArgs.Empty }));
             FormDriver.WaitUntil(() => excel.Ribbon.Find("ReplacePieceBtn").Enabled);
+        }
+
+        private T Shown<T>() where T : System.Windows.Forms.Form
+        {
+            T form = null;
+            FormDriver.WaitUntil(() => (form = excel.Host.Invoke(() => System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible))) != null);
+            return form;
+        }
+
+        [Fact]
+        public void ASaveInTheApplicationRefreshesTheReportAndShowsTheUpdatedPieces()
+        {
+            ConnectThroughTheTaskPane();
             Worksheet sheet = excel.ActiveSheet;
             sheet.Range["B2"].Formula = PW_ControlPropertyFromObject.ToStringMacroIfError("Bracket Line", "Bracket A", "Piece 002", "Circle 1", "Diameter", "Meas", 11.97);
             var project = inspector.GetWorkspace("Bracket Line").GetProject("Bracket A");
@@ -83,9 +98,8 @@ namespace PolyWorksObmeVo.Tests.AddIn
 
             inspector.Save(project);
 
-            UpdatedPiecesForm form = null;
-            FormDriver.WaitUntil(() => excel.WaitForMacros() && (form = excel.Host.Invoke(() =>
-                System.Windows.Forms.Application.OpenForms.OfType<UpdatedPiecesForm>().FirstOrDefault(f => f.Visible))) != null);
+            var form = Shown<UpdatedPiecesForm>();
+            excel.WaitForMacros();
             Assert.Equal(12.04, sheet.Range["B2"].Value);
             Assert.Equal("Piece 002", excel.Host.Invoke(() => FormDriver.Find<System.Windows.Forms.TreeView>(form, "tvPieces").Nodes[0].Nodes[0].Text));
             excel.Host.Invoke(() => FormDriver.Click(form, "btnOk"));
@@ -110,6 +124,38 @@ namespace PolyWorksObmeVo.Tests.AddIn
             Assert.Equal(new[] { 11f, 13f, 13f, 11f, 9f, 9f },
                 new[] { "pbIncreaseFont", "pbIncreaseFont", "pbIncreaseFont", "pbDecreaseFont", "pbDecreaseFont", "pbDecreaseFont" }.Select(click));
             Assert.Equal(9, SessionManager.Preferences.FontSize);
+        }
+
+        [Fact]
+        public void UpdatingTheWorkbookLaunchesTheProjectNotRunningAndSavesTheUnsavedOne()
+        {
+            var pwk = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString(), "Bracket Line.pwk");
+            Directory.CreateDirectory(Path.GetDirectoryName(pwk));
+            File.WriteAllText(pwk, "");
+            var bracketA = inspector.GetWorkspace(pwk).GetProject("Bracket A");
+            ConnectThroughTheTaskPane();
+            Worksheet sheet = excel.ActiveSheet;
+            sheet.Range["B2"].Formula = PW_ControlPropertyFromObject.ToStringMacroIfError("Bracket Line", "Bracket A", "Piece 002", "Circle 1", "Diameter", "Meas", 11.97);
+            sheet.Range["B3"].Formula = PW_ControlPropertyFromObject.ToStringMacroIfError("Bracket Line", "Bracket B", "Piece 001", "Plane 1", "Flatness", "Meas", 0);
+            bracketA.Objects.First(o => (string)o["Name"] == "Circle 1")["Dimensions"][0]["Meas"]["Piece 002"] = 12.04;
+            inspector.Modify(bracketA);
+
+            excel.Ribbon.Find("UpdateDynamicMenu").Content[0].Click();
+            var save = Shown<ConfirmDialog>();
+            excel.Host.Invoke(() => FormDriver.Click(save, "btnYes"));
+            var form = Shown<UpdateForm>();
+            excel.Host.Invoke(() => FormDriver.Click(form, "btnContinue"));
+            FormDriver.WaitUntil(() => excel.Host.Invoke(() => FormDriver.Find<System.Windows.Forms.Button>(form, "btnClose").Visible));
+            excel.WaitForMacros();
+
+            Assert.True(bracketA.Saved);
+            Assert.Contains(inspector.Sessions, s => s.ProjectName == "Bracket B");
+            Assert.Equal(12.04, sheet.Range["B2"].Value);
+            Assert.Equal(0.044, sheet.Range["B3"].Value);
+            excel.Host.Invoke(() => FormDriver.Click(form, "btnClose"));
+            excel.Ribbon.Find("UpdateDynamicMenu").Content[1].Click();
+            form = Shown<UpdateForm>();
+            excel.Host.Invoke(() => form.Close());
         }
 
         [Fact]
