@@ -3,7 +3,8 @@
 // It serves the api/userdata/v1.1/ (from version 2021 on) and v1.0/ endpoints the add-in reads, built
 // from the application state, with `filter` and `fields` applied, and sends the saved / modified /
 // piece-changed notifications of the module's project. For runs by hand only, POST /user/... does
-// what a user does in the application's own window (re-measure, save, open a piece).
+// what a user does in the application's own window (re-measure, save, open a piece, open a project,
+// close).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -146,7 +147,9 @@ namespace InspectorStandIn
         /// Not the application's API: a hook for runs by hand, doing on the module's project what a
         /// user does in the application's own window. POST /user/modify?object=O&amp;control=C&amp;meas=V
         /// (measures a control of the active piece again; without a query only marks the project
-        /// modified), /user/save (saves the project), /user/piece?name=P (opens piece P).
+        /// modified), /user/save (saves the project), /user/piece?name=P (opens piece P),
+        /// /user/open?project=P (starts an inspector on project P of the workspace), /user/close
+        /// (closes this module).
         /// </summary>
         private Reply UserAction(Uri url)
         {
@@ -186,6 +189,20 @@ namespace InspectorStandIn
                     {
                         app.OpenPiece(project, project.Pieces.First(p => ProjectData.PieceName(p) == query["name"]));
                     }
+                    break;
+                case "/user/open":
+                    lock (app)
+                    {
+                        app.StartSession(IMWorkspaceManagerLib.EPWModuleTypes.E_PW_MODULE_TYPE_IMINSPECT, session.Workspace, session.Workspace.GetProject(query["project"]).Name);
+                    }
+                    break;
+                case "/user/close":
+                    lock (app)
+                    {
+                        app.Sessions.Remove(session);
+                    }
+                    // Stopped once this reply is sent.
+                    System.Threading.Tasks.Task.Delay(500).ContinueWith(t => Stop());
                     break;
                 default:
                     return Error(404, NotFoundError, $"No action at {url.AbsolutePath}", null);
