@@ -171,6 +171,8 @@ namespace PolyWorksObmeVo.UI.TaskPane
                         // The root always exists here because UpdateTreeView_ added it. Selecting
                         // it raises AfterSelect, which colours it and reports it.
                         treeView.SelectedNode = treeView.Nodes[0];
+                        // Rows rebuilt while the tree is shown are not all redrawn (Mono).
+                        treeView.Invalidate();
                     }));
                 }
             }
