@@ -106,18 +106,43 @@ namespace PolyWorksObmeVo.Tests.AddIn
             Assert.False(form.Visible);
         }
 
+        /// <summary>
+        /// Clicks a picture button of the task pane, on Excel's thread.
+        /// </summary>
+        private void Click(PolyworksTaskPanel panel, string name)
+        {
+            excel.Host.Invoke(() => typeof(System.Windows.Forms.Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(FormDriver.Find<System.Windows.Forms.Control>(panel, name), new object[] { EventArgs.Empty }));
+        }
+
+        [Fact]
+        public void TheRefreshButtonReloadsTheTree()
+        {
+            SessionManager.Preferences.InsertWarning = ConfirmType.False;
+            excel.Ribbon.Click("ShowButton");
+            var panel = (PolyworksTaskPanel)excel.TaskPanes.Single().ContentControl;
+            Click(panel, "pictureBox2");
+            FormDriver.WaitUntil(() => excel.Ribbon.Find("ReplacePieceBtn").Enabled);
+            var tree = FormDriver.Find<System.Windows.Forms.TreeView>(panel, "treeView");
+
+            Click(panel, "pictureBox3");
+
+            // The reload ends by selecting the root, with the active piece's folders loaded again.
+            FormDriver.WaitUntil(() => excel.Host.Invoke(() => tree.SelectedNode != null && tree.SelectedNode == tree.Nodes[0]
+                && tree.Nodes.Find("5e0d2c41-8b7a-4f36-a1c2-020100000002", true).Single().Nodes.Count == 3));
+        }
+
         [Fact]
         public void TheFontButtonsStepTheTaskPaneFontBetween9And13()
         {
             excel.Ribbon.Click("ShowButton");
             var panel = (PolyworksTaskPanel)Assert.Single(excel.TaskPanes).ContentControl;
             var link = FormDriver.Find<System.Windows.Forms.Control>(panel, "lnkConnect");
-            Func<string, float> click = name => excel.Host.Invoke(() =>
+            Func<string, float> click = name =>
             {
-                var button = FormDriver.Find<System.Windows.Forms.Control>(panel, name);
-                typeof(System.Windows.Forms.Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(button, new object[] { EventArgs.Empty });
-                return link.Font.Size;
-            });
+                Click(panel, name);
+                return excel.Host.Invoke(() => link.Font.Size);
+            };
             click("pbDecreaseFont");
             click("pbDecreaseFont");
 
