@@ -7,12 +7,15 @@ using System.Threading.Tasks;
 using InspectorStandIn;
 using Microsoft.Office.Interop.Excel;
 using PolyWorksObmeVo.Logic.Core;
+using PolyWorksObmeVo.Logic.IO;
 using PolyWorksObmeVo.Logic.Core.UDF;
 using PolyWorksObmeVo.Logic.IO;
 using PolyWorksObmeVo.Tests.UI;
 using PolyWorksObmeVo.UI.Forms;
 using PolyWorksObmeVo.Polyworks;
 using PolyWorksObmeVo.Resources.Language;
+using PolyWorksObmeVo.Tests.UI;
+using PolyWorksObmeVo.UI.Forms;
 using PolyWorksObmeVo.UI.Ribbon;
 using PolyWorksObmeVo.UI.TaskPane;
 using PolyWorksObmeVo.Util;
@@ -201,6 +204,51 @@ namespace PolyWorksObmeVo.Tests.AddIn
                 await Task.Delay(50);
             }
             Assert.Equal("BR-4410-A", sheet.Range["A1"].Value);
+        }
+
+        [Fact]
+        public void ReleaseNotesMissingFromTheDocumentationFolderShowTheHelpError()
+        {
+            string title = null;
+            excel.Host.Invoke(() => FormDriver.WhenShown<System.Windows.Forms.Form, bool>(form =>
+            {
+                title = form.Text;
+                form.Close();
+            }, () => { excel.Ribbon.Click("helpReleaseNotes"); return true; }));
+
+            Assert.Equal(language.RL0153, title);
+        }
+
+        [Fact]
+        public async Task FindOnAReportWarnsUntilTheWarningIsConfirmed()
+        {
+            var routing = new RoutingTable();
+            var instance = routing.FindDataSources().Single();
+            await ObmeVoApp.App.ActiveWorkbook.Connect((await routing.StartInstanceServer(instance.WorkspaceName, instance.ProjectName)).DataSource);
+            var preferences = new RLPreferencesWrapper();
+            var saved = preferences.Read();
+            saved.PromptFindReplaceWarning = true;
+            preferences.Write(saved);
+            Worksheet sheet = excel.ActiveSheet;
+            sheet.Range["A1"].Formula = "=PW_ProjectProperty(\"Bracket Line\",\"Bracket A\",\"PartNumber\")";
+
+            bool findOpens = excel.Host.Invoke(() => FormDriver.WhenShown<ConfirmDialog, bool>(form => FormDriver.Click(form, "btnYes"), () => excel.Ribbon.ExecuteMso("FindDialogExcel")));
+
+            Assert.True(findOpens);
+            Assert.False(preferences.Read().PromptFindReplaceWarning);
+        }
+
+        [Fact]
+        public void ClosingAChangedWorkbookAsksToSaveItFirst()
+        {
+            Workbook book = excel.ActiveWorkbook;
+            ((Worksheet)excel.ActiveSheet).Range["A1"].Value = "changed";
+
+            excel.Host.Invoke(() => FormDriver.WhenShown<ConfirmDialog, bool>(form => FormDriver.Click(form, "btnCancel"), () => { book.Close(); return true; }));
+            Assert.Same(book, excel.ActiveWorkbook);
+
+            excel.Host.Invoke(() => FormDriver.WhenShown<ConfirmDialog, bool>(form => FormDriver.Click(form, "btnNo"), () => { book.Close(); return true; }));
+            Assert.Null(excel.ActiveWorkbook);
         }
 
         [Fact]

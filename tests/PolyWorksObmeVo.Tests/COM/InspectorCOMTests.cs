@@ -154,5 +154,33 @@ namespace PolyWorksObmeVo.Tests.COM
                 throw new COMException("Retrieving the COM class factory failed (Exception from HRESULT: 0x80080005 (CO_E_SERVER_EXEC_FAILURE))", unchecked((int)0x80080005));
             }
         }
+
+        [Fact]
+        public void TheConsoleMenuListsTheRunningInstances()
+        {
+            var start = new System.Diagnostics.ProcessStartInfo("mono", "\"" + new Uri(typeof(InspectorCOM).Assembly.CodeBase).LocalPath + "\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true
+            };
+            using (var menu = System.Diagnostics.Process.Start(start))
+            {
+                menu.StandardInput.WriteLine("3");
+                var listed = System.Threading.Tasks.Task.Run(() =>
+                {
+                    string line;
+                    while ((line = menu.StandardOutput.ReadLine()) != null && !line.StartsWith(" Instance"))
+                    {
+                    }
+                    return line;
+                });
+                bool answered = listed.Wait(20000);
+                menu.Kill();
+
+                Assert.True(answered, "the menu did not answer");
+                Assert.Equal(" Instance w[" + WorkspacePath + "] p[Bracket A]", listed.Result);
+            }
+        }
     }
 }

@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using System.Threading.Tasks;
 using Microsoft.Office.Interop.Excel;
 using PolyWorksObmeVo.Controller;
@@ -75,6 +77,21 @@ namespace PolyWorksObmeVo.Tests.Logic
             Assert.True(controller.MigrationWasCompleted());
             Assert.Equal(PW_PieceProperty.ToStringMacroIfError(Ws, Project, "Piece 003", "SerialNumber", "SN-1003"), sheet.Range["A1"].Formula);
             Assert.Equal("SN-1003", session.WaitForValue(sheet.Range["A1"]));
+        }
+
+        [Fact]
+        public void AWorkbookFileOfVersion21_4WithItsProjectDataNeedsTheLanguageMigration()
+        {
+            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
+            var formula = PW_ControlPropertyFromObject.ToStringMacroIfError(Ws, Project, "Piece 002", "Circle 1", "Diameter", "Meas", 11.97);
+            var report = "<ObmeVo><AddInVersion year=\"21\" major=\"4\" minor=\"0\" build=\"0\"></AddInVersion><ProjectData><Workspaces><Workspace>"
+                + "<FullPath>" + AddinSession.WorkspacePath + "</FullPath><Projects><Project><Name>Bracket A</Name><SourceVersion>2024.1.0</SourceVersion>"
+                + "</Project></Projects></Workspace></Workspaces></ProjectData></ObmeVo>";
+            var cell = new XElement("cell", new XAttribute("r", 1), new XAttribute("c", 1), new XAttribute("f", formula));
+            File.WriteAllText(path, new XElement("workbook", new XElement("sheet", new XAttribute("name", "Sheet1"), cell), new XElement("customXml", report)).ToString());
+            session.Excel.Workbooks.Open(path);
+
+            Assert.True(new MigrationLegacyProcess(session.Report).NeedsMigration());
         }
 
         /// <summary>
