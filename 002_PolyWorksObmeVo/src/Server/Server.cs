@@ -22,25 +22,39 @@ namespace PolyWorksObmeVo.Server
         /// </summary>
         public void StopDispatch()
         {
-            Stop = true;
-            if(CurrentServer!=null)
+            lock (this)
             {
-                if(CurrentServer.IsConnected)
+                Stop = true;
+                if(CurrentServer!=null)
                 {
-                    CurrentServer.Disconnect();
+                    if(CurrentServer.IsConnected)
+                    {
+                        CurrentServer.Disconnect();
+                    }
+                    CurrentServer.Close();
                 }
-                CurrentServer.Close();
             }
         }
 
+        /// <summary>
+        /// No new pipe once stopped: a request answered while StopDispatch runs would otherwise
+        /// leave a pipe listening after the stop.
+        /// </summary>
         private void LaunchNewPipe()
         {
-            // Only one instance of this pipe name may exist at a time; a second server process
-            // using the same name fails here.
-            CurrentServer = new NamedPipeServerStream(Name, PipeDirection.InOut, 1, PipeTransmissionMode.Byte,
-                                                  PipeOptions.Asynchronous);
-            // Wait for a connection
-            CurrentServer.BeginWaitForConnection(ConnectionCallback, CurrentServer);
+            lock (this)
+            {
+                if (Stop)
+                {
+                    return;
+                }
+                // Only one instance of this pipe name may exist at a time; a second server process
+                // using the same name fails here.
+                CurrentServer = new NamedPipeServerStream(Name, PipeDirection.InOut, 1, PipeTransmissionMode.Byte,
+                                                      PipeOptions.Asynchronous);
+                // Wait for a connection
+                CurrentServer.BeginWaitForConnection(ConnectionCallback, CurrentServer);
+            }
         }
 
         /// <summary>
