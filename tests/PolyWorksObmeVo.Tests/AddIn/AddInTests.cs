@@ -7,11 +7,8 @@ using System.Threading.Tasks;
 using InspectorStandIn;
 using Microsoft.Office.Interop.Excel;
 using PolyWorksObmeVo.Logic.Core;
-using PolyWorksObmeVo.Logic.IO;
 using PolyWorksObmeVo.Logic.Core.UDF;
 using PolyWorksObmeVo.Logic.IO;
-using PolyWorksObmeVo.Tests.UI;
-using PolyWorksObmeVo.UI.Forms;
 using PolyWorksObmeVo.Polyworks;
 using PolyWorksObmeVo.Resources.Language;
 using PolyWorksObmeVo.Tests.UI;
@@ -73,14 +70,14 @@ namespace PolyWorksObmeVo.Tests.AddIn
         /// <summary>
         /// Shows the task pane and clicks its connect icon, as the user connects the workbook.
         /// </summary>
-        private void ConnectThroughTheTaskPane()
+        private PolyworksTaskPanel ConnectThroughTheTaskPane()
         {
             SessionManager.Preferences.InsertWarning = ConfirmType.False;
             excel.Ribbon.Click("ShowButton");
             var panel = (PolyworksTaskPanel)excel.TaskPanes.Single().ContentControl;
-            excel.Host.Invoke(() => typeof(System.Windows.Forms.Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(FormDriver.Find<System.Windows.Forms.PictureBox>(panel, "pictureBox2"), new object[] { EventArgs.Empty }));
+            Click(panel, "pictureBox2");
             FormDriver.WaitUntil(() => excel.Ribbon.Find("ReplacePieceBtn").Enabled);
+            return panel;
         }
 
         private T Shown<T>() where T : System.Windows.Forms.Form
@@ -121,11 +118,7 @@ namespace PolyWorksObmeVo.Tests.AddIn
         [Fact]
         public void TheRefreshButtonReloadsTheTree()
         {
-            SessionManager.Preferences.InsertWarning = ConfirmType.False;
-            excel.Ribbon.Click("ShowButton");
-            var panel = (PolyworksTaskPanel)excel.TaskPanes.Single().ContentControl;
-            Click(panel, "pictureBox2");
-            FormDriver.WaitUntil(() => excel.Ribbon.Find("ReplacePieceBtn").Enabled);
+            var panel = ConnectThroughTheTaskPane();
             var tree = FormDriver.Find<System.Windows.Forms.TreeView>(panel, "treeView");
 
             Click(panel, "pictureBox3");
