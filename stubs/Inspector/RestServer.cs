@@ -165,8 +165,7 @@ namespace InspectorStandIn
 
         private Reply DoUserAction(Uri url)
         {
-            var query = url.Query.TrimStart('?').Split('&').Where(p => p.Length > 0).Select(p => p.Split(new[] { '=' }, 2))
-                .ToDictionary(p => Uri.UnescapeDataString(p[0]), p => p.Length > 1 ? Uri.UnescapeDataString(p[1].Replace('+', ' ')) : "");
+            var query = Query(url.Query.TrimStart('?').Replace('+', ' '));
             var project = session.Project;
             switch (url.AbsolutePath)
             {
@@ -210,11 +209,17 @@ namespace InspectorStandIn
             return Json(new JObject { ["Project"] = project.Name, ["ActivePiece"] = project.ActivePiece, ["Saved"] = project.Saved });
         }
 
+        /// <summary>The name=value pairs of a query string, unescaped.</summary>
+        private static Dictionary<string, string> Query(string query)
+        {
+            return query.Split('&').Where(p => p.Length > 0).Select(p => p.Split(new[] { '=' }, 2))
+                .ToDictionary(p => Uri.UnescapeDataString(p[0]), p => p.Length > 1 ? Uri.UnescapeDataString(p[1]) : "");
+        }
+
         private Reply Route(string rawUrl)
         {
             int q = rawUrl.IndexOf('?');
-            var query = (q < 0 ? "" : rawUrl.Substring(q + 1)).Split('&').Where(p => p.Length > 0)
-                .Select(p => p.Split(new[] { '=' }, 2)).ToDictionary(p => Uri.UnescapeDataString(p[0]), p => p.Length > 1 ? Uri.UnescapeDataString(p[1]) : "");
+            var query = Query(q < 0 ? "" : rawUrl.Substring(q + 1));
             var path = (q < 0 ? rawUrl : rawUrl.Substring(0, q)).Split('/').Where(s => s.Length > 0).Select(Uri.UnescapeDataString).ToList();
             if (path.Count < 4 || path[0] != "api" || path[1] != "userdata" || !Versions().Contains(path[2]))
             {
