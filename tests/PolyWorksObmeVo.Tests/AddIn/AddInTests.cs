@@ -87,6 +87,18 @@ namespace PolyWorksObmeVo.Tests.AddIn
             return form;
         }
 
+        /// <summary>
+        /// Waits until the cells' values have arrived (a formula shows "..." while its fetch runs).
+        /// </summary>
+        private void Computed(Range cells)
+        {
+            FormDriver.WaitUntil(() =>
+            {
+                excel.WaitForMacros();
+                return cells.Cells.Cast<Range>().All(c => !"...".Equals(c.Value));
+            });
+        }
+
         [Fact]
         public void ASaveInTheApplicationRefreshesTheReportAndShowsTheUpdatedPieces()
         {
@@ -99,7 +111,7 @@ namespace PolyWorksObmeVo.Tests.AddIn
             inspector.Save(project);
 
             var form = Shown<UpdatedPiecesForm>();
-            excel.WaitForMacros();
+            Computed(sheet.Range["B2"]);
             Assert.Equal(12.04, sheet.Range["B2"].Value);
             Assert.Equal("Piece 002", excel.Host.Invoke(() => FormDriver.Find<System.Windows.Forms.TreeView>(form, "tvPieces").Nodes[0].Nodes[0].Text));
             excel.Host.Invoke(() => FormDriver.Click(form, "btnOk"));
@@ -167,7 +179,7 @@ namespace PolyWorksObmeVo.Tests.AddIn
             var form = Shown<UpdateForm>();
             excel.Host.Invoke(() => FormDriver.Click(form, "btnContinue"));
             FormDriver.WaitUntil(() => excel.Host.Invoke(() => FormDriver.Find<System.Windows.Forms.Button>(form, "btnClose").Visible));
-            excel.WaitForMacros();
+            Computed(sheet.Range["B2:B3"]);
 
             Assert.True(bracketA.Saved);
             Assert.Contains(inspector.Sessions, s => s.ProjectName == "Bracket B");
