@@ -107,7 +107,7 @@ namespace InspectorStandIn
 
         internal Session FindSession(string workspacePath, string projectName)
         {
-            return Sessions.FirstOrDefault(s => string.Equals(s.WorkspacePath, workspacePath, StringComparison.OrdinalIgnoreCase) && s.ProjectName == projectName);
+            return Sessions.FirstOrDefault(s => (string.Equals(s.WorkspacePath, workspacePath, StringComparison.OrdinalIgnoreCase) || s.Workspace?.IsAt(workspacePath) == true) && s.ProjectName == projectName);
         }
 
         internal Session StartSession(EPWModuleTypes type, WorkspaceFile workspace, string projectName, object module = null)
@@ -123,20 +123,11 @@ namespace InspectorStandIn
         }
 
         /// <summary>
-        /// The workspace file at a path (or with a name); throws when there is none. A file of this
-        /// machine with a workspace's file name is that workspace, which is then found at that path.
+        /// The workspace file at a path (or with a name); throws when there is none.
         /// </summary>
         public WorkspaceFile GetWorkspace(string pathOrName)
         {
-            var workspace = Workspaces.FirstOrDefault(w => string.Equals(w.Path, pathOrName, StringComparison.OrdinalIgnoreCase) || w.Name == pathOrName);
-            if (workspace == null && File.Exists(pathOrName))
-            {
-                workspace = Workspaces.FirstOrDefault(w => w.Path.Split('\\', '/').Last() == Path.GetFileName(pathOrName));
-                if (workspace != null)
-                {
-                    workspace.Path = pathOrName;
-                }
-            }
+            var workspace = Workspaces.FirstOrDefault(w => w.IsAt(pathOrName) || w.Name == pathOrName);
             return workspace ?? throw new ArgumentException($"Workspace file not found: {pathOrName}");
         }
 
@@ -219,6 +210,15 @@ namespace InspectorStandIn
         public List<ProjectData> Projects { get; set; }
 
         internal JObject Resource => new JObject { ["Id"] = Id, ["Name"] = Name };
+
+        /// <summary>
+        /// Whether a path names this workspace file: its own path, or a file of this machine with its
+        /// file name, so it answers under both.
+        /// </summary>
+        internal bool IsAt(string path)
+        {
+            return string.Equals(Path, path, StringComparison.OrdinalIgnoreCase) || File.Exists(path) && Path.Split('\\', '/').Last() == System.IO.Path.GetFileName(path);
+        }
 
         public ProjectData GetProject(string name)
         {

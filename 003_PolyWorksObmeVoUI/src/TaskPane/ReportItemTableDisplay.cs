@@ -40,12 +40,16 @@ namespace PolyWorksObmeVo.UI.TaskPane
             return this;
         }
 
+        /// <summary>
+        /// The model's table is cleared and refilled on a worker thread, so the grid lets go of it
+        /// first, on the UI thread.
+        /// </summary>
         public async Task LoadDisplayAsync(TreeNodeObj obj, Context ctx)
         {
+            Invoke(new Action(() => dgTable.DataSource = null));
             await TaskManager.Run(async () => await Logic.UpdateModel(obj.Id, ctx), () => Invoke(new Action(() =>
             {
                 tbFilter.Text = string.Empty;
-                dgTable.DataSource = null;
                 dgTable.DataSource = Logic.Model;
             })));
         }

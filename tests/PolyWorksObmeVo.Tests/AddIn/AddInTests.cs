@@ -165,7 +165,10 @@ namespace PolyWorksObmeVo.Tests.AddIn
             var pwk = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString(), "Bracket Line.pwk");
             Directory.CreateDirectory(Path.GetDirectoryName(pwk));
             File.WriteAllText(pwk, "");
-            var bracketA = inspector.GetWorkspace(pwk).GetProject("Bracket A");
+            // The workspace file lies on this machine, where the report records it.
+            var workspace = inspector.GetWorkspace("Bracket Line");
+            workspace.Path = pwk;
+            var bracketA = workspace.GetProject("Bracket A");
             ConnectThroughTheTaskPane();
             Worksheet sheet = excel.ActiveSheet;
             sheet.Range["B2"].Formula = PW_ControlPropertyFromObject.ToStringMacroIfError("Bracket Line", "Bracket A", "Piece 002", "Circle 1", "Diameter", "Meas", 11.97);

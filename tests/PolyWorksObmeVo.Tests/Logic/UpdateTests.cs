@@ -50,9 +50,12 @@ namespace PolyWorksObmeVo.Tests.Logic
         public async Task UpdatingASheetBringsInTheActivePiecesNewValues()
         {
             session.RegisterFunctions();
-            session.OpenSavedWorkbook();
+            var wb = session.OpenSavedWorkbook();
             var report = await session.Connect();
             var formula = PW_ControlPropertyFromObject.ToStringMacroIfError(Ws, Project, "Piece 002", "Circle 1", "Diameter", "Meas", 11.97);
+            Worksheet other = wb.Sheets.Add();
+            Assert.Equal(11.97, session.Compute("B2", formula));
+            ((Worksheet)wb.Sheets[2]).Activate();
             Assert.Equal(11.97, session.Compute("B2", formula));
             Diameter["Piece 002"] = 12.04;
 
@@ -67,6 +70,10 @@ namespace PolyWorksObmeVo.Tests.Logic
             Assert.Equal(12.04, sheet.Range["B2"].Value);
             Assert.Equal(formula.Replace("11.97", "12.04"), sheet.Range["B2"].Formula);
             Assert.Equal("Piece 002", Assert.Single(updated.PiecesUpdated).Name);
+            // Nothing outside the sheet changes, also once the application's notifications are in.
+            await Task.Delay(1000);
+            session.Excel.WaitForMacros();
+            Assert.Equal(11.97, other.Range["B2"].Value);
         }
     }
 }

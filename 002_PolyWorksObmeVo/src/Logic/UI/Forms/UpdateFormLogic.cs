@@ -14,9 +14,10 @@ namespace PolyWorksObmeVo.Logic.UI.Forms
     /// <summary>
     /// Updates the report project by project, each through its running instance: the workbook is
     /// connected to it when it is another one, the objects of that project are updated (switching
-    /// pieces where they need another piece), then the active piece is restored and, with
-    /// ShouldDoAutomaticSave, the project is saved. The workbook's own connection comes back at
-    /// the end.
+    /// pieces where they need another piece), then the active piece is restored when the update
+    /// switched it and, with ShouldDoAutomaticSave, the project is saved. The instance's
+    /// notifications are not listened to meanwhile, so none of these is taken for the user's. The
+    /// workbook's own connection comes back at the end.
     /// </summary>
     public class UpdateFormLogic : LogicBase, IUpdateFormLogic
     {
@@ -85,6 +86,7 @@ namespace PolyWorksObmeVo.Logic.UI.Forms
             EventHandler<ProgressUpdate> progress = (s, e) => NotifyUpdate(data, e);
             wb.Update.OnProgress += progress;
             wb.DisableNotifications = true;
+            await ds.StopListening();
             try
             {
                 var filter = new UpdateFilter(new List<Context> { server.Context });
@@ -107,12 +109,15 @@ namespace PolyWorksObmeVo.Logic.UI.Forms
             finally
             {
                 wb.Update.OnProgress -= progress;
-                ds.OpenPieceCOM(data.WorkspaceFullPath, data.ProjectName, activePiece.BaseName, activePiece is PieceTemplate);
+                if ((await ds.GetActivePiece(wb.Context.ActiveWorkspace.Id, wb.Context.ActiveProject.Id)).Id != activePiece.Id)
+                {
+                    ds.OpenPieceCOM(data.WorkspaceFullPath, data.ProjectName, activePiece.BaseName, activePiece is PieceTemplate);
+                }
                 if (ShouldDoAutomaticSave)
                 {
-                    wb.SkipNextSaveNotification = true;
                     ds.SaveProject(data.WorkspaceFullPath, data.ProjectName);
                 }
+                await ds.StartListening();
                 wb.DisableNotifications = false;
             }
         }
