@@ -151,12 +151,12 @@ namespace InspectorStandIn
                     app.Save(Project());
                     break;
                 case "PROJECT PROPERTIES STANDARD":
-                    Project().Properties[Input(args, 0)] = Input(args, 1);
+                    SetProperty(Project().Properties, Input(args, 0), Input(args, 1));
                     app.Modify(Project());
                     break;
                 case "PIECE PROPERTIES STANDARD":
                     var piece = FindPiece(Input(args, 0), null) ?? throw new ArgumentException($"Piece not found: {Input(args, 0)}");
-                    piece[Input(args, 1)] = Input(args, 2);
+                    SetProperty(piece, Input(args, 1), Input(args, 2));
                     app.Modify(Project());
                     break;
                 case "VIEW POSE Z_POS":
@@ -222,6 +222,27 @@ namespace InspectorStandIn
             var piece = FindPiece(name, template) ?? throw new ArgumentException($"{(template == true ? "Piece template" : "Piece")} not found: {name}");
             app.OpenPiece(Project(), piece);
         }
+
+        /// <summary>
+        /// Sets a standard property of a project or piece; a name it does not have fails. The script
+        /// names a few properties otherwise than the REST API shows them.
+        /// </summary>
+        private static void SetProperty(JObject owner, string name, string value)
+        {
+            string key = ScriptPropertyNames.TryGetValue(name, out string shown) ? shown : name;
+            if (owner[key] == null)
+            {
+                throw new ArgumentException($"Property not found: {name}");
+            }
+            owner[key] = value;
+        }
+
+        private static readonly Dictionary<string, string> ScriptPropertyNames = new Dictionary<string, string>
+        {
+            ["Part Drawing Number"] = "Drawing Number",
+            ["Operator Name"] = "Operator",
+            ["E - Mail Address"] = "Email"
+        };
 
         private JObject FindPiece(string name, bool? template)
         {

@@ -39,7 +39,6 @@ namespace ExcelDna.Integration
         ExcelErrorName = 29,
         ExcelErrorNum = 36,
         ExcelErrorNA = 42,
-        ExcelErrorGettingData = 43,
     }
 
     /// <summary>A rectangle of cells on one sheet; rows and columns are zero-based.</summary>
@@ -87,9 +86,6 @@ namespace ExcelDna.Integration
             }
             return values;
         }
-
-        /// <summary>The reference as a Range of its sheet (a host helper).</summary>
-        public Range ToRange() => new Range(Worksheet.FromId(SheetId), RowFirst + 1, ColumnFirst + 1, RowLast + 1, ColumnLast + 1);
     }
 
     public static class XlCall
@@ -208,16 +204,15 @@ namespace ExcelDna.Integration
 
 namespace ExcelDna.Integration.Extensibility
 {
-    public enum ext_ConnectMode { ext_cm_AfterStartup = 0, ext_cm_Startup = 1, ext_cm_External = 2, ext_cm_CommandLine = 3 }
+    public enum ext_ConnectMode { ext_cm_AfterStartup = 0, ext_cm_Startup = 1, ext_cm_External = 2 }
 
     public enum ext_DisconnectMode { ext_dm_HostShutdown = 0, ext_dm_UserClosed = 1 }
 }
 
 namespace ExcelDna.Logging
 {
-    /// <summary>Excel-DNA's log window; the add-in imports the namespace only, so it logs to standard error.</summary>
+    /// <summary>Excel-DNA's log window; the add-in imports the namespace only and calls none of it.</summary>
     public static class LogDisplay
     {
-        public static void WriteLine(string format, params object[] args) => Console.Error.WriteLine(format, args);
     }
 }

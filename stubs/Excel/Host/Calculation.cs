@@ -31,8 +31,6 @@ namespace ExcelStub
         /// <summary>The cell being computed on this thread (XlCall's xlfCaller), null outside a computation.</summary>
         internal static ExcelReference Caller => caller;
 
-        public IEnumerable<string> FunctionNames => functions.Keys;
-
         /// <summary>Registers every public static method marked [ExcelFunction] (under its Name, else the method's name).</summary>
         public void RegisterFunctions(Assembly assembly)
         {

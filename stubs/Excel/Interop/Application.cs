@@ -1,7 +1,7 @@
 // Stand-in for Excel itself and its Application / Workbooks objects (Microsoft.Office.Interop.Excel):
 // a plain in-memory Excel that hosts an Excel-DNA add-in.
 //
-// Host API (see also /work/notes/API.md):
+// Host API:
 //   var app = new Application();              // starts the host thread; ExcelDnaUtil.Application is app
 //   app.LoadAddIn(assembly);                  // as Excel-DNA loads an add-in: IExcelAddIn.AutoOpen,
 //                                             // ExcelRibbon subclasses, [ExcelFunction] methods

@@ -9,8 +9,8 @@ using Microsoft.Office.Interop.Excel;
 using PolyWorksObmeVo.Logic.Core;
 using PolyWorksObmeVo.Logic.Core.UDF;
 using PolyWorksObmeVo.Logic.IO;
-using PolyWorksObmeVo.Polyworks;
 using PolyWorksObmeVo.Resources.Language;
+using PolyWorksObmeVo.Tests.Logic;
 using PolyWorksObmeVo.Tests.UI;
 using PolyWorksObmeVo.UI.Forms;
 using PolyWorksObmeVo.UI.Ribbon;
@@ -28,6 +28,7 @@ namespace PolyWorksObmeVo.Tests.AddIn
     {
         private readonly InspectorApplication inspector = InspectorApplication.Load();
         private readonly Application excel = new Application();
+        private readonly PreferencesFile preferencesFile = new PreferencesFile();
 
         public AddInTests()
         {
@@ -35,7 +36,11 @@ namespace PolyWorksObmeVo.Tests.AddIn
             excel.Workbooks.Add();
         }
 
-        public void Dispose() => excel.Quit();
+        public void Dispose()
+        {
+            excel.Quit();
+            preferencesFile.Dispose();
+        }
 
         [Fact]
         public void TheRibbonAnswersItsCallbacks()
@@ -105,10 +110,9 @@ namespace PolyWorksObmeVo.Tests.AddIn
             ConnectThroughTheTaskPane();
             Worksheet sheet = excel.ActiveSheet;
             sheet.Range["B2"].Formula = PW_ControlPropertyFromObject.ToStringMacroIfError("Bracket Line", "Bracket A", "Piece 002", "Circle 1", "Diameter", "Meas", 11.97);
-            var project = inspector.GetWorkspace("Bracket Line").GetProject("Bracket A");
-            project.Objects.First(o => (string)o["Name"] == "Circle 1")["Dimensions"][0]["Meas"]["Piece 002"] = 12.04;
+            AddinSession.Circle1Diameter(inspector)["Meas"]["Piece 002"] = 12.04;
 
-            inspector.Save(project);
+            inspector.Save(inspector.GetWorkspace("Bracket Line").GetProject("Bracket A"));
 
             var form = Shown<UpdatedPiecesForm>();
             Computed(sheet.Range["B2"]);
@@ -138,6 +142,22 @@ namespace PolyWorksObmeVo.Tests.AddIn
             // The reload ends by selecting the root, with the active piece's folders loaded again.
             FormDriver.WaitUntil(() => excel.Host.Invoke(() => tree.SelectedNode != null && tree.SelectedNode == tree.Nodes[0]
                 && tree.Nodes.Find("5e0d2c41-8b7a-4f36-a1c2-020100000002", true).Single().Nodes.Count == 3));
+        }
+
+        [Fact]
+        public void TheLinkDisconnectsTheWorkbookOnceConfirmed()
+        {
+            var panel = ConnectThroughTheTaskPane();
+            var link = FormDriver.Find<System.Windows.Forms.LinkLabel>(panel, "lnkDisconnect");
+
+            excel.Host.Invoke(() => FormDriver.WhenShown<ConfirmDialog, bool>(form => FormDriver.Click(form, "btnYes"), () =>
+            {
+                typeof(System.Windows.Forms.LinkLabel).GetMethod("OnLinkClicked", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(link, new object[] { new System.Windows.Forms.LinkLabelLinkClickedEventArgs(link.Links[0]) });
+                return true;
+            }));
+
+            FormDriver.WaitUntil(() => !ObmeVoApp.App.ActiveWorkbook.IsConnected && excel.Host.Invoke(() => FormDriver.Find<System.Windows.Forms.Control>(panel, "lnkConnect").Visible));
         }
 
         [Fact]
@@ -173,7 +193,7 @@ namespace PolyWorksObmeVo.Tests.AddIn
             Worksheet sheet = excel.ActiveSheet;
             sheet.Range["B2"].Formula = PW_ControlPropertyFromObject.ToStringMacroIfError("Bracket Line", "Bracket A", "Piece 002", "Circle 1", "Diameter", "Meas", 11.97);
             sheet.Range["B3"].Formula = PW_ControlPropertyFromObject.ToStringMacroIfError("Bracket Line", "Bracket B", "Piece 001", "Plane 1", "Flatness", "Meas", 0);
-            bracketA.Objects.First(o => (string)o["Name"] == "Circle 1")["Dimensions"][0]["Meas"]["Piece 002"] = 12.04;
+            AddinSession.Circle1Diameter(inspector)["Meas"]["Piece 002"] = 12.04;
             inspector.Modify(bracketA);
 
             excel.Ribbon.Find("UpdateDynamicMenu").Content[0].Click();
@@ -195,26 +215,6 @@ namespace PolyWorksObmeVo.Tests.AddIn
         }
 
         [Fact]
-        public async Task APWFormulaIsComputedThroughTheRegisteredFunction()
-        {
-            var routing = new RoutingTable();
-            var instance = routing.FindDataSources().Single();
-            var data = await routing.StartInstanceServer(instance.WorkspaceName, instance.ProjectName);
-            await ObmeVoApp.App.ActiveWorkbook.Connect(data.DataSource);
-            Worksheet sheet = excel.ActiveSheet;
-
-            sheet.Range["A1"].Formula = "=PW_ProjectProperty(\"Bracket Line\",\"Bracket A\",\"PartNumber\")";
-
-            var watch = System.Diagnostics.Stopwatch.StartNew();
-            while (!(sheet.Range["A1"].Value is string value && value != "...") && watch.ElapsedMilliseconds < 20000)
-            {
-                excel.WaitForMacros();
-                await Task.Delay(50);
-            }
-            Assert.Equal("BR-4410-A", sheet.Range["A1"].Value);
-        }
-
-        [Fact]
         public void ReleaseNotesMissingFromTheDocumentationFolderShowTheHelpError()
         {
             string title = null;
@@ -228,11 +228,22 @@ namespace PolyWorksObmeVo.Tests.AddIn
         }
 
         [Fact]
+        public void AboutOpensTheAboutWindow()
+        {
+            bool shown = false;
+            excel.Host.Invoke(() => FormDriver.WhenShown<AboutForm, bool>(form =>
+            {
+                shown = true;
+                FormDriver.Click(form, "btnOk");
+            }, () => { excel.Ribbon.Click("helpAbout"); return true; }));
+
+            Assert.True(shown);
+        }
+
+        [Fact]
         public async Task FindOnAReportWarnsUntilTheWarningIsConfirmed()
         {
-            var routing = new RoutingTable();
-            var instance = routing.FindDataSources().Single();
-            await ObmeVoApp.App.ActiveWorkbook.Connect((await routing.StartInstanceServer(instance.WorkspaceName, instance.ProjectName)).DataSource);
+            await ObmeVoApp.App.ActiveWorkbook.Connect((await AddinSession.RunningInstance()).DataSource);
             var preferences = new RLPreferencesWrapper();
             var saved = preferences.Read();
             saved.PromptFindReplaceWarning = true;

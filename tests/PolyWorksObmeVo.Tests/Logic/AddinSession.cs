@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using InspectorStandIn;
 using Microsoft.Office.Interop.Excel;
+using Newtonsoft.Json.Linq;
 using PolyWorksObmeVo.Controller.Ribbon;
 using PolyWorksObmeVo.Logic.Core;
 using PolyWorksObmeVo.Polyworks;
@@ -82,6 +83,14 @@ namespace PolyWorksObmeVo.Tests.Logic
         {
             var wb = Excel.Workbooks.Add();
             fill?.Invoke(wb);
+            return Reopen(wb);
+        }
+
+        /// <summary>
+        /// Saves the workbook to a temporary file, closes it and opens it again.
+        /// </summary>
+        public Workbook Reopen(Workbook wb)
+        {
             var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
             wb.SaveAs(path);
             wb.Close(false);
@@ -103,10 +112,7 @@ namespace PolyWorksObmeVo.Tests.Logic
             }
             await Report.Disconnect();
             Report.ReportVersion = version;
-            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
-            wb.SaveAs(path);
-            wb.Close(false);
-            return Excel.Workbooks.Open(path).ActiveSheet;
+            return Reopen(wb).ActiveSheet;
         }
 
         /// <summary>
@@ -114,11 +120,26 @@ namespace PolyWorksObmeVo.Tests.Logic
         /// </summary>
         public async Task<IReportWorkbook> Connect()
         {
+            await Report.Connect((await RunningInstance()).DataSource);
+            return Report;
+        }
+
+        /// <summary>
+        /// The one running project with its server started, as the task pane's link finds it.
+        /// </summary>
+        public static async Task<DataSourceData> RunningInstance()
+        {
             var routing = new RoutingTable();
             var instance = routing.FindDataSources().Single();
-            var data = await routing.StartInstanceServer(instance.WorkspaceName, instance.ProjectName);
-            await Report.Connect(data.DataSource);
-            return Report;
+            return await routing.StartInstanceServer(instance.WorkspaceName, instance.ProjectName);
+        }
+
+        /// <summary>
+        /// The Diameter control of Bracket A's Circle 1; its "Meas" holds the measured value of each piece.
+        /// </summary>
+        public static JToken Circle1Diameter(InspectorApplication inspector)
+        {
+            return inspector.GetWorkspace(Workspace).GetProject(Project).Objects.First(o => (string)o["Name"] == "Circle 1")["Dimensions"][0];
         }
 
         public void Dispose()

@@ -43,9 +43,7 @@ namespace PolyWorksObmeVo.Tests.Logic
         [Fact]
         public async Task The2021_6MigrationWritesControlsByTheirLanguageIndependentName()
         {
-            var diameter = session.Inspector.GetWorkspace(AddinSession.WorkspacePath).GetProject(Project).Objects
-                .First(o => (string)o["Name"] == "Circle 1")["Dimensions"][0];
-            diameter["Control"] = "Diamètre";
+            AddinSession.Circle1Diameter(session.Inspector)["Control"] = "Diamètre";
             Worksheet sheet = await session.OlderReport(new RLVersion { Year = 21, Major = 4 },
                 PW_ControlPropertyFromObject.ToStringMacroIfError(Ws, Project, "Piece 002", "Circle 1", "Diamètre", "Meas", 11.97));
             var process = new MigrationLegacyProcess(session.Report);

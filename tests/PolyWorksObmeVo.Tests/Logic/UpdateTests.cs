@@ -1,6 +1,4 @@
 using System;
-using System.IO;
-using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.Office.Interop.Excel;
 using Newtonsoft.Json.Linq;
@@ -22,8 +20,7 @@ namespace PolyWorksObmeVo.Tests.Logic
 
         public void Dispose() => session.Dispose();
 
-        private JToken Diameter => session.Inspector.GetWorkspace(AddinSession.WorkspacePath).GetProject(Project).Objects
-            .First(o => (string)o["Name"] == "Circle 1")["Dimensions"][0]["Meas"];
+        private JToken Diameter => AddinSession.Circle1Diameter(session.Inspector)["Meas"];
 
         [Fact]
         public async Task APendingFormulaKeepsItsSavedValueWhenTheReportConnects()
@@ -33,12 +30,9 @@ namespace PolyWorksObmeVo.Tests.Logic
             await session.Connect();
             var formula = PW_ProjectProperty.ToString(Ws, Project, "PartNumber");
             Assert.Equal("BR-4410-A", session.Compute("A1", formula));
-            var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xlsx");
-            wb.SaveAs(path);
-            wb.Close(false);
             session.Inspector.GetWorkspace(AddinSession.WorkspacePath).GetProject(Project).Properties["Part Number"] = "BR-4410-Z";
 
-            Worksheet sheet = session.Excel.Workbooks.Open(path).ActiveSheet;
+            Worksheet sheet = session.Reopen(wb).ActiveSheet;
             await session.Connect();
 
             Assert.Equal("BR-4410-A", session.WaitForValue(sheet.Range["A1"]));

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using InspectorStandIn;
 using LanroVel.Inspector;
 using PolyWorksObmeVo.Polyworks;
+using PolyWorksObmeVo.Tests.Logic;
 using Xunit;
 
 namespace PolyWorksObmeVo.Tests.Polyworks
@@ -24,17 +25,10 @@ namespace PolyWorksObmeVo.Tests.Polyworks
         private const string OverviewId = "5e0d2c41-8b7a-4f36-a1c2-050100000001";
         private readonly InspectorApplication app = InspectorApplication.Load();
 
-        private async Task<DataSourceData> Connect()
-        {
-            var routing = new RoutingTable();
-            var instance = Assert.Single(routing.FindDataSources());
-            return await routing.StartInstanceServer(instance.WorkspaceName, instance.ProjectName);
-        }
-
         [Fact]
         public async Task ConnectsToTheRunningProjectOverV1_1()
         {
-            var data = await Connect();
+            var data = await AddinSession.RunningInstance();
 
             Assert.Equal(("Bracket Line", WorkspaceId, WorkspacePath), (data.WorkspaceName, data.WorkspaceId, data.WorkspaceFullPath));
             Assert.Equal(("Bracket A", ProjectId), (data.ProjectName, data.ProjectId));
@@ -47,7 +41,7 @@ namespace PolyWorksObmeVo.Tests.Polyworks
         {
             app.Version = "2020.5.2";
 
-            var data = await Connect();
+            var data = await AddinSession.RunningInstance();
 
             Assert.EndsWith("/api/userdata/v1.0/", ((DataSourceRestApi)data.DataSource).URIBase.ToString());
             Assert.Equal("Bracket A", data.ProjectName);
@@ -56,7 +50,7 @@ namespace PolyWorksObmeVo.Tests.Polyworks
         [Fact]
         public async Task ReadsWorkspacesProjectsPiecesAndTheActivePiece()
         {
-            var ds = (await Connect()).DataSource;
+            var ds = (await AddinSession.RunningInstance()).DataSource;
 
             Assert.Equal(new[] { "Bracket Line" }, (await ds.GetWorkspaces()).Select(w => w.Name));
             Assert.Equal(new[] { "Bracket A", "Bracket B" }, (await ds.GetProjects(WorkspaceId)).Select(p => p.Name));
@@ -73,7 +67,7 @@ namespace PolyWorksObmeVo.Tests.Polyworks
         [Fact]
         public async Task ReadsObjectsWithAFilterAndTheirDimensions()
         {
-            var ds = (await Connect()).DataSource;
+            var ds = (await AddinSession.RunningInstance()).DataSource;
 
             var all = await ds.GetMeasurementObjects(WorkspaceId, ProjectId, Piece2Id);
             Assert.Equal(new[] { typeof(Plane), typeof(Circle), typeof(Cylinder) }, all.Select(o => o.GetType()));
@@ -91,7 +85,7 @@ namespace PolyWorksObmeVo.Tests.Polyworks
         [Fact]
         public async Task ReadsControlViewsWithTheirDimensionsAndSnapshotImages()
         {
-            var ds = (await Connect()).DataSource;
+            var ds = (await AddinSession.RunningInstance()).DataSource;
 
             Assert.Equal(new[] { "Overview", "Hole Detail" }, (await ds.GetControlViews(WorkspaceId, ProjectId, Piece2Id)).Select(v => v.Name));
             Assert.Equal("Overview", (await ds.GetControlView(WorkspaceId, ProjectId, Piece2Id, OverviewId)).Name);
@@ -107,7 +101,7 @@ namespace PolyWorksObmeVo.Tests.Polyworks
         [Fact]
         public async Task ReadsReportItemTablesAndImages()
         {
-            var ds = (await Connect()).DataSource;
+            var ds = (await AddinSession.RunningInstance()).DataSource;
 
             var table = Assert.Single(await ds.GetReportItemTables(WorkspaceId, ProjectId, Piece2Id));
             Assert.Equal("Control Table", table.Name);
@@ -124,7 +118,7 @@ namespace PolyWorksObmeVo.Tests.Polyworks
         [Fact]
         public async Task ClientFindsResourcesByIdOrName()
         {
-            var client = new InspectorClient((await Connect()).DataSource);
+            var client = new InspectorClient((await AddinSession.RunningInstance()).DataSource);
 
             var workspace = await client.GetWorkspaceAsync("Bracket Line");
             Assert.Same(workspace, await client.GetWorkspaceAsync(WorkspaceId));
@@ -142,7 +136,7 @@ namespace PolyWorksObmeVo.Tests.Polyworks
         [Fact]
         public async Task MissingResourcesAreNotFound()
         {
-            var client = new InspectorClient((await Connect()).DataSource);
+            var client = new InspectorClient((await AddinSession.RunningInstance()).DataSource);
             var workspace = await client.GetWorkspaceAsync(WorkspaceId);
             var project = await client.GetProjectAsync(workspace, ProjectId);
             var piece = await client.GetPieceBaseAsync(workspace, project, Piece2Id);
@@ -156,7 +150,7 @@ namespace PolyWorksObmeVo.Tests.Polyworks
         [Fact]
         public async Task EditModeMakesTheConnectionUnstable()
         {
-            var ds = (await Connect()).DataSource;
+            var ds = (await AddinSession.RunningInstance()).DataSource;
             Assert.Equal(ConnectionState.State.OK, (await ds.TestConnection()).Status);
 
             app.EditMode = true;
@@ -169,7 +163,7 @@ namespace PolyWorksObmeVo.Tests.Polyworks
         [Fact]
         public async Task ListeningGetsTheStatusThenTheNotifications()
         {
-            var ds = (await Connect()).DataSource;
+            var ds = (await AddinSession.RunningInstance()).DataSource;
             var saved = new TaskCompletionSource<bool>();
             var changed = new TaskCompletionSource<bool>();
             ds.OnMessageSave += (s, e) => saved.TrySetResult(true);

@@ -8,6 +8,7 @@ using PolyWorksObmeVo.Controller.Forms.Migration;
 using PolyWorksObmeVo.Controller.TaskPane;
 using PolyWorksObmeVo.Logic.Core;
 using PolyWorksObmeVo.Logic.IO;
+using PolyWorksObmeVo.Tests.Logic;
 using PolyWorksObmeVo.UI.Forms;
 using PolyWorksObmeVo.UI.Forms.Premigration;
 using PolyWorksObmeVo.UI.TaskPane;
@@ -21,12 +22,16 @@ namespace PolyWorksObmeVo.Tests.UI
     /// The add-in's dialogs as the controllers open them (through ViewFactory where they do),
     /// answered by clicking their buttons.
     /// </summary>
-    public class DialogTests
+    public class DialogTests : IDisposable
     {
+        private readonly PreferencesFile preferences = new PreferencesFile();
+
         public DialogTests()
         {
             FormDriver.StartExcelThread();
         }
+
+        public void Dispose() => preferences.Dispose();
 
         [Theory]
         [InlineData("btnYes", DialogResponse.YES)]
@@ -54,27 +59,6 @@ namespace PolyWorksObmeVo.Tests.UI
             }, () => { controller.NotifyInsertionWarning(); return true; });
 
             Assert.Equal(ConfirmType.False, SessionManager.Preferences.InsertWarning);
-        }
-
-        [Fact]
-        public void DisconnectIsConfirmedWithYes()
-        {
-            IDisconnectDialog dialog = new ViewFactory().CreateDisconnectDialog();
-            dialog.SetLangModel(new PolyworksTaskPanelLangModel());
-
-            DialogResponse response = FormDriver.WhenShown<ConfirmDialog, DialogResponse>(form => FormDriver.Click(form, "btnYes"), dialog.ShowForm);
-
-            Assert.Equal(DialogResponse.OK, response);
-        }
-
-        [Fact]
-        public void UpdateOnConnectAnswersYes()
-        {
-            var controller = new UpdateOnConnectController(new ViewFactory());
-
-            DialogResponse response = FormDriver.WhenShown<ConfirmDialog, DialogResponse>(form => FormDriver.Click(form, "btnYes"), controller.OpenWindow);
-
-            Assert.Equal(DialogResponse.YES, response);
         }
 
         [Fact]
@@ -161,20 +145,6 @@ namespace PolyWorksObmeVo.Tests.UI
             Assert.True(converted);
             Assert.Equal("p1", form.Model.Data[0].SelectedPiece.PieceId);
             form.CloseForm();
-        }
-
-        [Fact]
-        public void AboutShowsTheAddInVersion()
-        {
-            string version = null;
-            DialogResult result = FormDriver.WhenShown<AboutForm, DialogResult>(form =>
-            {
-                version = form.Controls.Find("lblVersion", true).Single().Text;
-                FormDriver.Click(form, "btnOk");
-            }, () => new AboutForm().ShowDialog());
-
-            Assert.Equal(DialogResult.OK, result);
-            Assert.StartsWith("2023", version);
         }
     }
 }

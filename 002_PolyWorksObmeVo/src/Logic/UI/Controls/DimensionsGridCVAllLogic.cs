@@ -50,8 +50,8 @@ namespace PolyWorksObmeVo.Logic.UI.Controls
             // IntegerInStringComparer, not left grouped by object.
             all = all.OrderBy(e => e.Dimension.CharNo, new IntegerInStringComparer()).ToList();
 
-            // An empty result, including every object failing, ends in NoControlsError instead of
-            // an empty grid.
+            // An empty result, including every object failing, ends in CV_NoControl instead of an
+            // empty grid.
             if (all == null || all.Count == 0)
             {
                 throw new CustomException(CustomException.ManagedException.CV_NoControl);
