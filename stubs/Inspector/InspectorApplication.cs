@@ -123,11 +123,20 @@ namespace InspectorStandIn
         }
 
         /// <summary>
-        /// The workspace file at a path (or with a name); throws when there is none.
+        /// The workspace file at a path (or with a name); throws when there is none. A file of this
+        /// machine with a workspace's file name is that workspace, which then answers at both paths.
         /// </summary>
         public WorkspaceFile GetWorkspace(string pathOrName)
         {
             var workspace = Workspaces.FirstOrDefault(w => w.IsAt(pathOrName) || w.Name == pathOrName);
+            if (workspace == null && File.Exists(pathOrName))
+            {
+                workspace = Workspaces.FirstOrDefault(w => w.Path.Split('\\', '/').Last() == Path.GetFileName(pathOrName));
+                if (workspace != null)
+                {
+                    workspace.LocalPath = pathOrName;
+                }
+            }
             return workspace ?? throw new ArgumentException($"Workspace file not found: {pathOrName}");
         }
 
@@ -212,12 +221,18 @@ namespace InspectorStandIn
         internal JObject Resource => new JObject { ["Id"] = Id, ["Name"] = Name };
 
         /// <summary>
-        /// Whether a path names this workspace file: its own path, or a file of this machine with its
-        /// file name, so it answers under both.
+        /// The file of this machine with this workspace's file name that was opened for it, if any;
+        /// the running modules are listed at that path.
+        /// </summary>
+        [JsonIgnore]
+        public string LocalPath { get; set; }
+
+        /// <summary>
+        /// Whether a path names this workspace file: its own path or its local one.
         /// </summary>
         internal bool IsAt(string path)
         {
-            return string.Equals(Path, path, StringComparison.OrdinalIgnoreCase) || File.Exists(path) && Path.Split('\\', '/').Last() == System.IO.Path.GetFileName(path);
+            return string.Equals(Path, path, StringComparison.OrdinalIgnoreCase) || string.Equals(LocalPath, path, StringComparison.OrdinalIgnoreCase);
         }
 
         public ProjectData GetProject(string name)
@@ -306,7 +321,7 @@ namespace InspectorStandIn
         /// </summary>
         public WorkspaceFile Workspace { get; set; }
 
-        public string WorkspacePath => Workspace?.Path ?? string.Empty;
+        public string WorkspacePath => Workspace?.LocalPath ?? Workspace?.Path ?? string.Empty;
         public string ProjectName { get; set; }
 
         /// <summary>

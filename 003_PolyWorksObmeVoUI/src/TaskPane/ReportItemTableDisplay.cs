@@ -42,15 +42,21 @@ namespace PolyWorksObmeVo.UI.TaskPane
 
         /// <summary>
         /// The model's table is cleared and refilled on a worker thread, so the grid lets go of it
-        /// first, on the UI thread.
+        /// first, on the UI thread, and stays hidden until it shows the new table (an unbound grid
+        /// scrolled sideways is painted with the columns it had).
         /// </summary>
         public async Task LoadDisplayAsync(TreeNodeObj obj, Context ctx)
         {
-            Invoke(new Action(() => dgTable.DataSource = null));
+            Invoke(new Action(() =>
+            {
+                dgTable.Visible = false;
+                dgTable.DataSource = null;
+            }));
             await TaskManager.Run(async () => await Logic.UpdateModel(obj.Id, ctx), () => Invoke(new Action(() =>
             {
                 tbFilter.Text = string.Empty;
                 dgTable.DataSource = Logic.Model;
+                dgTable.Visible = true;
             })));
         }
 
