@@ -107,7 +107,7 @@ namespace InspectorStandIn
 
         internal Session FindSession(string workspacePath, string projectName)
         {
-            return Sessions.FirstOrDefault(s => (string.Equals(s.WorkspacePath, workspacePath, StringComparison.OrdinalIgnoreCase) || s.Workspace?.IsAt(workspacePath) == true) && s.ProjectName == projectName);
+            return Sessions.FirstOrDefault(s => (s.Workspace?.IsAt(workspacePath) ?? workspacePath == string.Empty) && s.ProjectName == projectName);
         }
 
         internal Session StartSession(EPWModuleTypes type, WorkspaceFile workspace, string projectName, object module = null)
