@@ -107,6 +107,12 @@ namespace PolyWorksObmeVo.Tests.UI
             Assert.Equal(new[] { "P1", "P2" }, pieces.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
             form.Close();
             Assert.False(form.Visible);
+
+            controller.ShowUpdatedPieces(new UpdatedProject { WorkspaceName = "Line", ProjectName = "B", Pieces = new List<string> { "P3" } });
+            Assert.True(form.Visible);
+            Assert.Equal(new[] { "B (Line)" }, pieces.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            Assert.Equal(new[] { "P3" }, pieces.Nodes[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+            form.Close();
             form.Dispose();
         }
 

@@ -47,8 +47,12 @@ namespace PolyWorksObmeVo.Controller.Forms
             if (Form == null)
             {
                 // The form is created once from the current Model, so DrawUpdatedPieces must run
-                // before the first OpenWindow.
+                // before OpenWindow; a form shown again is handed the current Model.
                 Form = ViewFactory.CreateUpdatedPiecesForm(Model);
+            }
+            else
+            {
+                Form.Model = Model;
             }
             OnOpen();
         }
