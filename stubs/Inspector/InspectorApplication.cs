@@ -268,8 +268,8 @@ namespace InspectorStandIn
         public JObject Properties { get; set; }
 
         /// <summary>
-        /// Pieces (schemaType "piece", named by "Piece Name") and piece templates (schemaType
-        /// "pieceTemplate", named by "Name").
+        /// Pieces (schemaType "Piece", named by "Piece Name") and piece templates (schemaType
+        /// "PieceTemplate", named by "Name").
         /// </summary>
         public List<JObject> Pieces { get; set; }
 
@@ -300,7 +300,7 @@ namespace InspectorStandIn
 
         public static bool IsTemplate(JObject piece)
         {
-            return (string)piece["schemaType"] == "pieceTemplate";
+            return (string)piece["schemaType"] == "PieceTemplate";
         }
     }
 

@@ -85,7 +85,7 @@ namespace InspectorStandIn
                     {
                         var item = project.ReportItems.First(r => (string)r["Id"] == path[below - 1]);
                         Expect(path, below, "Image");
-                        if ((string)item["schemaType"] != "reportItemSnapshot")
+                        if ((string)item["schemaType"] != "ReportItemSnapshot")
                         {
                             throw new KeyNotFoundException($"Report item {item["Name"]} has no image");
                         }
@@ -141,14 +141,14 @@ namespace InspectorStandIn
 
         private static JObject Piece(JObject piece)
         {
-            return Typed((JObject)piece.DeepClone(), "PieceBase", Pascal(piece));
+            return Typed((JObject)piece.DeepClone(), "PieceBase", (string)piece["schemaType"]);
         }
 
         private JObject MeasurementObject(JObject measured)
         {
             var resource = (JObject)measured.DeepClone();
             resource["Dimensions"] = new JArray(measured["Dimensions"].Select(d => $"{href}/MeasurementObjects/{measured["Id"]}/Dimensions/{d["Id"]}"));
-            return Typed(resource, "MeasurementObject", "Feature", Pascal(measured));
+            return Typed(resource, "MeasurementObject", "Feature", (string)measured["schemaType"]);
         }
 
         private static JObject ControlView(JObject view)
@@ -176,7 +176,7 @@ namespace InspectorStandIn
         /// </summary>
         private JObject ReportItem(JObject item)
         {
-            if ((string)item["schemaType"] != "reportItemTable")
+            if ((string)item["schemaType"] != "ReportItemTable")
             {
                 return Snapshot(item);
             }
@@ -231,20 +231,13 @@ namespace InspectorStandIn
             return Typed(resource, "Dimension");
         }
 
-        private static string Pascal(JObject resource)
-        {
-            string type = (string)resource["schemaType"];
-            return char.ToUpperInvariant(type[0]) + type.Substring(1);
-        }
-
         /// <summary>
-        /// Sets the schema type (the last name, camel-cased) and the type hierarchy, from the type itself up
+        /// Sets the schema type (the last name, as the add-in reads it) and the type hierarchy, from the type itself up
         /// to Resource (the tree groups objects by the entry three from the end: Feature, ComparisonPoint, ...).
         /// </summary>
         private static JObject Typed(JObject resource, params string[] hierarchy)
         {
-            string type = hierarchy.Last();
-            resource["schemaType"] = char.ToLowerInvariant(type[0]) + type.Substring(1);
+            resource["schemaType"] = hierarchy.Last();
             resource["SchemaTypeHierarchy"] = new JArray(hierarchy.Reverse().Concat(new[] { "Resource" }));
             return resource;
         }

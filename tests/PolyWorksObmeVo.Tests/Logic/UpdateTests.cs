@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.Office.Interop.Excel;
 using Newtonsoft.Json.Linq;
@@ -51,7 +52,10 @@ namespace PolyWorksObmeVo.Tests.Logic
             Assert.Equal(11.97, session.Compute("B2", formula));
             ((Worksheet)wb.Sheets[2]).Activate();
             Assert.Equal(11.97, session.Compute("B2", formula));
+            var template = PW_ControlPropertyFromObject.ToStringMacroIfError(Ws, Project, "Template A", "Circle 1", "Diameter", "Nom", 12);
+            session.Compute("B3", template);
             Diameter["Piece 002"] = 12.04;
+            AddinSession.Circle1Diameter(session.Inspector)["Nom"] = 12.01;
 
             var data = await new UpdateDataFinder(report).FindDataToUpdate(UpdateType.Sheet);
             var logic = new UpdateFormLogic(report) { UpdateType = UpdateType.Sheet };
@@ -63,7 +67,10 @@ namespace PolyWorksObmeVo.Tests.Logic
             Worksheet sheet = session.Excel.ActiveSheet;
             Assert.Equal(12.04, sheet.Range["B2"].Value);
             Assert.Equal(formula.Replace("11.97", "12.04"), sheet.Range["B2"].Formula);
-            Assert.Equal("Piece 002", Assert.Single(updated.PiecesUpdated).Name);
+            // Template A is switched to as a template, and Piece 002 is active again after.
+            Assert.Equal<object>(12.01, sheet.Range["B3"].Value);
+            Assert.Equal(new[] { "Piece 002", "Template A" }, updated.PiecesUpdated.Select(p => p.Name).OrderBy(n => n));
+            Assert.Equal("Piece 002", session.Inspector.GetWorkspace(Ws).GetProject(Project).ActivePiece);
             // Nothing outside the sheet changes, also once the application's notifications are in.
             await Task.Delay(1000);
             session.Excel.WaitForMacros();
