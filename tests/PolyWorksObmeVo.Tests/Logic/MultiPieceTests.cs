@@ -42,6 +42,9 @@ namespace PolyWorksObmeVo.Tests.Logic
         public async Task AMultiPieceReportWritesOneCopyOfTheSelectedFormulasPerPiece()
         {
             Worksheet sheet = await ReportOfPiece2();
+            // The template is made active in the application, and is put back as a template after.
+            Assert.True(session.Report.DataSource.OpenPieceCOM(AddinSession.WorkspacePath, Project, "Template A", true));
+            await session.Report.UpdateContext();
             var replacements = new List<ReplaceInfo>
             {
                 new ReplaceInfo { Piece = await Piece("Piece 001"), Destiny = "C1" },
@@ -53,7 +56,7 @@ namespace PolyWorksObmeVo.Tests.Logic
             Assert.Equal(("SN-1001", 12.03), (session.WaitForValue(sheet.Range["C1"]), session.WaitForValue(sheet.Range["C2"])));
             Assert.Equal(("SN-1003", 12.13), (session.WaitForValue(sheet.Range["E1"]), session.WaitForValue(sheet.Range["E2"])));
             Assert.Contains("\"Piece 003\"", (string)sheet.Range["E2"].Formula);
-            Assert.Equal("Piece 002", (await session.Report.DataSource.GetActivePiece(session.Report.Context.ActiveWorkspace.Id, session.Report.Context.ActiveProject.Id)).BaseName);
+            Assert.Equal("Template A", session.Inspector.GetWorkspace(Ws).GetProject(Project).ActivePiece);
         }
 
         [Fact]

@@ -48,6 +48,7 @@ namespace PolyWorksObmeVo.Logic.UI.Forms
             var ds = wb.DataSource;
             var ctx = wb.Context;
             var activePieceId = ctx.ActivePiece.Id;
+            var activePieceIsTemplate = ctx.ActivePiece is PieceTemplate;
             // Only workbooks whose notifications are on now are collected, so the finally block
             // turns notifications back on for exactly those and leaves workbooks that were already
             // muted as they were.
@@ -148,7 +149,7 @@ namespace PolyWorksObmeVo.Logic.UI.Forms
                 {
                     // Uses the id captured before the loop, because the context's active piece may
                     // have changed while pieces were being switched.
-                    ds.OpenPieceCOM(ctx.ActiveWorkspace.FullPath, ctx.ActiveProject.Name, this.GetPieceName(activePieceId));
+                    ds.OpenPieceCOM(ctx.ActiveWorkspace.FullPath, ctx.ActiveProject.Name, this.GetPieceName(activePieceId), activePieceIsTemplate);
                 });
                 Log.LogIfFails(delegate
                 {
@@ -278,6 +279,7 @@ namespace PolyWorksObmeVo.Logic.UI.Forms
             string sourceVersion = wb.DataSource.GetVersion();
             var ctx = wb.Context;
             var activePieceId = ctx.ActivePiece.Id;
+            var activePieceIsTemplate = ctx.ActivePiece is PieceTemplate;
             var formulasAll = wb.GetFormulas();
             var formulasUsed = this.Util.FilterByProject(ReportWorkbook, formulasAll);
             List<IFormula> formulasWithNoName = this.Util.FilterIfNeedsNameUpdate(formulasUsed);
@@ -388,7 +390,7 @@ namespace PolyWorksObmeVo.Logic.UI.Forms
                 });
                 Log.LogIfFails(() =>
                 {
-                    ds.OpenPieceCOM(ctx.ActiveWorkspace.FullPath, ctx.ActiveProject.Name, GetPieceName(activePieceId));
+                    ds.OpenPieceCOM(ctx.ActiveWorkspace.FullPath, ctx.ActiveProject.Name, GetPieceName(activePieceId), activePieceIsTemplate);
                 });
                 Log.LogIfFails(() =>
                 {
@@ -752,6 +754,7 @@ namespace PolyWorksObmeVo.Logic.UI.Forms
         {
             WorkbookContext ctx = this.ReportWorkbook.Context;
             string activePieceId = ctx.ActivePiece.Id;
+            bool activePieceIsTemplate = ctx.ActivePiece is PieceTemplate;
             IPolyworksDataSource ds = this.ReportWorkbook.DataSource;
             List<IFormula> formulas = this.Util.FilterByProject(this.ReportWorkbook, sourceSheet.GetFormulas());
             List<IFormula> formulasWithNoName = this.Util.FilterIfNeedsNameUpdate(formulas);
@@ -798,7 +801,7 @@ namespace PolyWorksObmeVo.Logic.UI.Forms
                 });
                 Log.LogIfFails(() =>
                 {
-                    ds.OpenPieceCOM(ctx.ActiveWorkspace.FullPath, ctx.ActiveProject.Name, GetPieceName(activePieceId));
+                    ds.OpenPieceCOM(ctx.ActiveWorkspace.FullPath, ctx.ActiveProject.Name, GetPieceName(activePieceId), activePieceIsTemplate);
                 });
                 Log.LogIfFails(() =>
                 {
