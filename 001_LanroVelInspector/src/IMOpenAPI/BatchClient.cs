@@ -47,16 +47,24 @@ namespace IMOpenAPI
                 m_batch = new Batch();
             }
 
-            using (var request = new HttpRequestMessage(HttpMethod.Post, BatchEndpoint))
+            try
             {
-                await batch.PrepareBatch(request, cancelToken);
-                using (var response = await base.SendAsync(request, cancelToken))
+                using (var request = new HttpRequestMessage(HttpMethod.Post, BatchEndpoint))
                 {
-                    // A failed batch reply throws before DispatchBatch, so the per-request tasks
-                    // are never started and their awaiters keep waiting.
-                    await ThrowOnRequestError(response);
-                    await batch.DispatchBatch(response, cancelToken);
+                    await batch.PrepareBatch(request, cancelToken);
+                    using (var response = await base.SendAsync(request, cancelToken))
+                    {
+                        // A failed batch reply throws before DispatchBatch; the per-request tasks
+                        // are then started by AbortBatch in the catch below.
+                        await ThrowOnRequestError(response);
+                        await batch.DispatchBatch(response, cancelToken);
+                    }
                 }
+            }
+            catch
+            {
+                batch.AbortBatch();
+                throw;
             }
         }
         protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancelToken)
@@ -168,6 +176,13 @@ namespace IMOpenAPI
 					foreach (var header in request.Headers)
 					{
 						writer.WriteLine(header.Key + ": " + (header.Value == null ? "" : String.Join(", ", header.Value)));
+					}
+					if (request.Content != null)
+					{
+						foreach (var header in request.Content.Headers)
+						{
+							writer.WriteLine(header.Key + ": " + (header.Value == null ? "" : String.Join(", ", header.Value)));
+						}
 					}
 					writer.WriteLine();
 				}
