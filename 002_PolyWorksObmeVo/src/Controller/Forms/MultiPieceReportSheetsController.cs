@@ -72,8 +72,8 @@ namespace PolyWorksObmeVo.Controller.Forms
                 // opens with the renamed-sheets warning already set.
                 model.DestinationData.RenamedPieces = RenameDestinationSheetsRequired(model.DestinationData);
                 Form = Factory.CreateMultiPieceReportSheetsForm(model);
-                // Needs the form's model, so it must run after the form is created; it indexes
-                // Items with SelectedIndex and throws when that is still -1.
+                // Needs the form's model, so it must run after the form is created; with no
+                // selection it only clears the different-project state.
                 VerifyDifferentProject();
                 OnOpen();
             }
@@ -149,6 +149,11 @@ namespace PolyWorksObmeVo.Controller.Forms
         private void VerifyDifferentProject()
         {
             var choice = Form.Model.ChoicesData.SelectedIndex;
+            if (choice < 0 || choice >= Form.Model.ChoicesData.Items.Count)
+            {
+                Form.Model.DifferentProjectState = false;
+                return;
+            }
             var selected = Form.Model.ChoicesData.Items[choice];
             var diffProjects = Logic.GetDifferentProjectCount(selected.Sheet);
 
