@@ -137,21 +137,37 @@ namespace PolyWorksObmeVo.Controller.Ribbon
 
         public async Task OpenMultipiecesSheetsReport()
         {
-            if (MultiPiecesReportSheetsForm == null)
+            try
             {
-                MultiPiecesReportSheetsForm = ControllersFactory.CreateMultiPieceReportSheet();
-                MultiPiecesReportSheetsForm.OnClosed += MultiPiecesReportSheetsForm_OnClosed;
-                await MultiPiecesReportSheetsForm.Open();
+                if (MultiPiecesReportSheetsForm == null)
+                {
+                    MultiPiecesReportSheetsForm = ControllersFactory.CreateMultiPieceReportSheet();
+                    MultiPiecesReportSheetsForm.OnClosed += MultiPiecesReportSheetsForm_OnClosed;
+                    await MultiPiecesReportSheetsForm.Open();
+                }
+            }
+            catch (Exception)
+            {
+                MultiPiecesReportSheetsForm = null;
+                throw;
             }
         }
 
         public async Task OpenMultipiecesWorkbookReport()
         {
-            if (MultiPiecesReportWorkbookForm == null)
+            try
             {
-                MultiPiecesReportWorkbookForm = ControllersFactory.CreateMultiPieceReportWorkbook();
-                MultiPiecesReportWorkbookForm.OnClosed += MultiPiecesReportWorkbookForm_OnClosed;
-                await MultiPiecesReportWorkbookForm.Open();
+                if (MultiPiecesReportWorkbookForm == null)
+                {
+                    MultiPiecesReportWorkbookForm = ControllersFactory.CreateMultiPieceReportWorkbook();
+                    MultiPiecesReportWorkbookForm.OnClosed += MultiPiecesReportWorkbookForm_OnClosed;
+                    await MultiPiecesReportWorkbookForm.Open();
+                }
+            }
+            catch (Exception)
+            {
+                MultiPiecesReportWorkbookForm = null;
+                throw;
             }
         }
 
