@@ -293,9 +293,9 @@ namespace PolyWorksObmeVo.Logic.Core
             var snap = this.GetSnaps();
             for (int i = 0; i < snap.Count; i++)
             {
-                // This call is not awaited, so the duplicated snapshots may still be inserting
-                // while the pictures below are being pasted.
-                to.InsertDuplicatedSnapshot(snap[i], snap[i].Source);
+                // Each duplicated snapshot is finished before the next step, so none is still
+                // inserting while the pictures below are being pasted.
+                to.InsertDuplicatedSnapshot(snap[i], snap[i].Source).GetAwaiter().GetResult();
             }
             var Pic = this.GetPics();
             for(int i = 0; i < Pic.Count; i++)
