@@ -153,6 +153,10 @@ namespace PolyWorksObmeVo.Logic
                 IsInProgress = false;
                 throw;
             }
+            finally
+            {
+                IsInProgress = false;
+            }
         }
 
         /// <summary>
