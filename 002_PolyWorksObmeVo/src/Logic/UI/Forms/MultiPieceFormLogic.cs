@@ -380,7 +380,7 @@ namespace PolyWorksObmeVo.Logic.UI.Forms
                 List<IReportObject> objs = pieceGroup.Value;
                 // The group key may be a piece Id or name. GetPieceName resolves both to the base
                 // name that the open call expects.
-                reportWorkbook.DataSource.OpenPieceCOM(ctx.ActiveWorkspace.FullPath, ctx.ActiveProject.Name, GetPieceName(reportWorkbook, pieceIdOrName), false);
+                reportWorkbook.DataSource.OpenPieceCOM(ctx.ActiveWorkspace.FullPath, ctx.ActiveProject.Name, GetPieceName(reportWorkbook, ctx.Pieces, pieceIdOrName), false);
                 await PrepareObj(reportWorkbook, objs);
             }
         }
