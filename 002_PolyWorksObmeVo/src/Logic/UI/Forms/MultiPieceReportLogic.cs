@@ -539,7 +539,9 @@ namespace PolyWorksObmeVo.Logic.UI.Forms
         {
             this.ReplaceInputManager = new ReplaceInput(workbook);
             this.ExcelTask = new ExcelTask();
+            this.ExcelAsyncUtil = new ExcelAsyncUtilImp();
             this.ExcelApp = app;
+            this.FileService = new FileService();
             this.Util = new MultipieceUtils();
             this.DataSourceSnap = new DataSourceSnapUtil(workbook);
         }
