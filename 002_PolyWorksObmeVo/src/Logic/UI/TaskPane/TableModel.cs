@@ -197,7 +197,7 @@ namespace PolyWorksObmeVo.Logic.UI.TaskPane
                             }
                         }
                     }
-                    else if(pt.IsPrimitive || pt == typeof(string) || pt == typeof(DateTime))
+                    else if(pt.IsPrimitive || pt.IsEnum || pt == typeof(decimal) || pt == typeof(string) || pt == typeof(DateTime))
                     {
                         // Leaf types become a column holding the full dotted Id from the top
                         // object.
@@ -205,7 +205,7 @@ namespace PolyWorksObmeVo.Logic.UI.TaskPane
                     }
                     else
                     {
-                        object x = p.GetValue(a);
+                        object x = a == null ? null : p.GetValue(a);
                         var aux = new ColumnModel() { Name = r.Name, Id = idPrefix + p.Name };
                         // Recursion goes through reflection because the generic argument has to be
                         // the runtime property type pt, not T.
