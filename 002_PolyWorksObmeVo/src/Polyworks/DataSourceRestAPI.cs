@@ -524,8 +524,9 @@ namespace PolyWorksObmeVo.Polyworks
             AllTask = FilterTime(AllTask, "GetControlViewSnapshotImage");
             // The response stream is disposed when the image has been created.
             using (Stream i = await Pool.Execute(AllTask))
+            using (Image img = Image.FromStream(i))
             {
-                return Image.FromStream(i);
+                return new Bitmap(img);
             }
         }
 
@@ -555,8 +556,9 @@ namespace PolyWorksObmeVo.Polyworks
 
             AllTask = FilterTime(AllTask, "GetReportItemSnapshotImage");
             using (Stream i = await Pool.Execute(AllTask))
+            using (Image img = Image.FromStream(i))
             {
-                return Image.FromStream(i);
+                return new Bitmap(img);
             }
         }
 
@@ -632,7 +634,15 @@ namespace PolyWorksObmeVo.Polyworks
         public bool IsUnstableStateException(RestException ex, out string msg)
         {
             msg = string.Empty;
-            ExceptionContent content = JsonConvert.DeserializeObject<ExceptionContent>(ex.Content);
+            ExceptionContent content;
+            try
+            {
+                content = JsonConvert.DeserializeObject<ExceptionContent>(ex.Content);
+            }
+            catch (JsonException)
+            {
+                return false;
+            }
             // Only an error body with this exact id counts as the unstable state. Any other body,
             // or one that does not deserialize, returns false and leaves msg empty.
             if (content != null && content.id == "29e6bfdb-a317-4b07-93e4-d36877a88b56")
