@@ -388,14 +388,14 @@ namespace PolyWorksObmeVo.Polyworks
                 {
                     throw e;
                 }
-                // On this path p stays null even when templates are found. In that case the method
-                // returns null, and GetEntityAsync then caches nothing.
+                // On this path p is taken from the first template found.
                 List<PieceBase> pts = await this.Api.GetPiecesBase(workspaceId,
                                 projectId, QueryFilters.ByPieceIdOrName(pieceIdOrName, new PieceTemplate()), null);
                 if (pts.Count <= 0)
                 {
                     throw new NotFoundException();
                 }
+                p = pts.First();
             }
 
 
