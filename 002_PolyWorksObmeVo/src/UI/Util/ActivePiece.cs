@@ -10,7 +10,7 @@ namespace PolyWorksObmeVo.UI.Util
 
         public string Id { get => Context.Piece; private set {} }
 
-        public string Name { get => Context.Piece; private set {} }
+        public string Name { get => Context.PieceName; private set {} }
         public string ActiveProject { get => Context.Project; private set { } }
         public string ActiveWorkspace { get => Context.Workspace; private set { } }
 
