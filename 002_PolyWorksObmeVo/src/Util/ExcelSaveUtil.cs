@@ -27,7 +27,7 @@ namespace PolyWorksObmeVo.Util
             , { XlFileFormat.xlOpenXMLWorkbookMacroEnabled, "Excel Macro-Enabled Workbook (*.xlsm)|*.xlsm" }
             , { XlFileFormat.xlExcel12, "Excel Binary Workbook (*.xlsb)|*.xlsb" }
             , { XlFileFormat.xlExcel8, "Excel 97-2003 Workbook (*.xls)|*.xls" }
-            , { XlFileFormat.xlCSVWindows, "CSV UTF-8 (*.csv)|*.csv" }
+            , { XlFileFormat.xlCSVWindows, "CSV (Windows) (*.csv)|*.csv" }
             , { XlFileFormat.xlWebArchive, "Single File Web Page (*.mht;*.mhtml)|*.mht;*.mhtml" }
             , { XlFileFormat.xlHtml, "Web Page (*.htm;*.html)|*.htm;*.html" }
             , { XlFileFormat.xlOpenXMLTemplate, "Excel Template (*.xltx)|*.xltx" }
@@ -171,8 +171,7 @@ namespace PolyWorksObmeVo.Util
                 {
                     wb.ExportAsFixedFormat((XlFixedFormatType)selectedFormat, saveLocation);
 
-                    // ExportAsFixedFormat writes a copy, so the workbook is marked saved by hand.
-                    wb.Saved = true;
+                    // ExportAsFixedFormat writes a copy only, so the workbook keeps its unsaved state.
                 }
                 else if (selectedFormat.GetType() == typeof(XlFileFormat) || selectedFormat.GetType().FullName == XlFileFormat.xlOpenXMLWorkbook.GetType().FullName)
                 {
