@@ -159,6 +159,7 @@ namespace PolyWorksObmeVo.UI.Controls
         Visible = true;
         ResetAllFilters();
         tbDimensionsFilter.Text = " " + LangModel.SearchBox;
+        if (tbDimensionsFilter.Focused) TbAllCvFilter_GotFocus(tbDimensionsFilter, EventArgs.Empty);
         // Clearing the source first makes the columns and rows regenerate even when Logic.Model is
         // the same instance.
         dgDimensions.DataSource = null;
@@ -276,6 +277,7 @@ namespace PolyWorksObmeVo.UI.Controls
 
     private void RestoreAllControlsFilter()
     {
+      tbDimensionsFilter.TextChanged -= TbAllCvFilter_TextChanged;
       tbDimensionsFilter.Text = " " + LangModel.SearchBox;
       tbDimensionsFilter.ForeColor = System.Drawing.Color.Silver;
     }
