@@ -53,6 +53,11 @@ namespace PolyWorksObmeVo.UI.Forms
         private string WarningOutOfRangeText { get; set; }
 
         /// <summary>
+        /// Whether lblWarning has been set to show, independent of whether the form is visible.
+        /// </summary>
+        private bool WarningShown { get; set; }
+
+        /// <summary>
         /// Get or set the event to notify that
         /// it when the apply range button was clicked.
         /// </summary>
@@ -219,7 +224,7 @@ namespace PolyWorksObmeVo.UI.Forms
         public void Render()
         {
             this.Invoke(new Action(() => {
-                // Order matters: the source panel sets lblWarning.Visible first, and
+                // Order matters: the source panel sets WarningShown first, and
                 // RenderNewPieces_ then reads it through ValidatePieces to decide whether confirm
                 // stays enabled.
                 RenderSourceInfoPanel_();
@@ -450,9 +455,9 @@ namespace PolyWorksObmeVo.UI.Forms
             if (enabled)
             {
                 // Confirm stays enabled only if some piece is selected and no warning is showing.
-                // This reads the designer label lblWarning, not the LblWarning added by
+                // This reads the state of the designer label lblWarning, not the LblWarning added by
                 // DrawWarning.
-                EnableConfirmButton(!lblWarning.Visible);
+                EnableConfirmButton(!WarningShown);
             }
 
             // While a header click sets every row, CheckedInTable is false, so the per-row
@@ -563,6 +568,7 @@ namespace PolyWorksObmeVo.UI.Forms
         internal void DisplayWarning()
         {
             lblWarning.Text = WarningManyPiecesText;
+            WarningShown = true;
             lblWarning.Visible = true;
             pbWarning.Visible = true;
             btnAddCells.Enabled = false;
@@ -575,6 +581,7 @@ namespace PolyWorksObmeVo.UI.Forms
         /// </summary>
         internal void HideWarning()
         {
+            WarningShown = false;
             lblWarning.Visible = false;
             pbWarning.Visible = false;
             btnAddCells.Enabled = true;
@@ -583,6 +590,7 @@ namespace PolyWorksObmeVo.UI.Forms
         internal void DisplayWarningEmptyCells()
         {
             lblWarning.Text = WarningEmptyCellsText;
+            WarningShown = true;
             lblWarning.Visible = true;
             pbWarning.Visible = true;
             btnAddCells.Enabled = false;
