@@ -703,7 +703,7 @@ namespace PolyWorksObmeVo.UI.Forms
                 var cell = dgNewWorkbooks.Rows[e.RowIndex].Cells[e.ColumnIndex];
                 // Only checkbox cells update the selection. Clicks on name or status cells are
                 // ignored.
-                if (cell.GetType() == typeof(DataGridViewCheckBoxCell))
+                if (cell.GetType() == typeof(DataGridViewCheckBoxCell) && !cell.ReadOnly)
                 {
                     var oldCheckedvalue = (bool)((DataGridViewCheckBoxCell)cell).EditedFormattedValue;
                     Model.DestinationData.Pieces[e.RowIndex].Selected = !oldCheckedvalue;
