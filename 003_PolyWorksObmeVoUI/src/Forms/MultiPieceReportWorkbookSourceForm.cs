@@ -111,6 +111,8 @@ namespace PolyWorksObmeVo.UI.Forms
         }
         private void NewPiecesGrid_CellContentClick(object sender, DataGridViewCellMouseEventArgs e)
         {
+            if (e.RowIndex < 0 || e.ColumnIndex < 0)
+                return;
             DataGridViewCell dataGridViewCell = NewPiecesGrid.Rows[e.RowIndex].Cells[e.ColumnIndex];
             bool isControlWithData = false;
             // Only a click on the check box cell changes a selection. Any other click just
