@@ -294,7 +294,14 @@ namespace PolyWorksObmeVo.UI.TaskPane
             // RowIndex is -1 for a header double-click, which inserts nothing.
             if (e.RowIndex >= 0)
             {
-                await InsertUDF();
+                try
+                {
+                    await InsertUDF();
+                }
+                catch (Exception ex)
+                {
+                    Log.LogEntry("Error on insertEvent", ex);
+                }
             }
         }
 
@@ -325,6 +332,10 @@ namespace PolyWorksObmeVo.UI.TaskPane
         {
             // The row is read from the grid, not from ObjProperties by index, because the grid
             // shows the sorted and filtered view. Needs a current cell.
+            if (dataGridObjectProperties.CurrentCell == null)
+            {
+                return string.Empty;
+            }
             int selectedRowIndex = dataGridObjectProperties.CurrentCell.RowIndex;
             string propName = dataGridObjectProperties.Rows[selectedRowIndex].Cells[0].Value.ToString();
 
@@ -345,6 +356,10 @@ namespace PolyWorksObmeVo.UI.TaskPane
         [System.Diagnostics.CodeAnalysis.ExcludeFromCodeCoverage]
         private string BuildCustomPropertyUDF()
         {
+            if (dgObjectCustomProperties.CurrentCell == null)
+            {
+                return string.Empty;
+            }
             int selectedRowIndex = dgObjectCustomProperties.CurrentCell.RowIndex;
             string propName = dgObjectCustomProperties.Rows[selectedRowIndex].Cells[0].Value.ToString();
 
@@ -508,7 +523,14 @@ namespace PolyWorksObmeVo.UI.TaskPane
         {
             if (e.RowIndex >= 0)
             {
-                await InsertUDF();
+                try
+                {
+                    await InsertUDF();
+                }
+                catch (Exception ex)
+                {
+                    Log.LogEntry("Error on insertEvent", ex);
+                }
             }
         }
 
