@@ -298,6 +298,11 @@ namespace PolyWorksObmeVo.UI.TaskPane
         private string BuildCustomPropertiesUDF()
         {
             // get the row index for the custom property data grid view
+            // an empty grid has no current cell, so there is nothing to build
+            if (dgPieceCustomProperties.CurrentCell == null)
+            {
+                return string.Empty;
+            }
             int rowIndex = dgPieceCustomProperties.CurrentCell.RowIndex;
             // get the custom property name
             string propertyName = dgPieceCustomProperties.Rows[rowIndex].Cells[0].Value.ToString();
@@ -323,6 +328,10 @@ namespace PolyWorksObmeVo.UI.TaskPane
         {
             // get the row index for the piece property data grid view
             DataGridView dataGridView = dgPieceProperties;
+            if (dataGridView.CurrentCell == null)
+            {
+                return string.Empty;
+            }
             int rowIndex = dataGridView.CurrentCell.RowIndex;
             // get the property name
             string propertyName = dataGridView.Rows[rowIndex].Cells[0].Value.ToString();
