@@ -113,6 +113,7 @@ namespace PolyWorksObmeVo.UI.TaskPane
             this.Invoke(new Action(() => 
             {
                 Model.IsConnected = false;
+                ChangeToolbar(false);
                 tabControlMain.SelectTab("tabConnect");
             }));
         }
@@ -352,8 +353,8 @@ namespace PolyWorksObmeVo.UI.TaskPane
         #region Event handlers
         /// <summary>
         /// pictureBox2 starts with one Click subscription from the designer. Each -= removes one
-        /// and each += adds one, so true and false calls must alternate, or a single click raises
-        /// OnClickConnect more than once.
+        /// and each += adds one; the false branch removes before adding, so repeated calls keep
+        /// at most one subscription.
         /// </summary>
         private void ChangeToolbar(bool connected) 
         {
@@ -372,6 +373,7 @@ namespace PolyWorksObmeVo.UI.TaskPane
             else 
             {
                 pictureBox3.Enabled = false; // disable refresh
+                pictureBox2.Click -= PictureBox2_Click;
                 pictureBox2.Click += PictureBox2_Click;
 
                 lnkConnect.Enabled = true;
