@@ -215,6 +215,10 @@ namespace PolyWorksObmeVo.UI.TaskPane
         /// <returns>UDF</returns>
         private string BuildProjectPropUDF()
         {
+            if (dgProjectProperties.CurrentCell == null)
+            {
+                return string.Empty;
+            }
             int selectedrowindex = dgProjectProperties.CurrentCell.RowIndex;
             // Column 0 holds the display name, but the formula needs PropName. The name is
             // therefore looked up again in the JsonInfo kept from the last refresh.
@@ -232,6 +236,10 @@ namespace PolyWorksObmeVo.UI.TaskPane
         /// <returns>UDF</returns>
         private string BuildCustomPropUDF()
         {
+            if (dgProjectCustomProperties.CurrentCell == null)
+            {
+                return string.Empty;
+            }
             int selectedrowindex = dgProjectCustomProperties.CurrentCell.RowIndex;
             string name = dgProjectCustomProperties.Rows[selectedrowindex].Cells[0].Value.ToString();
             string projectName = Ctx.ProjectName;
