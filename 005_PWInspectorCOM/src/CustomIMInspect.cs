@@ -710,8 +710,8 @@ namespace PWInspectorCOM
 
         /// <summary>
         /// Each attempt uses a new project command center. Any non-zero return code is taken as a
-        /// port in use and the port is raised by one, so a failure from some other cause never ends
-        /// the loop.
+        /// port in use and the port is raised by one; once the highest valid port also fails, an
+        /// exception is thrown.
         /// </summary>
         private string StartRestAPI(EPWModuleTypes type, string workspace, string project)
         {
@@ -735,9 +735,13 @@ namespace PWInspectorCOM
                     {
                         portProblem = true;
                     }
-                    else
+                    else if (port < 65535)
                     {
                         port++;
+                    }
+                    else
+                    {
+                        throw new Exception("Error starting REST API");
                     }
                 }
 
