@@ -676,16 +676,15 @@ namespace PWInspectorCOM
         {
             try
             {
-                // The snapshot includes both reviewers and inspectors, but the later list has
-                // inspectors only, so the count comparison in GetNewInstanceValues_ fails while
-                // any reviewer is running.
+                // The snapshot includes both reviewers and inspectors, and so does the later
+                // list, so GetNewInstanceValues_ compares lists of the same scope.
                 List<ReturnInstance> prevInstances = GetInspectorReviewerInstances();
                 bool launchOk;
                 bool launchRequired;
                 launchOk = CustomIMInspect.LaunchInstance(workspace, project, piece, prevInstances,out launchRequired);
                 if (launchOk && launchRequired)
                 {
-                    List<ReturnInstance> curInstances = GetInspectorInstances(new List<ReturnInstance>());
+                    List<ReturnInstance> curInstances = GetInspectorReviewerInstances();
                     string workspaceName, projectName;
                     GetNewInstanceValues(prevInstances, curInstances, out workspaceName, out projectName);
                     // Both names empty means no single new session could be identified, and
