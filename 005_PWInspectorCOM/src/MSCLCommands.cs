@@ -206,6 +206,8 @@ namespace PWInspectorCOM
                     IF $vSnapHeight > -1
                         SET vFoundIndex $vIndexReport
                         SET vIndexReport 0
+                    ELSE
+                        --vIndexReport
                     ENDIF
                 ELSE
                     --vIndexReport
