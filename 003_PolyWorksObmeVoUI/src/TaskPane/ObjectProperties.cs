@@ -202,6 +202,7 @@ namespace PolyWorksObmeVo.UI.TaskPane
         {
             ResetAllFilters();
             tbPropsFilter.Text = " " + LangModel.SearchBox;
+            if (tbPropsFilter.Focused) TbPropsFilter_GotFocus(tbPropsFilter, EventArgs.Empty);
 
             // The grid is unbound while the table is cleared and refilled, then bound again below.
             dataGridObjectProperties.DataSource = null;
@@ -447,6 +448,7 @@ namespace PolyWorksObmeVo.UI.TaskPane
         {
             // Placeholder text has a leading space and silver colour. Focus handlers compare
             // against this exact string.
+            tbPropsFilter.TextChanged -= TbPropsFilter_TextChanged;
             tbPropsFilter.Text = " " + LangModel.SearchBox;
             tbPropsFilter.ForeColor = Color.Silver;
         }

@@ -225,6 +225,7 @@ namespace PolyWorksObmeVo.UI.TaskPane
             ResetAllFilters();
             // reset the label text of the search box
             tbFilterProps.Text = " " + LangModel.SearchBox;
+            if (tbFilterProps.Focused) TbPropsFilter_GotFocus(tbFilterProps, EventArgs.Empty);
             // The grids are detached before their tables are cleared and refilled, then bound
             // again afterwards.
             dgPieceProperties.DataSource = null;
@@ -525,6 +526,7 @@ namespace PolyWorksObmeVo.UI.TaskPane
         [ExcludeFromCodeCoverage]
         private void RestoreControlsFilter()
         {
+            tbFilterProps.TextChanged -= TbPropsFilter_TextChanged;
             tbFilterProps.Text = " " + LangModel.SearchBox;
             // Silver marks placeholder text, and typed text is switched to black on focus.
             tbFilterProps.ForeColor = Color.Silver;

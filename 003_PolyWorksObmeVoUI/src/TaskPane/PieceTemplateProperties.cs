@@ -95,6 +95,7 @@ namespace PolyWorksObmeVo.UI.TaskPane
             ResetAllFilters();
             // The leading space is part of the placeholder that 490 compares against.
             tbFilterProps.Text = " " + LangModel.SearchBox;
+            if (tbFilterProps.Focused) TbPropsFilter_GotFocus(tbFilterProps, EventArgs.Empty);
             // The grid is detached while the table is rebuilt and rebound at 347.
             dgPieceProperties.DataSource = null;
             ObjProperties.Clear();
@@ -213,6 +214,7 @@ namespace PolyWorksObmeVo.UI.TaskPane
 
         private void RestoreControlsFilter()
         {
+            this.tbFilterProps.TextChanged -= TbPropsFilter_TextChanged;
             this.tbFilterProps.Text = " " + LangModel.SearchBox;
             this.tbFilterProps.ForeColor = Color.Silver;
         }

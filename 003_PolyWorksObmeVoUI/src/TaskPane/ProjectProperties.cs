@@ -150,6 +150,7 @@ namespace PolyWorksObmeVo.UI.TaskPane
         {
             ResetAllFilters();
             tbFilterProps.Text = " " + LangModel.SearchBox;
+            if (tbFilterProps.Focused) TbPropsFilter_GotFocus(tbFilterProps, EventArgs.Empty);
             // The grids are unbound while their tables are cleared and refilled, then rebound
             // below.
             dgProjectProperties.DataSource = null;
@@ -330,6 +331,7 @@ namespace PolyWorksObmeVo.UI.TaskPane
 
         private void RestoreControlsFilter()
         {
+            tbFilterProps.TextChanged -= new EventHandler(TbPropsFilter_TextChanged);
             tbFilterProps.Text = " " + LangModel.SearchBox;
             tbFilterProps.ForeColor = Color.Silver;
         }
