@@ -27,7 +27,13 @@ namespace PolyWorksObmeVo.Tests.Logic
 
         public ICustomDialog CreateCustomDialog() => this;
 
-        public DialogResponse ShowMessageBoxCancel(string message, string caption) => DialogResponse.NO;
+        /// <summary>Answers of the save prompt, in turn; "No" once they run out.</summary>
+        public Queue<DialogResponse> SaveAnswers { get; } = new Queue<DialogResponse>();
+
+        /// <summary>What the Save As window returns.</summary>
+        public SaveDialogResult SaveAs { get; set; }
+
+        public DialogResponse ShowMessageBoxCancel(string message, string caption) => SaveAnswers.Count > 0 ? SaveAnswers.Dequeue() : DialogResponse.NO;
 
         public DialogResponse ShowMessageBox(string message, string caption) => DialogResponse.NO;
 
@@ -43,7 +49,7 @@ namespace PolyWorksObmeVo.Tests.Logic
             return DialogResponse.Cancel;
         }
 
-        public SaveDialogResult ShowExcelSaveWindow(string name, Dictionary<object, string> formats) => null;
+        public SaveDialogResult ShowExcelSaveWindow(string name, Dictionary<object, string> formats) => SaveAs;
 
         public IConfirmDialog CreateConfirmDialogManager() => null;
         public IDisconnectDialog CreateDisconnectDialog() => null;

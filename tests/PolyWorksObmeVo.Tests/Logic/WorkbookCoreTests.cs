@@ -1,11 +1,14 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.Office.Interop.Excel;
+using PolyWorksObmeVo.Controller.Forms;
 using PolyWorksObmeVo.Controller.Undo;
 using PolyWorksObmeVo.Logic.Core;
 using PolyWorksObmeVo.Resources.Language;
+using PolyWorksObmeVo.Util;
 using PWInspector.Common.Models;
 using Xunit;
 
@@ -31,6 +34,22 @@ namespace PolyWorksObmeVo.Tests.Logic
 
             wb.Close(false);
             Assert.Null(ObmeVoApp.App.FindWorkbook(wb));
+        }
+
+        [Fact]
+        public void ClosingAChangedWorkbookAsksAgainWhenOnlyAPdfCopyWasWritten()
+        {
+            var wb = session.OpenSavedWorkbook();
+            ((Worksheet)wb.ActiveSheet).Range["A1"].Value = "changed";
+            session.Views.SaveAnswers.Enqueue(DialogResponse.YES);
+            session.Views.SaveAnswers.Enqueue(DialogResponse.Cancel);
+            session.Views.SaveAs = new SaveDialogResult { Result = DialogResponse.YES, File = Path.ChangeExtension(wb.FullName, ".pdf"), Format = XlFixedFormatType.xlTypePDF };
+
+            wb.Close();
+
+            Assert.True(File.Exists(Path.ChangeExtension(wb.FullName, ".pdf")));
+            Assert.False(wb.Saved);
+            Assert.NotNull(ObmeVoApp.App.FindWorkbook(wb));
         }
 
         [Fact]
