@@ -88,7 +88,7 @@ namespace PolyWorksObmeVo.Util
             }
         }
 
-        public static bool IsColumnHidden(string columnName)
+        public static bool IsColumnDisplayed(string columnName)
         {
             var selectedColumn = FindColumnByName(columnName);
 

@@ -342,7 +342,7 @@ namespace PolyWorksObmeVo.UI.Controls
           {
             ColumnName = column.Name,
             DisplayIndex = column.DisplayIndex,
-            IsDisplayed = SessionManager.IsColumnHidden(column.Name),
+            IsDisplayed = SessionManager.IsColumnDisplayed(column.Name),
             Width = column.Width
           });
 
@@ -350,7 +350,7 @@ namespace PolyWorksObmeVo.UI.Controls
           {
             ((ToolStripMenuItem)cmsOptions.Items
                                         .Find(column.Name, false).First()).Checked
-                                          = SessionManager.IsColumnHidden(column.Name);
+                                          = SessionManager.IsColumnDisplayed(column.Name);
           }
           else
           {
@@ -358,7 +358,7 @@ namespace PolyWorksObmeVo.UI.Controls
             {
               Name = column.Name,
               Text = column.HeaderText,
-              Checked = SessionManager.IsColumnHidden(column.Name)
+              Checked = SessionManager.IsColumnDisplayed(column.Name)
             });
           }
         }
