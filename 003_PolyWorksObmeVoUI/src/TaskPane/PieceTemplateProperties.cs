@@ -93,10 +93,10 @@ namespace PolyWorksObmeVo.UI.TaskPane
         private void UpdatePieceProperties()
         {
             ResetAllFilters();
-            // The leading space is part of the placeholder that 490 compares against.
+            // The leading space is part of the placeholder that the focus handler compares against.
             tbFilterProps.Text = " " + LangModel.SearchBox;
             if (tbFilterProps.Focused) TbPropsFilter_GotFocus(tbFilterProps, EventArgs.Empty);
-            // The grid is detached while the table is rebuilt and rebound at 347.
+            // The grid is detached while the table is rebuilt and rebound below.
             dgPieceProperties.DataSource = null;
             ObjProperties.Clear();
             var pt = Logic.GetListProperties();
@@ -268,8 +268,8 @@ namespace PolyWorksObmeVo.UI.TaskPane
         private void TbPropsFilter_GotFocus(object sender, EventArgs e)
         {
             // Filtering is hooked up only while the box has focus. Code that writes the
-            // placeholder text (332, 333, 503) therefore never applies it as a filter. Clearing
-            // the text at 492 fires the handler with an empty string, which shows all rows.
+            // placeholder text therefore never applies it as a filter. Clearing
+            // the text below fires the handler with an empty string, which shows all rows.
             tbFilterProps.TextChanged += TbPropsFilter_TextChanged;
             if (this.tbFilterProps.Text == " " + LangModel.SearchBox)
             {
