@@ -1145,7 +1145,7 @@ namespace PolyWorksObmeVo.Logic.Core
 
                     // Pieces lists the active piece only when at least one updated object belongs
                     // to it; otherwise it stays an empty list.
-                    if (filteredObjs.Exists(x => x.Context.Piece != null && x.Context.Piece.Equals(((LanroVel.Inspector.Resource)Context.ActivePiece).Id)))
+                    if (filteredObjs.Exists(x => x.Context.Piece != null && x.Context.Piece.Equals(Context.ActivePiece.Id)))
                     {
                         updatedProject.Pieces = new List<string> { Context.ActivePiece.BaseName };
                     }
@@ -1178,11 +1178,11 @@ namespace PolyWorksObmeVo.Logic.Core
             var context = this.Context;
             var activeContext = new PWInspector.Common.Models.Context
             {
-                Workspace = ((LanroVel.Inspector.Resource)context.ActiveWorkspace).Id,
+                Workspace = context.ActiveWorkspace.Id,
                 WorkspaceName = context.ActiveWorkspace.Name,
-                Project = ((LanroVel.Inspector.Resource)context.ActiveProject).Id,
+                Project = context.ActiveProject.Id,
                 ProjectName = context.ActiveProject.Name,
-                Piece = ((LanroVel.Inspector.Resource)context.ActivePiece).Id,
+                Piece = context.ActivePiece.Id,
                 PieceName = context.ActivePiece.BaseName
             };
 
@@ -1218,9 +1218,9 @@ namespace PolyWorksObmeVo.Logic.Core
         {
             var context = Context;
             var activePiece = new ActivePiece(
-                ((LanroVel.Inspector.Resource)context.ActiveWorkspace).Id, context.ActiveWorkspace.Name,
-                ((LanroVel.Inspector.Resource)context.ActiveProject).Id, context.ActiveProject.Name,
-                ((LanroVel.Inspector.Resource)context.ActivePiece).Id, context.ActivePiece.BaseName);
+                context.ActiveWorkspace.Id, context.ActiveWorkspace.Name,
+                context.ActiveProject.Id, context.ActiveProject.Name,
+                context.ActivePiece.Id, context.ActivePiece.BaseName);
 
             return new UpdateFilter(activePiece.Context);
         }
