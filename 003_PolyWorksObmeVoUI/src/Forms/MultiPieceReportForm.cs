@@ -342,8 +342,8 @@ namespace PolyWorksObmeVo.UI.Forms
                 // The handlers hang on the grid itself, not the cell; the cell only reaches it.
                 // Removing before adding keeps repeated renders from stacking duplicate
                 // subscriptions.
-                grid.Rows[rowIndex].Cells[cellIndex].DataGridView.CellMouseClick -= NewPiecesGrid_CellContentClick;
-                grid.Rows[rowIndex].Cells[cellIndex].DataGridView.CellMouseClick += NewPiecesGrid_CellContentClick;
+                grid.Rows[rowIndex].Cells[cellIndex].DataGridView.CellMouseClick -= NewPiecesGrid_CellMouseClick;
+                grid.Rows[rowIndex].Cells[cellIndex].DataGridView.CellMouseClick += NewPiecesGrid_CellMouseClick;
 
                 grid.Rows[rowIndex].Cells[0].DataGridView.CurrentCellDirtyStateChanged -= NewPiecesGrid_CheckContentChanged;
                 grid.Rows[rowIndex].Cells[0].DataGridView.CurrentCellDirtyStateChanged += NewPiecesGrid_CheckContentChanged;
@@ -551,7 +551,7 @@ namespace PolyWorksObmeVo.UI.Forms
             {
                 int rowIndex = grid.Rows.Count - 1;
                 int cellIndex = grid.Rows[rowIndex].Cells.Count - 1; // First column are the check boxes
-                grid.Rows[rowIndex].Cells[cellIndex].DataGridView.CellMouseClick -= NewPiecesGrid_CellContentClick;
+                grid.Rows[rowIndex].Cells[cellIndex].DataGridView.CellMouseClick -= NewPiecesGrid_CellMouseClick;
                 grid.Rows[rowIndex].Cells[0].DataGridView.CurrentCellDirtyStateChanged -= NewPiecesGrid_CheckContentChanged;
             }
 
@@ -656,7 +656,7 @@ namespace PolyWorksObmeVo.UI.Forms
         }
 
         
-        private void NewPiecesGrid_CellContentClick(object sender, DataGridViewCellMouseEventArgs e)
+        private void NewPiecesGrid_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
             var grid = this.dgNewPieces;
 

@@ -329,8 +329,8 @@ namespace PolyWorksObmeVo.UI.Forms
                 var posDelete = grid.Rows[rowNumber].Cells.Count - 1;
                 // The handlers are attached to the grid, not the row. Removing before adding keeps
                 // exactly one subscription however many rows or renders there are.
-                grid.Rows[rowNumber].Cells[posDelete].DataGridView.CellMouseClick -= NewPiecesGrid_CellContentClick;
-                grid.Rows[rowNumber].Cells[posDelete].DataGridView.CellMouseClick += NewPiecesGrid_CellContentClick;
+                grid.Rows[rowNumber].Cells[posDelete].DataGridView.CellMouseClick -= NewPiecesGrid_CellMouseClick;
+                grid.Rows[rowNumber].Cells[posDelete].DataGridView.CellMouseClick += NewPiecesGrid_CellMouseClick;
                 grid.Rows[rowNumber].Cells[0].DataGridView.CurrentCellDirtyStateChanged -= new EventHandler(NewPiecesGrid_CheckContentChanged);
                 grid.Rows[rowNumber].Cells[0].DataGridView.CurrentCellDirtyStateChanged += new EventHandler(NewPiecesGrid_CheckContentChanged);
                 // Row height is the text height plus 9 scaled by the page scale.
@@ -464,7 +464,7 @@ namespace PolyWorksObmeVo.UI.Forms
             OnClickConfirm?.Invoke(sender: this, e);
         }
 
-        private void NewPiecesGrid_CellContentClick(object sender, DataGridViewCellMouseEventArgs e)
+        private void NewPiecesGrid_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
             DataGridView dataGridView = dgNewSheets;
             var point = e.Location;

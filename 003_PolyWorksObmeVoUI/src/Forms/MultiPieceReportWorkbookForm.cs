@@ -493,8 +493,8 @@ namespace PolyWorksObmeVo.UI.Forms
 
                 // The handlers are attached to the grid, not to the row. Removing before adding
                 // keeps exactly one subscription however often the grid is re-rendered.
-                dg.Rows[rowIndex].Cells[cellIndex].DataGridView.CellMouseClick -= NewPiecesGrid_CellContentClick;
-                dg.Rows[rowIndex].Cells[cellIndex].DataGridView.CellMouseClick += NewPiecesGrid_CellContentClick;
+                dg.Rows[rowIndex].Cells[cellIndex].DataGridView.CellMouseClick -= NewPiecesGrid_CellMouseClick;
+                dg.Rows[rowIndex].Cells[cellIndex].DataGridView.CellMouseClick += NewPiecesGrid_CellMouseClick;
 
                 dg.Rows[rowIndex].Cells[0].DataGridView.CurrentCellDirtyStateChanged -= NewPiecesGrid_CheckContentChanged;
                 dg.Rows[rowIndex].Cells[0].DataGridView.CurrentCellDirtyStateChanged += NewPiecesGrid_CheckContentChanged;
@@ -696,7 +696,7 @@ namespace PolyWorksObmeVo.UI.Forms
             }
         }
 
-        private void NewPiecesGrid_CellContentClick(object sender, DataGridViewCellMouseEventArgs e)
+        private void NewPiecesGrid_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
             if (e.RowIndex >= 0 && e.ColumnIndex >= 0)
             {

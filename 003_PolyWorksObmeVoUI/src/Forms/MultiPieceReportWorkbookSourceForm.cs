@@ -102,14 +102,14 @@ namespace PolyWorksObmeVo.UI.Forms
                 // The handler is attached to the whole grid, not the row. Removing it before
                 // adding leaves exactly one subscription however many rows or renders there are,
                 // so a click toggles the selection once.
-                dataGridView1.Rows[dataGridView1.Rows.Count - 1].Cells[0].DataGridView.CellMouseClick -= new DataGridViewCellMouseEventHandler(this.NewPiecesGrid_CellContentClick);
-                dataGridView1.Rows[dataGridView1.Rows.Count - 1].Cells[0].DataGridView.CellMouseClick += new DataGridViewCellMouseEventHandler(this.NewPiecesGrid_CellContentClick);
+                dataGridView1.Rows[dataGridView1.Rows.Count - 1].Cells[0].DataGridView.CellMouseClick -= new DataGridViewCellMouseEventHandler(this.NewPiecesGrid_CellMouseClick);
+                dataGridView1.Rows[dataGridView1.Rows.Count - 1].Cells[0].DataGridView.CellMouseClick += new DataGridViewCellMouseEventHandler(this.NewPiecesGrid_CellMouseClick);
                 // Row height is the font's text height plus 9 scaled by the page scale, rounded
                 // up.
                 dataGridView1.Rows[dataGridView1.Rows.Count - 1].Height = TextRenderer.MeasureText("Pj", dataGridView1.Font).Height + (int)Math.Ceiling((9f * graphics.PageScale));
             }
         }
-        private void NewPiecesGrid_CellContentClick(object sender, DataGridViewCellMouseEventArgs e)
+        private void NewPiecesGrid_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
         {
             if (e.RowIndex < 0 || e.ColumnIndex < 0)
                 return;

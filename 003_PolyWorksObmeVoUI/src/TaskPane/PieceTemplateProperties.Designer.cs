@@ -199,7 +199,7 @@ namespace PolyWorksObmeVo.UI.TaskPane
             this.dgPieceProperties.Size = new System.Drawing.Size(161, 105);
             this.dgPieceProperties.StandardTab = true;
             this.dgPieceProperties.TabIndex = 0;
-            this.dgPieceProperties.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.DgPieceProperties_CellContentClick);
+            this.dgPieceProperties.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.DgPieceProperties_CellDoubleClick);
             // 
             // PieceTemplateProperties
             // 

@@ -180,7 +180,7 @@ namespace PolyWorksObmeVo.UI.TaskPane
             TaskManager.Cancel();
         }
 
-        private void DgPieceProperties_CellContentClick(object sender, DataGridViewCellEventArgs e)
+        private void DgPieceProperties_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
             // A RowIndex of -1 means a header cell.
             if (e.RowIndex >= 0)
