@@ -1,5 +1,5 @@
 // Stand-in for the command centers of the inspection application's COM API (workspace manager,
-// inspector and viewer modules): runs the script commands that 005_PWInspectorCOM sends against the
+// inspector and viewer modules): runs the script commands that PWInspectorCOM sends against the
 // in-process application state and answers return codes, messages and script variables.
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 // Stand-in for the inspection application's COM type library IMViewLib (the viewer module): only
-// the members that 005_PWInspectorCOM calls, working on the in-process application state.
+// the members that PWInspectorCOM calls, working on the in-process application state.
 using InspectorStandIn;
 
 namespace IMViewLib

@@ -1,5 +1,5 @@
 // Stand-in for the inspection application's COM type library IMWorkspaceManagerLib (the workspace
-// manager): only the members that 005_PWInspectorCOM calls, working on the in-process application
+// manager): only the members that PWInspectorCOM calls, working on the in-process application
 // state (InspectorStandIn.InspectorApplication).
 using System;
 using System.Linq;

@@ -10,7 +10,7 @@ using Xunit;
 namespace PolyWorksObmeVo.Tests.COM
 {
     /// <summary>
-    /// 005's InspectorCOM and MSCLWorkspaceManager as the add-in calls them, on the stand-in
+    /// PWInspectorCOM's InspectorCOM and MSCLWorkspaceManager as the add-in calls them, on the stand-in
     /// application loaded from its sample data.
     /// </summary>
     [Collection("InspectorApplication")]
@@ -38,7 +38,7 @@ namespace PolyWorksObmeVo.Tests.COM
         [Fact]
         public void StartsTheRestServerOnAFreePortFrom8080()
         {
-            // Hold the first free port from 8080 on (the one 005 tries first unless it is taken meanwhile).
+            // Hold the first free port from 8080 on (the one PWInspectorCOM tries first unless it is taken meanwhile).
             TcpListener taken = null;
             for (int port = 8080; taken == null; port++)
             {

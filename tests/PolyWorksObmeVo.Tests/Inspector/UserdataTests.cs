@@ -11,7 +11,7 @@ using Xunit;
 namespace PolyWorksObmeVo.Tests.Inspector
 {
     /// <summary>
-    /// 001's Userdata over IMOpenAPI.Client against a small HTTP listener that answers fixed replies by path.
+    /// LanroVel.Inspector's Userdata over IMOpenAPI.Client against a small HTTP listener that answers fixed replies by path.
     /// </summary>
     public class UserdataTests : IDisposable
     {

@@ -10,7 +10,7 @@ using Xunit;
 namespace PolyWorksObmeVo.Tests.Polyworks
 {
     /// <summary>
-    /// 002's data-source layer as the add-in joins it (RoutingTable -> COM -> REST server of the
+    /// The add-in's data-source layer as the add-in joins it (RoutingTable -> COM -> REST server of the
     /// stand-in application, DataSourceInspector, InspectorClient, the watch notifications), on the
     /// sample data.
     /// </summary>

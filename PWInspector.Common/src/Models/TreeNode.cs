@@ -72,7 +72,7 @@ namespace PWInspector.Common.Models {
             Error = 20,
             ErrorAPI = 21,
 
-            // The names the tree logic (002) and the panels (003) give the same nodes.
+            // The names the tree logic and the task pane panels give the same nodes.
             RootNode = Datasource,
             WorkspaceNode = Workspace,
             ProjectNode = Project,
