@@ -9,13 +9,13 @@ namespace PolyWorksObmeVo.Logic.UI.Ribbon
     public class RibbonWorkbook
     {
         public bool MultiPieceReportButtonEnabled { get; set; }
-        public bool UndotButtonEnabled { get; set; }
+        public bool UndoButtonEnabled { get; set; }
         public bool ReplacePieceButtonEnabled { get; set; }
 
         public RibbonWorkbook()
         {
             MultiPieceReportButtonEnabled = false;
-            UndotButtonEnabled = false;
+            UndoButtonEnabled = false;
             ReplacePieceButtonEnabled = false;
 
         }

@@ -1004,7 +1004,7 @@ namespace PolyWorksObmeVo.UI.Ribbon.Polyworks
 
                 // The Undo button stays enabled only while the workbook's undo stack still holds
                 // entries. After the last undo it turns off.
-                State.UndotButtonEnabled =  GetActiveWorkbook().RLUndoManager.GetStackSize() > 0 ? true : false;
+                State.UndoButtonEnabled =  GetActiveWorkbook().RLUndoManager.GetStackSize() > 0 ? true : false;
 
                 RefreshRibbonButton("UndoBtn");
             }
@@ -1021,7 +1021,7 @@ namespace PolyWorksObmeVo.UI.Ribbon.Polyworks
         public void SetUndoEventType(string type)
         {
             // The undo state is recomputed from the stack size, whichever event type is passed in.
-            State.UndotButtonEnabled = GetActiveWorkbook().RLUndoManager.GetStackSize() > 0 ? true : false;
+            State.UndoButtonEnabled = GetActiveWorkbook().RLUndoManager.GetStackSize() > 0 ? true : false;
             RefreshRibbonButton("UndoBtn");
         }
 
@@ -1032,7 +1032,7 @@ namespace PolyWorksObmeVo.UI.Ribbon.Polyworks
                 return false;
             }
 
-            return State.UndotButtonEnabled;
+            return State.UndoButtonEnabled;
         }
 
         #endregion
