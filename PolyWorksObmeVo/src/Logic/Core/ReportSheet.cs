@@ -304,7 +304,6 @@ namespace PolyWorksObmeVo.Logic.Core
                 to.Worksheet.Paste(Type.Missing, Type.Missing);
                 // The pasted picture is taken to be the last shape in the collection, and it is
                 // then given the source position and size.
-                var index = to.Worksheet.Shapes.Count;
                 var PastedPic = to.Worksheet.Shapes.Item(to.Worksheet.Shapes.Count);
                 PastedPic.Top = Pic[i].Top;
                 PastedPic.Left = Pic[i].Left;

@@ -349,15 +349,15 @@ namespace PolyWorksObmeVo.Logic.UI.Forms
 
         public void SaveCache(IReportWorkbook wb, List<IFormula> formulas, string reportSheetId)
         {
-            (Cache).SaveCache(wb, formulas, reportSheetId);
+            Cache.SaveCache(wb, formulas, reportSheetId);
         }
         public async Task WaitForCache(IReportWorkbook book)
         {
-            await (Cache).WaitForCache(new List<IReportWorkbook> { book });
+            await Cache.WaitForCache(new List<IReportWorkbook> { book });
         }
         public async Task WaitForCache(List<IReportWorkbook> newWorkbooks)
         {
-            await (Cache).WaitForCache(newWorkbooks);
+            await Cache.WaitForCache(newWorkbooks);
         }
 
         public async Task PrepareObjs(IReportWorkbook reportWorkbook, List<IReportObject> reportObjs)
