@@ -144,17 +144,16 @@ namespace PolyWorksObmeVo.Logic
                 OnFinish?.Invoke(this, null);
 
                 MigrationDone = true;
-                IsInProgress = false;
             }
             catch (Exception)
             {
-                // A failure resets both flags and rethrows to the caller.
+                // A failure resets MigrationDone and rethrows to the caller.
                 MigrationDone = false;
-                IsInProgress = false;
                 throw;
             }
             finally
             {
+                // Every way out, a cancelled return included, ends the run.
                 IsInProgress = false;
             }
         }
