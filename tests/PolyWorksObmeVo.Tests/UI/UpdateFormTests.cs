@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using PolyWorksObmeVo.Controller.Forms;
 using PolyWorksObmeVo.Logic;
 using PolyWorksObmeVo.Logic.Core.UDF;
+using PolyWorksObmeVo.Logic.UI.Forms;
 using PolyWorksObmeVo.Tests.Logic;
 using PolyWorksObmeVo.UI.Forms;
 using Xunit;
@@ -39,6 +41,19 @@ namespace PolyWorksObmeVo.Tests.UI
             FormDriver.WaitUntil(() => session.Excel.Host.Invoke(() => FormDriver.Find<Button>(form, "btnClose").Visible));
             Assert.True(session.Excel.Host.Invoke(() => FormDriver.Find<DataGridView>(form, "dgProjects").Columns["colStatus"].Visible));
             session.Excel.Host.Invoke(() => form.CloseForm());
+        }
+
+        [Fact]
+        public async Task ASaveThatFailsBeforeTheUpdateDoesNotPassForDone()
+        {
+            session.Excel.Workbooks.Add();
+            var report = await session.Connect();
+            var unsaved = new List<UpdateData> { new UpdateData { WorkspaceFullPath = AddinSession.WorkspacePath, ProjectName = AddinSession.Project } };
+            // The project is closed in the application while its save is asked for.
+            session.Inspector.Sessions.Clear();
+            var controller = new UpdateSaveController(new UpdateProcessLogic(report), new ViewFactory());
+
+            await Assert.ThrowsAnyAsync<Exception>(() => session.Excel.Host.Invoke(() => controller.Start(unsaved)));
         }
     }
 }

@@ -13,7 +13,7 @@ namespace PolyWorksObmeVo.Controller.Forms
 {
     /// <summary>
     /// Saves the given projects behind a cancellable loading form and reports whether the user
-    /// cancelled.
+    /// cancelled; a save that fails throws.
     /// </summary>
     public class UpdateSaveController : IUpdateSaveController
     {
@@ -47,9 +47,10 @@ namespace PolyWorksObmeVo.Controller.Forms
             } 
             catch (Exception e)
             {
-                // Errors are logged, not rethrown, so callers only see WasCanceled.
+                // Errors are logged and rethrown, so a failed save does not pass for a done one.
                 loadingForm.CloseForm();
                 Log.LogEntry(e);
+                throw;
             }
             finally
             {
@@ -58,8 +59,7 @@ namespace PolyWorksObmeVo.Controller.Forms
                     loadingForm.OnCancel -= Form_OnCancel;
                     loadingForm = null;
                 }
-                // Read before the source is cleared; a cancel during the save reports true even if
-                // the save then failed.
+                // Read before the source is cleared.
                 response.WasCanceled = CurrentToken.IsCancellationRequested;
                 // Clearing the source makes a late cancel click a no-op in Form_OnCancel.
                 CurrentToken = null;
