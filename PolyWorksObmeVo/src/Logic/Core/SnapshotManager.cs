@@ -54,9 +54,9 @@ namespace PolyWorksObmeVo.Logic.Core
 			PWSnap newSnap = original;
 			// A snap without placement data falls back to the 10 by 10 default at the origin.
 			original.SnapData = original.SnapData ?? new SnapData();
-			using (var file = System.IO.File.Create(TempImage)) image.Save(file, ImageFormat.Png);
 			lock (_object)
 			{
+				using (var file = System.IO.File.Create(TempImage)) image.Save(file, ImageFormat.Png);
 				// The picture is placed at the original's position and size, so a duplicate
 				// overlays it until moved.
 				reportSheet.Worksheet.Shapes.AddPicture(TempImage, MsoTriState.msoFalse, MsoTriState.msoCTrue, Convert.ToSingle(original.SnapData.Left), Convert.ToSingle(original.SnapData.Top), Convert.ToSingle(original.SnapData.Width), Convert.ToSingle(original.SnapData.Height));
