@@ -229,8 +229,12 @@ namespace PolyWorksObmeVo.UI.Forms
             cbSources.Enabled = enabledControls;
             dgNewSheets.ReadOnly = !enabledControls;
             // This detaches the header click so the select-all box can't change the selection
-            // while the grid is read-only.
+            // while the grid is read-only, and attaches it once again when editing resumes.
             CheckHeader.OnCheckBoxHeaderClick -= new CheckBoxHeaderClickHandler(CheckHeader_OnCheckBoxHeaderClick);
+            if (enabledControls)
+            {
+                CheckHeader.OnCheckBoxHeaderClick += new CheckBoxHeaderClickHandler(CheckHeader_OnCheckBoxHeaderClick);
+            }
         }
 
         public void SetNewDestinationPieceData(NewPiecesData newData)
@@ -353,6 +357,7 @@ namespace PolyWorksObmeVo.UI.Forms
             }
             else
             {
+                CheckHeader.OnCheckBoxHeaderClick -= new CheckBoxHeaderClickHandler(CheckHeader_OnCheckBoxHeaderClick);
                 CheckHeader.OnCheckBoxHeaderClick += new CheckBoxHeaderClickHandler(CheckHeader_OnCheckBoxHeaderClick);
             }
         }
