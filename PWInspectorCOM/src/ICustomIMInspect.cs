@@ -39,6 +39,7 @@ namespace PWInspectorCOM
         bool ChangePieceCustomProperty(string workspace, string project, string pieceName, string customProperty, string newValue);
         bool ChangePieceCustomProperty_Reviewer(string workspace, string project, string pieceName, string customProperty, string newValue);
         bool ChangeProjectCustomProperty(string workspace, string project, string customProperty, string newValue);
+        bool ChangeProjectCustomProperty_Reviewer(string workspace, string project, string customProperty, string newValue);
         string GetVersion(object module, string workspace, string project);
         bool LaunchInNewInstance(string workspace, string project, string piece);
         void LoadConfig(string configFile);

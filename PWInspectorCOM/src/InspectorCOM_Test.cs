@@ -166,12 +166,9 @@ namespace PWInspectorCOM
         {
             return CustomIMInspect.ChangeProjectCustomProperty(workspace, project, customProperty, newValue);
         }
-        /// <summary>
-        /// Calls the non-reviewer ChangeProjectCustomProperty.
-        /// </summary>
         public bool ChangeProjectCustomProperty_Reviewer(string workspace, string project, string customProperty, string newValue)
         {
-            return CustomIMInspect.ChangeProjectCustomProperty(workspace, project, customProperty, newValue);
+            return CustomIMInspect.ChangeProjectCustomProperty_Reviewer(workspace, project, customProperty, newValue);
         }
 
         /// <summary>
