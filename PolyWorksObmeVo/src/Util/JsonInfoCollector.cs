@@ -106,8 +106,7 @@ namespace PolyWorksObmeVo.Util
         private void CollectInfo(string parentName, string parentJsonName, string jsonName, string propName, object value, Dictionary<string, JsonPropInfo> storage)
         {
             bool primitive = this.IsPrimitive(value);
-            // Only the direct parent name is prefixed, because the recursion passes propName and
-            // not currentName, so paths are at most two levels deep.
+            // The recursion passes the whole path and key, so every ancestor is prefixed.
             string currentName = string.IsNullOrEmpty(parentName) ? propName : parentName + "." + propName;
             string thisJsonName = string.IsNullOrEmpty(parentJsonName) ? jsonName : parentJsonName + " " + jsonName;
             // Lists are stored whole as one entry and are not expanded.
@@ -139,7 +138,7 @@ namespace PolyWorksObmeVo.Util
                     object pValue = p.GetValue(value);
                     string pJsonName = PropertyExt.JsonPropName(p);
                     string pName = p.Name;
-                    this.CollectInfo(propName, jsonName, pJsonName, pName, pValue, storage);
+                    this.CollectInfo(currentName, thisJsonName, pJsonName, pName, pValue, storage);
                 }
             }
         }
